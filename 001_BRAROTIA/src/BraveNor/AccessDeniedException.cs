@@ -1,0 +1,12 @@
+namespace BRAROTIA.BraveNor
+{
+    /// <summary>
+    /// Carries only the message it passes to the base exception.
+    /// </summary>
+    public class AccessDeniedException : MWMExceptionBase
+    {
+        public AccessDeniedException(string value) : base(value)
+        {
+        }
+    }
+}

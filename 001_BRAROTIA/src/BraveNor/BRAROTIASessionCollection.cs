@@ -1,0 +1,11 @@
+using BRAROTIA.Common;
+
+namespace BRAROTIA.BraveNor
+{
+	public class BRAROTIASessionCollection : ThreadSafeList<BRAROTIASession>
+	{
+		public BRAROTIASessionCollection()
+		{
+		}
+	}
+}

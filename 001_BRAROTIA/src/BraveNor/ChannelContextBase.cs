@@ -1,0 +1,6 @@
+namespace BRAROTIA.BraveNor
+{
+    public class ChannelContextBase
+    {
+    }
+}

@@ -1,0 +1,15 @@
+using BRAROTIA.Common;
+
+namespace BRAROTIA.BraveNor
+{
+	public class ClipboardContext : BRAROTIAContextBase
+	{
+		#region Properties
+
+        public string ClipboardTypeString { get; set; }
+
+		public object Value { get; set; }
+
+		#endregion
+	}
+}

@@ -1,0 +1,14 @@
+using System.Runtime.Serialization;
+
+namespace BRAROTIA.BraveNor
+{
+	/// <summary>
+	/// represents the datacontract for the keys which are being sent to the host
+	/// </summary>
+	[DataContract(Namespace = DataContractConstants.Namespace)]
+	public sealed class KeyContext : BRAROTIAContextBase
+	{
+		[DataMember]
+		public BRAROTIAKeyCode BrarotiaKeyCode { get; set; }
+	}
+}

@@ -1,0 +1,9 @@
+namespace BRAROTIA.BraveNor
+{
+    using BRAROTIA.BraveNor.Proxy;
+
+    public class MeetingContext : ChannelSessionContextBase
+    {
+        public Meeting Meeting { get; set; }
+    }
+}

@@ -1,0 +1,409 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace BRAROTIA.BraveNor
+{
+	/// <summary>
+	/// Profile serialized as a DataContract, so the upper-case DataMember names form the stored
+	/// format and renaming one drops that setting on load.
+	/// </summary>
+	[Serializable]
+	[DataContract]
+	public class Profile
+	{
+		#region Permission and default Access
+
+		/// <summary>
+		/// These three masks are not serialized; they are rebuilt from the bool properties on every
+		/// read, so the bools are the real stored state.
+		/// </summary>
+		ClientAccessPermissions _defaultPermissions;
+		ClientAccessPermissions _permissionsHigh;
+		ClientAccessPermissions _permissionsToConfirm;
+
+		[DataMember(Name = "ENABLED")]
+		public bool Enabled
+		{
+			get
+			{
+				return this._enabled;
+			}
+			set
+			{
+				this._enabled = value;
+			}
+		}
+
+		/// <summary>
+		/// Spreads the three masks into their bool properties, one flag per bool; NewConection and
+		/// IOState exist only in the confirm mask.
+		/// </summary>
+		void SetValues()
+		{
+			//Default------------------------------------------------------------------
+			this.DefaultKeyboard = ((int)_defaultPermissions & (int)ClientAccessPermissions.Keyboard) > 0;
+			this.DefaultMouse = ((int)_defaultPermissions & (int)ClientAccessPermissions.Mouse) > 0;
+			this.DefaultTouch = ((int)_defaultPermissions & (int)ClientAccessPermissions.Touch) > 0;
+			this.DefaultIODownload = ((int)_defaultPermissions & (int)ClientAccessPermissions.IODownload) > 0;
+			this.DefaultIOUpload = ((int)_defaultPermissions & (int)ClientAccessPermissions.IOUpload) > 0;
+			this.DefaultIOList = ((int)_defaultPermissions & (int)ClientAccessPermissions.IOList) > 0;
+			this.DefaultGetClipboard = ((int)_defaultPermissions & (int)ClientAccessPermissions.GetClipboard) > 0;
+			this.DefaultSetClipboard = ((int)_defaultPermissions & (int)ClientAccessPermissions.SetClipboard) > 0;
+
+			//High access-------------------------------------------------------------
+			this.HighKeyboard = ((int)_permissionsHigh & (int)ClientAccessPermissions.Keyboard) > 0;
+			this.HighMouse = ((int)_permissionsHigh & (int)ClientAccessPermissions.Mouse) > 0;
+			this.HighTouch = ((int)_permissionsHigh & (int)ClientAccessPermissions.Touch) > 0;
+			this.HighIODownload = ((int)_permissionsHigh & (int)ClientAccessPermissions.IODownload) > 0;
+			this.HighIOUpload = ((int)_permissionsHigh & (int)ClientAccessPermissions.IOUpload) > 0;
+			this.HighIOList = ((int)_permissionsHigh & (int)ClientAccessPermissions.IOList) > 0;
+			this.HighGetClipboard = ((int)_permissionsHigh & (int)ClientAccessPermissions.GetClipboard) > 0;
+			this.HighSetClipboard = ((int)_permissionsHigh & (int)ClientAccessPermissions.SetClipboard) > 0;
+
+			//Confirm access-----------------------------------------------------------
+			this.ConfirmKeyboard = ((int)_permissionsToConfirm & (int)ClientAccessPermissions.Keyboard) > 0;
+			this.ConfirmMouse = ((int)_permissionsToConfirm & (int)ClientAccessPermissions.Mouse) > 0;
+			this.ConfirmTouch = ((int)_permissionsToConfirm & (int)ClientAccessPermissions.Touch) > 0;
+			this.ConfirmIODownload = ((int)_permissionsToConfirm & (int)ClientAccessPermissions.IODownload) > 0;
+			this.ConfirmIOUpload = ((int)_permissionsToConfirm & (int)ClientAccessPermissions.IOUpload) > 0;
+			this.ConfirmIOList = ((int)_permissionsToConfirm & (int)ClientAccessPermissions.IOList) > 0;
+			this.ConfirmGetClipboard = ((int)_permissionsToConfirm & (int)ClientAccessPermissions.GetClipboard) > 0;
+			this.ConfirmSetClipboard = ((int)_permissionsToConfirm & (int)ClientAccessPermissions.SetClipboard) > 0;
+			// Enum member name spelled NewConection; the property is ConfirmNewConnection.
+			this.ConfirmNewConnection = ((int)_permissionsToConfirm & (int)ClientAccessPermissions.NewConection) > 0;
+			this.ConfirmIOState = ((int)_permissionsToConfirm & (int)ClientAccessPermissions.IOState) > 0;			
+		}
+
+		/// <summary>
+		/// Rebuilds all three masks from the bools, starting from None so cleared bools drop their
+		/// flag. Example: only DefaultKeyboard and DefaultMouse true gives Keyboard | Mouse.
+		/// </summary>
+		void GetValues()
+		{
+			_defaultPermissions = ClientAccessPermissions.None;
+			_permissionsToConfirm = ClientAccessPermissions.None;
+			_permissionsHigh = ClientAccessPermissions.None;
+
+			//Default------------------------------------------------------------------
+			_defaultPermissions |= this.DefaultKeyboard ? ClientAccessPermissions.Keyboard : 0;
+			_defaultPermissions |= this.DefaultMouse ? ClientAccessPermissions.Mouse : 0;
+			_defaultPermissions |= this.DefaultTouch ? ClientAccessPermissions.Touch : 0;
+			_defaultPermissions |= this.DefaultIODownload ? ClientAccessPermissions.IODownload : 0;
+			_defaultPermissions |= this.DefaultIOUpload ? ClientAccessPermissions.IOUpload : 0;
+			_defaultPermissions |= this.DefaultIOList ? ClientAccessPermissions.IOList : 0;
+			_defaultPermissions |= this.DefaultGetClipboard ? ClientAccessPermissions.GetClipboard : 0;
+			_defaultPermissions |= this.DefaultSetClipboard ? ClientAccessPermissions.SetClipboard : 0;
+
+			//High access-------------------------------------------------------------
+			_permissionsHigh |= this.HighKeyboard ? ClientAccessPermissions.Keyboard : 0;
+			_permissionsHigh |= this.HighMouse ? ClientAccessPermissions.Mouse : 0;
+			_permissionsHigh |= this.HighTouch ? ClientAccessPermissions.Touch : 0;
+			_permissionsHigh |= this.HighIODownload ? ClientAccessPermissions.IODownload : 0;
+			_permissionsHigh |= this.HighIOUpload ? ClientAccessPermissions.IOUpload : 0;
+			_permissionsHigh |= this.HighIOList ? ClientAccessPermissions.IOList : 0;
+			_permissionsHigh |= this.HighGetClipboard ? ClientAccessPermissions.GetClipboard : 0;
+			_permissionsHigh |= this.HighSetClipboard ? ClientAccessPermissions.SetClipboard : 0;
+
+			//Confirm access-----------------------------------------------------------
+			_permissionsToConfirm |= this.ConfirmKeyboard ? ClientAccessPermissions.Keyboard : 0;
+			_permissionsToConfirm |= this.ConfirmMouse ? ClientAccessPermissions.Mouse : 0;
+			_permissionsToConfirm |= this.ConfirmTouch ? ClientAccessPermissions.Touch : 0;
+			_permissionsToConfirm |= this.ConfirmIODownload ? ClientAccessPermissions.IODownload : 0;
+			_permissionsToConfirm |= this.ConfirmIOUpload ? ClientAccessPermissions.IOUpload : 0;
+			_permissionsToConfirm |= this.ConfirmIOList ? ClientAccessPermissions.IOList : 0;
+			_permissionsToConfirm |= this.ConfirmSetClipboard ? ClientAccessPermissions.SetClipboard : 0;
+			_permissionsToConfirm |= this.ConfirmGetClipboard ? ClientAccessPermissions.GetClipboard : 0;
+			_permissionsToConfirm |= this.ConfirmNewConnection ? ClientAccessPermissions.NewConection : 0;
+			_permissionsToConfirm |= this.ConfirmIOState ? ClientAccessPermissions.IOState : 0;		
+		}
+		
+		/// <summary>
+		/// Default permission for new sessions
+		/// </summary>
+		public ClientAccessPermissions DefaultPermissions
+		{
+			get
+			{
+				// Getter recomputes from the bools first, so any earlier change to a single bool
+				// property shows up here.
+				this.GetValues();
+				return this._defaultPermissions;
+			}
+			set
+			{
+				// Setting one mask calls SetValues, which rewrites the bools for all three masks
+				// from the current fields; the other two masks keep their values because the
+				// fields are unchanged.
+				this._defaultPermissions = value;
+				this.SetValues();
+			}
+		}
+
+		/// <summary>
+		/// High permission for new sessions
+		/// </summary>
+		public ClientAccessPermissions PermissionsHigh
+		{
+			get
+			{
+				this.GetValues();
+				return this._permissionsHigh;
+			}
+			set
+			{
+				this._permissionsHigh = value;
+				this.SetValues();
+			}
+		}
+
+		/// <summary>
+		/// Confirm permission for new sessions
+		/// </summary>
+		public ClientAccessPermissions PermissionsToConfirm
+		{
+			get
+			{
+				this.GetValues();
+				return this._permissionsToConfirm;
+			}
+			set
+			{
+				this._permissionsToConfirm = value;
+				this.SetValues();
+			}
+		}		
+		#endregion
+
+		[DataMember(Name="NAME")]
+		public string Name
+		{
+			get;
+			set;
+		}
+
+		[DataMember(Name = "USERNAME")]
+		public string UserName
+		{
+			get;
+			set;
+		}
+
+		/// <summary>
+		/// Stored and serialized as plain text with the rest of the profile.
+		/// </summary>
+		[DataMember(Name = "PASSWORD")]
+		public string Password
+		{
+			get;
+			set;
+		}
+
+		[DataMember(Name = "MAXIMUMNUMBEROFCONNECTIONS")]
+		public int MaximumNumberOfConnections
+		{
+			get;
+			set;
+		}
+		
+		[DataMember(Name = "DEFAULTKEYBOARD")]
+		public bool DefaultKeyboard
+		{
+			get;
+			set;
+		}
+
+		[DataMember(Name = "DEFAULTMOUSE")]
+		public bool DefaultMouse
+		{
+			get;
+			set;
+		}
+
+		[DataMember(Name = "DEFAULTTOUCH")]
+		public bool DefaultTouch
+		{
+			get;
+			set;
+		}
+
+		[DataMember(Name = "DEFAULTIOLIST")]
+		public bool DefaultIOList
+		{
+			get;
+			set;
+		}
+
+		[DataMember(Name = "DEFAULTIODOWNLOAD")]
+		public bool DefaultIODownload
+		{
+			get;
+			set;
+		}
+
+		[DataMember(Name = "DEFAULTIOUPLOAD")]
+		public bool DefaultIOUpload
+		{
+			get;
+			set;
+		}
+
+		[DataMember(Name = "HIGHKEYBOARD")]
+		public bool HighKeyboard
+		{
+			get;
+			set;
+		}
+
+		[DataMember(Name = "HIGHMOUSE")]
+		public bool HighMouse
+		{
+			get;
+			set;
+		}
+
+		[DataMember(Name = "HIGHTOUCH")]
+		public bool HighTouch
+		{
+			get;
+			set;
+		}
+
+		[DataMember(Name = "HIGHIOLIST")]
+		public bool HighIOList
+		{
+			get;
+			set;
+		}
+
+		[DataMember(Name = "HIGHIODOWNLOAD")]
+		public bool HighIODownload
+		{
+			get;
+			set;
+		}
+
+		[DataMember(Name = "HIGHIOUPLOAD")]
+		public bool HighIOUpload
+		{
+			get;
+			set;
+		}
+		[DataMember(Name = "HIGHSETCLIPBOARD")]
+		public bool HighSetClipboard
+		{
+			get;
+			set;
+		}
+		[DataMember(Name = "HIGHGETCLIPBOARD")]
+		public bool HighGetClipboard
+		{
+			get;
+			set;
+		}
+
+		[DataMember(Name = "CONFIRMSETCLIPBOARD")]
+		public bool ConfirmSetClipboard
+		{
+			get;
+			set;
+		}
+		[DataMember(Name = "CONFIRMGETCLIPBOARD")]
+		public bool ConfirmGetClipboard
+		{
+			get;
+			set;
+		}
+
+		[DataMember(Name = "DEFAULTSETCLIPBOARD")]
+		public bool DefaultSetClipboard
+		{
+			get;
+			set;
+		}
+		[DataMember(Name = "DEFAULTGETCLIPBOARD")]
+		public bool DefaultGetClipboard
+		{
+			get;
+			set;
+		}
+		
+
+		[DataMember(Name = "CONFIRMKEYBOARD")]
+		public bool ConfirmKeyboard
+		{
+			get;
+			set;
+		}
+
+		[DataMember(Name = "CONFIRMMOUSE")]
+		public bool ConfirmMouse
+		{
+			get;
+			set;
+		}
+
+		[DataMember(Name = "CONFIRMTOUCH")]
+		public bool ConfirmTouch
+		{
+			get;
+			set;
+		}
+
+		[DataMember(Name = "CONFIRMIOLIST")]
+		public bool ConfirmIOList
+		{
+			get;
+			set;
+		}
+
+		[DataMember(Name = "CONFIRMIODOWNLOAD")]
+		public bool ConfirmIODownload
+		{
+			get;
+			set;
+		}
+
+		[DataMember(Name = "CONFIRMIOUPLOAD")]
+		public bool ConfirmIOUpload
+		{
+			get;
+			set;
+		}
+
+		/// <summary>
+		/// Starts as an empty collection, but the setter accepts null, so readers cannot assume a
+		/// non-null value.
+		/// </summary>
+		private ProfileFolderCollection _defaultFolders = new ProfileFolderCollection();		
+						
+		[DataMember(Name = "DEFAULTFOLDERS")]
+		public ProfileFolderCollection DefaultFolders
+		{
+			get 
+			{
+				return this._defaultFolders;
+			}
+			set
+			{
+				this._defaultFolders = value;
+			}
+		}
+
+		/// <summary>
+		/// Profiles are enabled unless set otherwise.
+		/// </summary>
+		private bool _enabled = true;
+		[DataMember(Name = "CONFIRMIOSTATE")]
+		public bool ConfirmIOState
+		{
+			get;
+			set;
+		}
+		[DataMember(Name = "CONFIRMNEWCONNECTION")]
+		public bool ConfirmNewConnection
+		{
+			get;
+			set;
+		}
+	}
+}

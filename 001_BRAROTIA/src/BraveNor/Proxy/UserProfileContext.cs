@@ -1,0 +1,6 @@
+namespace BRAROTIA.BraveNor.Proxy
+{
+    public class UserProfileContext : ChannelContextBase
+    {
+    }
+}

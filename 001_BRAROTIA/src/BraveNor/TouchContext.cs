@@ -1,0 +1,9 @@
+namespace BRAROTIA.BraveNor
+{
+  public sealed class TouchContext
+  {
+    #region Methods
+
+    #endregion
+  }
+}

@@ -1,0 +1,125 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Mail;
+using System.Reflection;
+using System.Text;
+using BRAROTIA.Common;
+
+namespace BRAROTIA.Common
+{
+	/// <summary>
+	/// Email Utility class used to send Email. Uses Gmail SMTP Server to send email.
+	/// </summary>
+	public static class Email
+	{
+		/// <summary>
+		/// Send an email using gmail SMTP
+		/// </summary>
+		/// <param name="serverAddress">Gmail smtp server address</param>
+		/// <param name="userName">Gmail user name. Provide this without @gmail part</param>
+		/// <param name="passWord">Password</param>
+		/// <param name="senderEmailAddress">Email address of the sender</param>
+		/// <param name="to">Email address of the recipient</param>
+		/// <param name="cc">cc email address; this can be more than one</param>
+		/// <param name="bcc">bcc email address; this can be more than one</param>
+		/// <param name="subject">Email subject</param>
+		/// <param name="body">Email Body</param>
+		public static void SendEmail(string serverAddress, string userName, string passWord,
+		string senderEmailAddress, string to, string cc, string bcc, string subject, string body)
+		{
+			try
+			{
+				var smtpClient = new SmtpClient();
+
+				smtpClient.Port = 587;
+				smtpClient.Host = "smtp.gmail.com";
+				smtpClient.EnableSsl = true;
+				smtpClient.Timeout = 10000;
+				smtpClient.DeliveryMethod = SmtpDeliveryMethod.Network;
+				smtpClient.UseDefaultCredentials = false;
+				smtpClient.Credentials = new NetworkCredential(userName, passWord);
+
+				var email = new MailMessage(senderEmailAddress, to);
+				string[] ccs = cc.Split(',');
+				foreach (var cstr in ccs)
+				{
+					if (!string.IsNullOrEmpty(cstr))
+					{
+						email.CC.Add(cstr);
+					}
+				}
+
+				string[] bccs = bcc.Split(',');
+				foreach (var bstr in bccs)
+				{
+					if (!string.IsNullOrEmpty(bstr))
+					{
+						email.Bcc.Add(bstr);
+					}
+				}
+
+				email.Subject = subject;
+				email.Body = body;
+				email.BodyEncoding = Encoding.UTF8;
+				email.IsBodyHtml = true;
+				email.DeliveryNotificationOptions = DeliveryNotificationOptions.OnFailure;
+
+				smtpClient.Send(email);
+			}
+			catch (Exception)
+			{
+			}
+		}
+
+		public static bool IsValidEmail(this string emailAddress)
+		{
+			var regExpress = new EmailValidator();
+			return regExpress.IsValidEmail(emailAddress);
+		}
+
+		public static void Save(this MailMessage message, string filename, bool addUnsentHeader = true)
+		{
+			using (var filestream = File.Open(filename, FileMode.Create))
+			{
+				if (addUnsentHeader)
+				{
+					var binaryWriter = new BinaryWriter(filestream);
+					binaryWriter.Write(Encoding.UTF8.GetBytes("X-Unsent: 1" + Environment.NewLine));
+				}
+
+				var assembly = typeof(SmtpClient).Assembly;
+				var mailWriterType = assembly.GetType("System.Net.Mail.MailWriter");
+
+				var mailWriterContructor =
+					mailWriterType.GetConstructor(
+						BindingFlags.Instance | BindingFlags.NonPublic,
+						null,
+						new[] { typeof(Stream) },
+						null);
+
+				var mailWriter = mailWriterContructor.Invoke(new object[] { filestream });
+
+				var sendMethod = typeof(MailMessage).GetMethod(
+					"Send",
+					BindingFlags.Instance | BindingFlags.NonPublic);
+				sendMethod.Invoke(
+					message,
+					BindingFlags.Instance | BindingFlags.NonPublic,
+					null,
+					new[] { mailWriter, true, true },
+					null);
+
+				var closeMethod = mailWriter.GetType().GetMethod(
+					"Close",
+					BindingFlags.Instance | BindingFlags.NonPublic);
+				closeMethod.Invoke(
+					mailWriter,
+					BindingFlags.Instance | BindingFlags.NonPublic,
+					null,
+					new object[] { },
+					null);
+			}
+		}
+	}
+}

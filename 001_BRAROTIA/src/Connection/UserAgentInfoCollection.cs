@@ -1,0 +1,10 @@
+namespace BRAROTIA.Connection
+{
+    using System.Collections.Generic;
+    using System.Runtime.Serialization;
+
+    [CollectionDataContract]
+    public class UserAgentInfoCollection : List<UserAgentInfo>
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace BRAROTIA.License
+{
+    using BRAROTIA.Common;
+
+    public class LicenseIssueCollection : ThreadSafeList<LicenseIssue>
+    {
+    }
+}
