@@ -10,7 +10,7 @@ using BRAROTIA.Common;
 namespace BRAROTIA.Winforms
 {
     /// <summary>
-    /// Lists connected sessions, one row per session, with the MWMSession kept in each row's Tag;
+    /// Lists connected sessions, one row per session, with the BRAROTIASession kept in each row's Tag;
     /// rows are matched back by reference on that Tag.
     /// </summary>
     [DesignTimeVisible(true)]
@@ -84,7 +84,7 @@ namespace BRAROTIA.Winforms
                     var list = _server.Sessions.ToList();
                     for (int i = 0; i < list.Count; i++)
                     {
-                        MWMSession wmSession = list[i];
+                        BRAROTIASession wmSession = list[i];
                         AddUser(wmSession);
                     }
 
@@ -98,7 +98,7 @@ namespace BRAROTIA.Winforms
         #region IConnectedUsers
 
 
-        void IConnectedUsers.UserConnected(MWMSession session)
+        void IConnectedUsers.UserConnected(BRAROTIASession session)
         {
             if (UsersList.InvokeRequired)
             {
@@ -112,7 +112,7 @@ namespace BRAROTIA.Winforms
             }
         }
 
-        private void AddUser(MWMSession session)
+        private void AddUser(BRAROTIASession session)
         {
             UsersList.ShowItemToolTips = true;
             // Image index 0 is set here and then replaced by the device type below.
@@ -137,7 +137,7 @@ namespace BRAROTIA.Winforms
 
         }
 
-        void IConnectedUsers.UserDisconnect(MWMSession session)
+        void IConnectedUsers.UserDisconnect(BRAROTIASession session)
         {
             if (UsersList.InvokeRequired)
             {
@@ -149,7 +149,7 @@ namespace BRAROTIA.Winforms
             }
         }
 
-        private void RemoveUser(MWMSession session)
+        private void RemoveUser(BRAROTIASession session)
         {
             // Every row tagged with this session is removed, including duplicates; the ToList copy
             // is needed because the collection changes inside the loop.
@@ -160,7 +160,7 @@ namespace BRAROTIA.Winforms
             }
         }
 
-        void IConnectedUsers.UpdateUser(MWMSession session)
+        void IConnectedUsers.UpdateUser(BRAROTIASession session)
         {
             // Only calls from other threads update the row; a call on the UI thread does nothing.
             if (UsersList.InvokeRequired)
@@ -178,7 +178,7 @@ namespace BRAROTIA.Winforms
         /// <summary>
         /// Returns null when no row is tagged with the session.
         /// </summary>
-        protected ListViewItem FindSessionItem(MWMSession session)
+        protected ListViewItem FindSessionItem(BRAROTIASession session)
         {
             int index = FindSessionItemIndex(session);
             if (index != -1)
@@ -189,7 +189,7 @@ namespace BRAROTIA.Winforms
             return null;
         }
 
-        protected int FindSessionItemIndex(MWMSession session)
+        protected int FindSessionItemIndex(BRAROTIASession session)
         {
             for (int i = 0; i<UsersList.Items.Count; i++)
             {
@@ -233,7 +233,7 @@ namespace BRAROTIA.Winforms
             foreach (var item in items)
             {
 
-                Server.CloseSession(item.Tag as MWMSession);
+                Server.CloseSession(item.Tag as BRAROTIASession);
             }
         }
 
@@ -408,8 +408,8 @@ namespace BRAROTIA.Winforms
             foreach (ListViewItem item in UsersList.Items)
             {
                 // Runs on each timer tick and refreshes uptime for every row; each Tag must be an
-                // MWMSession.
-                item.SubItems[2].Text = (item.Tag as MWMSession).UptimeString;
+                // BRAROTIASession.
+                item.SubItems[2].Text = (item.Tag as BRAROTIASession).UptimeString;
             }
         }
 
@@ -422,7 +422,7 @@ namespace BRAROTIA.Winforms
                 dlg = new PermissionRequestDlg();
                 // Opens one editable permissions dialog for each selected session, using the
                 // screen name "*" and the user's current permissions.
-                dlg.SetValues(item.Tag as MWMSession, "*", (item.Tag as MWMSession).Client.Permissions, "Permissions for {0} on {1}", true);
+                dlg.SetValues(item.Tag as BRAROTIASession, "*", (item.Tag as BRAROTIASession).Client.Permissions, "Permissions for {0} on {1}", true);
                 dlg.Show();
             }
         }

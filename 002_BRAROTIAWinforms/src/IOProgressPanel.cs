@@ -78,17 +78,17 @@ namespace BRAROTIA.Winforms
 
         #region IConnectedUsers
 
-        void IConnectedUsers.UserConnected(MWMSession session)
+        void IConnectedUsers.UserConnected(BRAROTIASession session)
         {
 
         }
 
-        void IConnectedUsers.UserDisconnect(MWMSession session)
+        void IConnectedUsers.UserDisconnect(BRAROTIASession session)
         {
 
         }
 
-        void IConnectedUsers.UpdateUser(MWMSession session)
+        void IConnectedUsers.UpdateUser(BRAROTIASession session)
         {
             UpdateIO(session);
         }
@@ -102,7 +102,7 @@ namespace BRAROTIA.Winforms
 
         }
 
-        void IIOProgress.UpdateIO(MWMSession session)
+        void IIOProgress.UpdateIO(BRAROTIASession session)
         {
             UpdateIO(session);
         }
@@ -226,7 +226,7 @@ namespace BRAROTIA.Winforms
 
         }
 
-        private void UpdateIO(MWMSession session)
+        private void UpdateIO(BRAROTIASession session)
         {
 
         }

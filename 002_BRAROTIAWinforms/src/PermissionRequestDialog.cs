@@ -35,7 +35,7 @@ namespace BRAROTIA.Winforms
             
         }
 
-        public void CreateAndShowForm(MWMSession session, string screenName, ClientAccessPermissions permissions)
+        public void CreateAndShowForm(BRAROTIASession session, string screenName, ClientAccessPermissions permissions)
         {
             PermissionRequestDlg dlg = new PermissionRequestDlg();
             dlg.SetValues(session, screenName, permissions, this.Text, false);
@@ -46,7 +46,7 @@ namespace BRAROTIA.Winforms
             }
         }
 
-        public void ShowDialog(MWMSession session, string screenName, ClientAccessPermissions permission)
+        public void ShowDialog(BRAROTIASession session, string screenName, ClientAccessPermissions permission)
         {
             // Invoke blocks the caller until the form has been created on the UI thread.
             this.UIDispatcher.Invoke(new PermissionDialog(this.CreateAndShowForm), session, screenName, permission);

@@ -14,14 +14,14 @@ namespace BRAROTIA.Winforms
         public BRAROTIA.BraveNor.ClientAccessPermissions Permissions { get; set; }
         public string ScreenName { get; set; }
         public bool ValueProvided = false;
-        public BRAROTIA.BraveNor.MWMSession Session { get; set; }
+        public BRAROTIA.BraveNor.BRAROTIASession Session { get; set; }
 
         /// <summary>
         /// Fills the dialog from a request and may answer it at once. ValueProvided starts true and
         /// is cleared by any requested right that still needs confirming and that the client does
         /// not already hold.
         /// </summary>
-        public void SetValues(BRAROTIA.BraveNor.MWMSession session, string screenName,
+        public void SetValues(BRAROTIA.BraveNor.BRAROTIASession session, string screenName,
             BRAROTIA.BraveNor.ClientAccessPermissions permissions, string initText, bool dontProvideValue = false)
         {
             Session = session;

@@ -2,7 +2,7 @@ using BRAROTIA.Common;
 
 namespace BRAROTIA.BraveNor
 {
-	public class ClipboardContext : BRAROTIAContextBase
+	public class ClipboardContext : MWMContextBase
 	{
 		#region Properties
 

@@ -248,7 +248,7 @@ namespace BRAROTIA.BraveNor
 
         public string VirtualPath { get; set; }
 
-        public MWMSession Session { get; set; }
+        public BRAROTIASession Session { get; set; }
 
         /// <summary>
         /// State is set to Cancelled before teardown, so readers see it by the time the stream is

@@ -2,7 +2,7 @@ using BRAROTIA.Common;
 using BRAROTIA.Connection;
 namespace BRAROTIA.BraveNor
 {
-	public sealed class InitializationContext : BRAROTIAContextBase
+	public sealed class InitializationContext : MWMContextBase
 	{
         #region Properties
 

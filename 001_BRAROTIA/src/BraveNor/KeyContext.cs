@@ -6,7 +6,7 @@ namespace BRAROTIA.BraveNor
 	/// represents the datacontract for the keys which are being sent to the host
 	/// </summary>
 	[DataContract(Namespace = DataContractConstants.Namespace)]
-	public sealed class KeyContext : BRAROTIAContextBase
+	public sealed class KeyContext : MWMContextBase
 	{
 		[DataMember]
 		public BRAROTIAKeyCode BrarotiaKeyCode { get; set; }

@@ -33,7 +33,7 @@ namespace BRAROTIA.BraveNor
             {
                 KeyCodeMap userKey = new KeyCodeMap();
 
-                userKey.MwmKeyCode = (MWMKeyCode)(ushort)(uint)InputHandler.ScanCodeToVKey(i);
+                userKey.BrarotiaKeyCode = (BRAROTIAKeyCode)(ushort)(uint)InputHandler.ScanCodeToVKey(i);
                 userKey.KeyScanCode = i;
                 userKey.KeyChar = InputHandler.CodeToString(i, ControlKeys.None);
                 userKey.KeyCharCaps = InputHandler.CodeToString(i, ControlKeys.Caps);

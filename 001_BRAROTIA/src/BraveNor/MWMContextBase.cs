@@ -2,7 +2,7 @@ namespace BRAROTIA.BraveNor
 {
     public class MWMContextBase
     {
-        public MWMSession Session { get; set; }
+        public BRAROTIASession Session { get; set; }
         
         public bool IgnoreDefaults { get; set; }
     }

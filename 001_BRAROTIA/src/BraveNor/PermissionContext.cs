@@ -6,7 +6,7 @@ namespace BRAROTIA.BraveNor
 	/// represents the datacontract for the PermissionContext
 	/// </summary>
 	[DataContract(Namespace = DataContractConstants.Namespace)]
-	public sealed class PermissionContext : BRAROTIAContextBase
+	public sealed class PermissionContext : MWMContextBase
 	{
 		[DataMember]
 		public ClientAccessPermissions Permissions { get; set; }

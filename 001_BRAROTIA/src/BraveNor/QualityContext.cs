@@ -2,7 +2,7 @@ using BRAROTIA.Common;
 
 namespace BRAROTIA.BraveNor
 {
-  public sealed class QualityContext : BRAROTIAContextBase
+  public sealed class QualityContext : MWMContextBase
   {
     #region Properties
 

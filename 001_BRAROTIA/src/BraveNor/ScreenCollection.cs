@@ -9,7 +9,7 @@ namespace BRAROTIA.BraveNor
 {
     public class ScreenCollection : Dictionary<string, BraveNor.Screen>, IParentSupport
     {
-        public ScreenCollection(MWMSession mwmSession)
+        public ScreenCollection(BRAROTIASession mwmSession)
         {
             Parent = mwmSession;
         }

@@ -42,7 +42,7 @@ namespace BRAROTIA.Common
 		/// </summary>
 		/// <param name="anObject">The input object.</param>
 		/// <returns>A Json string.</returns>
-		public static string GetJsonFrom<T>(object anObject, bool removeNullObject = true) where T : class
+		public static string GetJsonFrom<T>(this object anObject, bool removeNullObject = true) where T : class
 		{
 			DataContractJsonSerializer tempSerializer = new DataContractJsonSerializer(typeof(T));
 			StringStream tempStream = new StringStream();

@@ -15,7 +15,7 @@ namespace BRAROTIA.Connection
     #region Base
 
     [DesignTimeVisible(false)]
-    public abstract class ConnectionBase : BRAROTIABase, ISupportInitialize, IDisposable
+    public abstract class ConnectionBase : MWMBase, ISupportInitialize, IDisposable
     {
         #region Fields
 
@@ -253,7 +253,7 @@ namespace BRAROTIA.Connection
                 OnBeforeConnect(connectionContext);
                 // The TcpClient constructor connects synchronously. A failure here raises
                 // AfterDisconnect, not ConnectionError.
-                connectionContext.TcpClient = new TcpClient(connectionContext.Host, connectionContext.Port);
+                connectionContext.TcpClient = new System.Net.Sockets.TcpClient(connectionContext.Host, connectionContext.Port);
             }
             catch (Exception exception)
             {

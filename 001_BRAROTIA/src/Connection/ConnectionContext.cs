@@ -135,7 +135,7 @@ namespace BRAROTIA.Connection
         public Stream WriterStream { get; set; }
         public Stream ReaderStream { get; set; }
 
-        public TcpClient TcpClient { get; set; }
+        public System.Net.Sockets.TcpClient TcpClient { get; set; }
         public BackgroundWorker Worker { get; set; }
         public HttpContent Request { get; set; }
 

@@ -162,13 +162,11 @@ namespace BRAROTIA.Connection
 
         protected internal virtual void Listen()
         {
-            Listener.AllowNatTraversal(true);
-            Listener.Start();
             try
             {
                 while (!TryDisconnect && !ListenThread.CancellationPending)
                 {
-                    TcpClient client = Listener.AcceptTcpClient();
+                    System.Net.Sockets.TcpClient client = Listener.AcceptTcpClient();
 
                     if (TryDisconnect) return;
 
@@ -178,7 +176,7 @@ namespace BRAROTIA.Connection
                                                     Response = new HttpContent {
                                                         ConnectionString = LiveConnection ? "keep-alive" : "close",
                                                         IsResponse = true,
-                                                        HttpVersion = LiveConnection ? HttpVersion.Version11 : HttpVersion.Version10
+                                                        HttpVersion = LiveConnection ? HttpVersion.V1n1 : HttpVersion.V1
                                                     },
                                                     Protocol = ConnectionProtocol,
                                                     Request = new HttpContent(),
@@ -205,6 +203,10 @@ namespace BRAROTIA.Connection
         protected void StartListenThread()
         {
             Listener = new TcpListener(IPAddress.Any, Port);
+            // Not every platform offers NAT traversal (Mono on Linux throws); listening goes on
+            // without it. Starting here makes a port in use fail the Open call itself.
+            try { Listener.AllowNatTraversal(true); } catch (SocketException) { }
+            Listener.Start();
             ListenThread = new BackgroundWorker();
             ListenThread.DoWork += StartListen;
             ListenThread.RunWorkerAsync();

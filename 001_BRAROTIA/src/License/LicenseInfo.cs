@@ -284,7 +284,7 @@ namespace BRAROTIA.License
                     if (MaximumWeeklySession != null && MaximumWeeklySession <= LicenseUsage.ThisWeek.Sessions && MaximumWeeklySession != null)
                     {
                         LicenseIssue issue = new LicenseIssue();
-                        issue.Issue = BRAROTIALicenseIssue.MaximumWeeklySession;
+                        issue.Issue = MWMLicenseIssue.MaximumWeeklySession;
                         issue.Value1 = LicenseUsage.ThisWeek.Sessions;
                         issue.Value2 = MaximumWeeklySession.Value;
                         this.AddError(issue);
@@ -292,7 +292,7 @@ namespace BRAROTIA.License
                     if (MaximumMonthlySession != null && MaximumMonthlySession <= LicenseUsage.ThisMonth.Sessions && MaximumMonthlySession != null)
                     {
                         LicenseIssue issue = new LicenseIssue();
-                        issue.Issue = BRAROTIALicenseIssue.MaximumMonthlySession;
+                        issue.Issue = MWMLicenseIssue.MaximumMonthlySession;
                         issue.Value1 = LicenseUsage.ThisMonth.Sessions;
                         issue.Value2 = MaximumMonthlySession.Value;
                         this.AddError(issue);
@@ -300,7 +300,7 @@ namespace BRAROTIA.License
                     if (MaximumDailySession != null && MaximumDailySession <= LicenseUsage.Today.Sessions && MaximumDailySession != null)
                     {
                         LicenseIssue issue = new LicenseIssue();
-                        issue.Issue = BRAROTIALicenseIssue.MaximumDailySession;
+                        issue.Issue = MWMLicenseIssue.MaximumDailySession;
                         issue.Value1 = LicenseUsage.Today.Sessions;
                         issue.Value2 = MaximumDailySession.Value;
                         this.AddError(issue);
@@ -308,7 +308,7 @@ namespace BRAROTIA.License
                     if (MaximumSessions != null && MaximumSessions <= LicenseUsage.AvailableSessions && MaximumSessions != null)
                     {
                         LicenseIssue issue = new LicenseIssue();
-                        issue.Issue = BRAROTIALicenseIssue.MaximumSessions;
+                        issue.Issue = MWMLicenseIssue.MaximumSessions;
                         issue.Value1 = LicenseUsage.AvailableSessions;
                         issue.Value2 = MaximumSessions.Value;
                         this.AddError(issue);
@@ -316,7 +316,7 @@ namespace BRAROTIA.License
                     if (MaximumRunTimeSessions != null && MaximumRunTimeSessions <= LicenseUsage.RunTimeSessions && MaximumRunTimeSessions != null)
                     {
                         LicenseIssue issue = new LicenseIssue();
-                        issue.Issue = BRAROTIALicenseIssue.MaximumRunTimeSessions;
+                        issue.Issue = MWMLicenseIssue.MaximumRunTimeSessions;
                         issue.Value1 = LicenseUsage.RunTimeSessions;
                         issue.Value2 = MaximumRunTimeSessions.Value;
                         this.AddError(issue);
@@ -374,7 +374,7 @@ namespace BRAROTIA.License
                     if (MaximumDailyTime != null && LicenseUsage.Today.UsageInMinutes > MaximumDailyTime.Value)
                     {
                         LicenseIssue issue = new LicenseIssue();
-                        issue.Issue = BRAROTIALicenseIssue.MaximumDailySessionTime;
+                        issue.Issue = MWMLicenseIssue.MaximumDailySessionTime;
                         issue.Value1 = LicenseUsage.Today.UsageInMinutes;
                         issue.Value2 = MaximumDailyTime.Value;
                         this.AddError(issue);
@@ -382,7 +382,7 @@ namespace BRAROTIA.License
                     if (MaximumWeeklyTime != null && LicenseUsage.ThisWeek.UsageInMinutes > MaximumWeeklyTime.Value)
                     {
                         LicenseIssue issue = new LicenseIssue();
-                        issue.Issue = BRAROTIALicenseIssue.MaximumWeeklySessionTime;
+                        issue.Issue = MWMLicenseIssue.MaximumWeeklySessionTime;
                         issue.Value1 = LicenseUsage.ThisWeek.UsageInMinutes;
                         issue.Value2 = MaximumWeeklyTime.Value;
                         this.AddError(issue);
@@ -390,7 +390,7 @@ namespace BRAROTIA.License
                     if (MaximumMonthlyTime != null && LicenseUsage.ThisMonth.UsageInMinutes > MaximumMonthlyTime.Value)
                     {
                         LicenseIssue issue = new LicenseIssue();
-                        issue.Issue = BRAROTIALicenseIssue.MaximumMonthlySessionTime;
+                        issue.Issue = MWMLicenseIssue.MaximumMonthlySessionTime;
                         issue.Value1 = LicenseUsage.ThisMonth.UsageInMinutes;
                         issue.Value2 = MaximumMonthlyTime.Value;
                         this.AddError(issue);
@@ -425,7 +425,7 @@ namespace BRAROTIA.License
                 if (this.Expired)
                 {
                     LicenseIssue issue = new LicenseIssue();
-                    issue.Issue = BRAROTIALicenseIssue.Expiry;
+                    issue.Issue = MWMLicenseIssue.Expiry;
                     issue.Value1 = DateTime.Now;
                     issue.Value2 = this.ValidUntil;
                     this.AddError(issue);
@@ -441,7 +441,7 @@ namespace BRAROTIA.License
                 if (!isPassed)
                 {
                     LicenseIssue issue = new LicenseIssue();
-                    issue.Issue = BRAROTIALicenseIssue.ManageProfiles;
+                    issue.Issue = MWMLicenseIssue.ManageProfiles;
                     this.AddError(issue);
                 }
                 return isPassed;
@@ -455,7 +455,7 @@ namespace BRAROTIA.License
                 if (!isPassed)
                 {
                     LicenseIssue issue = new LicenseIssue();
-                    issue.Issue = BRAROTIALicenseIssue.SSL;
+                    issue.Issue = MWMLicenseIssue.SSL;
                     this.AddError(issue);
                 }
                 return isPassed;
@@ -469,7 +469,7 @@ namespace BRAROTIA.License
                 if (!isPassed)
                 {
                     LicenseIssue issue = new LicenseIssue();
-                    issue.Issue = BRAROTIALicenseIssue.ManageFolders;
+                    issue.Issue = MWMLicenseIssue.ManageFolders;
                     this.AddError(issue);
                 }
                 return isPassed;
@@ -508,7 +508,7 @@ namespace BRAROTIA.License
                     if (MaximumRunFrequency != null && LicenseUsage.Today.Run > MaximumRunFrequency.Value)
                     {
                         LicenseIssue issue = new LicenseIssue();
-                        issue.Issue = BRAROTIALicenseIssue.MaximumRunFrequency;
+                        issue.Issue = MWMLicenseIssue.MaximumRunFrequency;
                         issue.Value1 = LicenseUsage.Today.Run;
                         issue.Value2 = MaximumRunFrequency.Value;
                         this.AddError(issue);
@@ -516,7 +516,7 @@ namespace BRAROTIA.License
                     if (MaximumDailyRun != null && LicenseUsage.Today.Run > MaximumDailyRun.Value)
                     {
                         LicenseIssue issue = new LicenseIssue();
-                        issue.Issue = BRAROTIALicenseIssue.MaximumDailyRun;
+                        issue.Issue = MWMLicenseIssue.MaximumDailyRun;
                         issue.Value1 = LicenseUsage.Today.Run;
                         issue.Value2 = MaximumDailyRun.Value;
                         this.AddError(issue);
@@ -524,7 +524,7 @@ namespace BRAROTIA.License
                     if (MaximumWeeklyRun != null && LicenseUsage.ThisWeek.Run > MaximumWeeklyRun.Value)
                     {
                         LicenseIssue issue = new LicenseIssue();
-                        issue.Issue = BRAROTIALicenseIssue.MaximumWeeklyRun;
+                        issue.Issue = MWMLicenseIssue.MaximumWeeklyRun;
                         issue.Value1 = LicenseUsage.ThisWeek.Run;
                         issue.Value2 = MaximumWeeklyRun.Value;
                         this.AddError(issue);
@@ -532,7 +532,7 @@ namespace BRAROTIA.License
                     if (MaximumMonthlyRun != null && LicenseUsage.ThisMonth.Run > MaximumMonthlyRun.Value)
                     {
                         LicenseIssue issue = new LicenseIssue();
-                        issue.Issue = BRAROTIALicenseIssue.MaximumMonthlyRun;
+                        issue.Issue = MWMLicenseIssue.MaximumMonthlyRun;
                         issue.Value1 = LicenseUsage.ThisMonth.Run;
                         issue.Value2 = MaximumMonthlyRun.Value;
                         this.AddError(issue);

@@ -25,7 +25,7 @@ namespace WinformsDemo
             BRAROTIA.BraveNor.FileMetaData fileMetaData3 = new BRAROTIA.BraveNor.FileMetaData();
             BRAROTIA.BraveNor.IOCollection ioCollection1 = new BRAROTIA.BraveNor.IOCollection();
             BRAROTIA.BraveNor.Proxy.MeetingCollection meetingCollection1 = new BRAROTIA.BraveNor.Proxy.MeetingCollection();
-            BRAROTIA.BraveNor.MWMSessionCollection mwmSessionCollection1 = new BRAROTIA.BraveNor.MWMSessionCollection();
+            BRAROTIA.BraveNor.BRAROTIASessionCollection mwmSessionCollection1 = new BRAROTIA.BraveNor.BRAROTIASessionCollection();
             this.timer1 = new System.Windows.Forms.Timer(this.components);
             this.notifyIcon1 = new System.Windows.Forms.NotifyIcon(this.components);
             this.contextMenuStrip1 = new System.Windows.Forms.ContextMenuStrip(this.components);

@@ -750,7 +750,7 @@ namespace WinformsDemo
             LicenseManager.SaveUsage();
         }
 
-        private void _braveNorServer1_SessionStateChanged(object sender, MWMSession session)
+        private void _braveNorServer1_SessionStateChanged(object sender, BRAROTIASession session)
         {
 
         }

@@ -12,7 +12,7 @@ namespace BRAROTIA.BraveNor.Proxy
   // Proxy server for channel connections
   // The browser websocket will connect here and the meeting will join the connection
   [DesignTimeVisible(true)]
-  public class ProxyServer : BRAROTIABase, ISupportInitialize
+  public class ProxyServer : MWMBase, ISupportInitialize
   {
     private ProxySessionCollection _sessions = new ProxySessionCollection();
     private string _hashKey = "YOUR_HASH_KEY";
