@@ -346,21 +346,31 @@ namespace BRAROTIA.BraveNor
                 case CommandType.NextImage:
                     DoView(session, (ViewCommand)command);
                     break;
-                default:
-                    RunSessionCommand(session, command);
+                case CommandType.MouseMove:
+                case CommandType.MouseClick:
+                case CommandType.MouseDoubleClick:
+                case CommandType.MouseDown:
+                case CommandType.MouseUp:
+                    DoMouse(session, (MouseCommand)command);
+                    break;
+                case CommandType.KeyPressed:
+                case CommandType.KeyDown:
+                case CommandType.KeyUp:
+                    DoKeyboard(session, (KeyboardCommand)command);
+                    break;
+                case CommandType.Permissions:
+                    DoAccess(session, (PermissionCommand)command);
+                    break;
+                case CommandType.RequestPermission:
+                    DoRequestPermission(session, command);
+                    break;
+                case CommandType.Clipboard:
+                    DoClipboard(session, (ClipboardCommand)command);
+                    break;
+                case CommandType.IO:
+                    DoIO(session, (IOCommand)command);
                     break;
             }
-        }
-
-        /// <summary>
-        /// Commands of the other jobs (input, rights, clipboard, transfers).
-        /// </summary>
-        partial void RunOtherCommand(BRAROTIASession session, Command command, ref bool handled);
-
-        private void RunSessionCommand(BRAROTIASession session, Command command)
-        {
-            var handled = false;
-            RunOtherCommand(session, command, ref handled);
         }
 
         internal void SendCommand(BRAROTIASession session, CommandBuilder command)
@@ -496,13 +506,8 @@ namespace BRAROTIA.BraveNor
             quality.Add("SET");
             quality.Add(session.Quality.ToString());
             SendCommand(session, quality);
-            InitSession(session);
+            SendKeyMapping(session);
         }
-
-        /// <summary>
-        /// What the other jobs send after INIT (the key layout).
-        /// </summary>
-        partial void InitSession(BRAROTIASession session);
 
         internal void SendPermissions(BRAROTIASession session, Screen screen)
         {

@@ -28,7 +28,7 @@ namespace BRAROTIA.Connection
         }
 
         /// <summary>
-        /// Skips headers whose value is null or empty. Each line ends with a newline.
+        /// Skips headers whose value is null or empty. Each line ends with CR LF.
         /// </summary>
         public string RenderHeader()
         {
@@ -37,7 +37,7 @@ namespace BRAROTIA.Connection
             {
                 if (!string.IsNullOrEmpty(header.Value))
                 {
-                    headerData.AppendLine(header.Name + ": " + header.Value);
+                    headerData.Append(header.Name + ": " + header.Value + "\r\n");
                 }
             }
             return headerData.ToString();

@@ -143,6 +143,8 @@ namespace BRAROTIA.Connection
                 }
                 connectionContext.Response.ConnectionString = "Upgrade";
                 connectionContext.Response.Headers.Add("Upgrade").Value = "websocket";
+                // RFC 6455 answers the upgrade in HTTP/1.1 whatever LiveConnection chose.
+                connectionContext.Response.HttpVersion = HttpVersion.V1n1;
                 connectionContext.Response.StatusCode = 101;
                 connectionContext.Response.StatusText = "Web Socket ConnectionProtocol Handshake";
                 connectionContext.Response.Headers.Add("Sec-WebSocket-Accept").Value =
