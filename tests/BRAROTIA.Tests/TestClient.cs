@@ -59,6 +59,7 @@ namespace BRAROTIA.Tests
         public const string ChromeAgent = "Mozilla/5.0 (X11; Linux x86_64) AppleWebKit/537.36 (KHTML, like Gecko) Chrome/120.0 Safari/537.36";
         private readonly ClientWebSocket _socket = new ClientWebSocket();
         private readonly List<string> _pending = new List<string>();
+        private string _dropped = "";
 
         public TestClient(ushort port, string path = "/websocket")
         {
@@ -87,6 +88,7 @@ namespace BRAROTIA.Tests
                     _pending.RemoveAt(0);
                     if (command.StartsWith(prefix, StringComparison.Ordinal))
                         return command;
+                    _dropped = command.Length > 80 ? command.Substring(0, 80) : command;
                 }
                 var text = Receive(deadline);
                 if (text == null)
@@ -94,7 +96,7 @@ namespace BRAROTIA.Tests
                 foreach (var part in text.Split(new[] { '>' }, StringSplitOptions.RemoveEmptyEntries))
                     _pending.Add(part);
             }
-            throw new TimeoutException("No " + prefix + " command arrived");
+            throw new TimeoutException("No " + prefix + " command arrived; last other: " + _dropped);
         }
 
         /// <summary>

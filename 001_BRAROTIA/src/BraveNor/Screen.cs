@@ -363,8 +363,8 @@ namespace BRAROTIA.BraveNor
                             }
                         }
                     }
-                    pCopyRow = pCopyRow - rWidth;
-                    pOrigRow = pOrigRow - rWidth;
+                    pCopyRow = (Int32*)((Byte*)copy.Scan0 + (h + 1) * copy.Stride);
+                    pOrigRow = (Int32*)((Byte*)orgi.Scan0 + (h + 1) * orgi.Stride);
                 }
 
                 // The last area is still open when the scan ends and only gets its bounds here.
@@ -435,8 +435,8 @@ namespace BRAROTIA.BraveNor
                             }
                         }
                     }
-                    pCopyRow = pCopyRow - rWidth;
-                    pOrigRow = pOrigRow - rWidth;
+                    pCopyRow = (Int16*)((Byte*)copy.Scan0 + (h + 1) * copy.Stride);
+                    pOrigRow = (Int16*)((Byte*)orgi.Scan0 + (h + 1) * orgi.Stride);
                 }
 
                 if (iArea != null)
@@ -506,8 +506,8 @@ namespace BRAROTIA.BraveNor
                             }
                         }
                     }
-                    pCopyRow = pCopyRow - rWidth;
-                    pOrigRow = pOrigRow - rWidth;
+                    pCopyRow = (Byte*)((Byte*)copy.Scan0 + (h + 1) * copy.Stride);
+                    pOrigRow = (Byte*)((Byte*)orgi.Scan0 + (h + 1) * orgi.Stride);
                 }
 
                 if (iArea != null)
@@ -578,8 +578,8 @@ namespace BRAROTIA.BraveNor
                             }
                         }
                     }
-                    pCopyRow = pCopyRow - rWidth * 3;
-                    pOrigRow = pOrigRow - rWidth * 3;
+                    pCopyRow = (Byte*)copy.Scan0 + (h + 1) * copy.Stride;
+                    pOrigRow = (Byte*)orgi.Scan0 + (h + 1) * orgi.Stride;
                 }
 
                 if (iArea != null)
