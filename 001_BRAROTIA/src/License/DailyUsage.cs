@@ -6,6 +6,7 @@ namespace BRAROTIA.License
     /// <summary>
     /// One day of usage: minutes used, session count and runs.
     /// </summary>
+    [DataContract]
     public class DailyUsage
     {
         [DataMember(Name = "DATE")]

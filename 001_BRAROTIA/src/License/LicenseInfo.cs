@@ -46,8 +46,7 @@ namespace BRAROTIA.License
         #region Special Functions
         /// <summary>
         /// Copies licence fields under this object's lock only; licenseInfo itself is read
-        /// unlocked. LicenseUsage, CustomProfiles and the Maximum...Run limits are not copied and
-        /// keep their current values.
+        /// unlocked. LicenseUsage and CustomProfiles are not copied and keep their current values.
         /// </summary>
         public void LoadLicenseValues(LicenseInfo licenseInfo)
         {
@@ -66,6 +65,9 @@ namespace BRAROTIA.License
                 this.LicenseType = licenseInfo.LicenseType;
                 this.LicenseDescription = licenseInfo.LicenseDescription;
                 this.MaximumRunFrequency = licenseInfo.MaximumRunFrequency;
+                this.MaximumDailyRun = licenseInfo.MaximumDailyRun;
+                this.MaximumWeeklyRun = licenseInfo.MaximumWeeklyRun;
+                this.MaximumMonthlyRun = licenseInfo.MaximumMonthlyRun;
                 this.MaximumMonthlySession = licenseInfo.MaximumMonthlySession;
                 this.MaximumWeeklySession = licenseInfo.MaximumWeeklySession;
                 this.MaximumDailySession = licenseInfo.MaximumDailySession;
@@ -495,6 +497,7 @@ namespace BRAROTIA.License
                 LicenseUsage.Today.Run++;
                 LicenseUsage.ThisWeek.Run++;
                 LicenseUsage.ThisMonth.Run++;
+                LicenseUsage.RunFrequency = LicenseUsage.Today.Run;
                 bool isPassed =
                          (this.FullAccess ||
                             (
