@@ -9,14 +9,14 @@ using BRAROTIA.Common;
 namespace BRAROTIA.Common
 {
 	/// <summary>
-	/// Email Utility class used to send Email. Uses Gmail SMTP Server to send email.
+	/// Email Utility class used to send Email through the SMTP server given.
 	/// </summary>
 	public static class Email
 	{
 		/// <summary>
-		/// Send an email using gmail SMTP
+		/// Send an email through the SMTP server serverAddress
 		/// </summary>
-		/// <param name="serverAddress">Gmail smtp server address</param>
+		/// <param name="serverAddress">SMTP server, "host" or "host:port"; port 587 (with TLS) if none is given</param>
 		/// <param name="userName">Gmail user name. Provide this without @gmail part</param>
 		/// <param name="passWord">Password</param>
 		/// <param name="senderEmailAddress">Email address of the sender</param>
@@ -32,9 +32,11 @@ namespace BRAROTIA.Common
 			{
 				var smtpClient = new SmtpClient();
 
-				smtpClient.Port = 587;
-				smtpClient.Host = "smtp.gmail.com";
-				smtpClient.EnableSsl = true;
+				var server = serverAddress.Split(':');
+				smtpClient.Port = server.Length > 1 ? int.Parse(server[1]) : 587;
+				smtpClient.Host = server[0];
+				// TLS (STARTTLS) on the submission port 587; other ports talk plain SMTP.
+				smtpClient.EnableSsl = smtpClient.Port == 587;
 				smtpClient.Timeout = 10000;
 				smtpClient.DeliveryMethod = SmtpDeliveryMethod.Network;
 				smtpClient.UseDefaultCredentials = false;

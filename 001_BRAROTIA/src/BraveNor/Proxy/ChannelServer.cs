@@ -46,6 +46,16 @@ namespace BRAROTIA.BraveNor.Proxy
             set { this._hashKey = value; }
         }
 
+        /// <summary>
+        /// Address and port ("host:port") of the proxy that the invitation links point at.
+        /// </summary>
+        public string LinkAddress { get; set; } = "203.0.113.10:8081";
+
+        /// <summary>
+        /// SMTP server ("host" or "host:port") that sends the invitation e-mails.
+        /// </summary>
+        public string SmtpServer { get; set; } = "smtp.gmail.com";
+
         public virtual TcpServer TcpServer
         {
             get { return this._tcpServer; }
@@ -359,15 +369,15 @@ namespace BRAROTIA.BraveNor.Proxy
 
         public void SendEmail(Invitation invitation, string link)
         {
-            Email.SendEmail("smtp.gmail.com","sender@example.com","<SMTP_PASSWORD>","sender@example.com",invitation.Email,"","","",string.Format("To join me please click at <a href=\"{0}\">{1}</a>",link,link));
+            Email.SendEmail(SmtpServer,"sender@example.com","<SMTP_PASSWORD>","sender@example.com",invitation.Email,"","","",string.Format("To join me please click at <a href=\"{0}\">{1}</a>",link,link));
         }
 
         private void InviteToMeeting(ChannelSession session, ChannelMeetingCommand meetingCommand, Invitation invitation)
         {
             var meeting = this.FindMeetingByToken(meetingCommand.Token);
 
-            string link = "http://203.0.113.10:8081/index.html";
-            string webSocketLink = "ws://203.0.113.10:8081/websocket";
+            string link = "http://" + LinkAddress + "/index.html";
+            string webSocketLink = "ws://" + LinkAddress + "/websocket";
 
             var hostId = Guid.NewGuid().ToString();
             var guestId = Guid.NewGuid().ToString();

@@ -253,7 +253,7 @@ namespace BRAROTIA.BraveNor.Proxy
     public void InternalWebSocketStart(object sender, ConnectionContext connectionContext)
     {
       var proxySession = connectionContext.Session.Get<ProxySession>("PROXYSESSION");
-      if (proxySession.Peer != null)
+      if (proxySession?.Peer != null)
       {
         proxySession.Peer.Connection.LockWrite();
       }
@@ -262,7 +262,7 @@ namespace BRAROTIA.BraveNor.Proxy
     public void InternalWebSocketEnd(object sender, ConnectionContext connectionContext)
     {
       var proxySession = connectionContext.Session.Get<ProxySession>("PROXYSESSION");
-      if (proxySession.Peer != null)
+      if (proxySession?.Peer != null)
       {
         proxySession.Peer.Connection.UnLockWrite();
       }
@@ -272,18 +272,15 @@ namespace BRAROTIA.BraveNor.Proxy
     {
       lock (LockObject)
       {
-        if (connectionContext.Protocol == ConnectionProtocol.WebSocket)
+        if (connectionContext.Protocol == ConnectionProtocol.WebSocket && connectionContext.Session.ContainsKey("PROXYSESSION"))
         {
           var proxySession = connectionContext.Session.Get<ProxySession>("PROXYSESSION");
           Meetings.Remove(proxySession.MeetingInfo.MeetingId);
           if (proxySession.Peer != null)
           {
             proxySession.Peer.Connection.Disconnect();
+            proxySession.Peer.Peer = null;
             proxySession.Peer = null;
-            if (proxySession.Peer != null)
-            {
-              proxySession.Peer.Peer = null;
-            }
           }
           Sessions.Remove(proxySession.User.Id);
         }
@@ -307,7 +304,7 @@ namespace BRAROTIA.BraveNor.Proxy
       if (connectionContext.Protocol == ConnectionProtocol.WebSocket)
       {
         var proxySession = connectionContext.Session.Get<ProxySession>("PROXYSESSION");
-        if (proxySession.Peer != null)
+        if (proxySession?.Peer != null)
         {
             SendCommand(proxySession.Peer.Connection, value);
         }
