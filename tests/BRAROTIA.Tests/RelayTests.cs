@@ -63,9 +63,7 @@ namespace BRAROTIA.Tests
                     guest.Send("CHAT from guest>");
                     Assert.Equal("CHAT from guest", host.Expect("CHAT"));
 
-                    // TestClient has no close; the host closes as a browser does, with a close frame.
-                    var socket = (ClientWebSocket)typeof(TestClient).GetField("_socket", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(host);
-                    socket.CloseOutputAsync(WebSocketCloseStatus.NormalClosure, "", CancellationToken.None).Wait();
+                    host.Close();
                     Assert.Null(guest.Receive(DateTime.Now.AddSeconds(10)));
                 }
             }

@@ -127,6 +127,14 @@ namespace BRAROTIA.Tests
             }
         }
 
+        /// <summary>
+        /// Closes as a browser does, with a close frame.
+        /// </summary>
+        public void Close()
+        {
+            _socket.CloseOutputAsync(WebSocketCloseStatus.NormalClosure, "", Timeout(10)).Wait();
+        }
+
         public string Login(string user = "user", string password = "pwd")
         {
             Send("LOGIN " + user + "," + password + ">");
