@@ -266,7 +266,7 @@ namespace BRAROTIA.Common
 				return "";
 			}
 
-			if (((((value.IndexOf('"') != -1) || (value.IndexOf('\\') != -1)) || (value.IndexOf(',') != -1)) || (value.IndexOf(':') != -1)) || (value.IndexOf(';') != -1) || (value.IndexOf('#') != -1))
+			if (((((value.IndexOf('"') != -1) || (value.IndexOf('\\') != -1)) || (value.IndexOf(',') != -1)) || (value.IndexOf(':') != -1)) || (value.IndexOf(';') != -1) || (value.IndexOf('#') != -1) || (value.IndexOf('>') != -1))
 			{
 				int num1 = 0;
 				StringBuilder str1 = new StringBuilder();
