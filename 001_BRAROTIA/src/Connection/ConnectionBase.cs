@@ -536,12 +536,13 @@ namespace BRAROTIA.Connection
                                 {
                                     StreamUtility.Decompress(connectionContext.ReaderStream, decompressed, connectionContext.ReaderCompression);
                                     connectionContext.ReaderStream.SetLength(0L);
+                                    decompressed.Position = 0L;
                                     decompressed.CopyTo(connectionContext.ReaderStream);
                                 }
                             }
 
-                            OnAfterRead(connectionContext);
                             content.Body = connectionContext.ReaderStream;
+                            OnAfterRead(connectionContext);
                         }
 
                         if (connectionContext.Protocol == ConnectionProtocol.WebSocket)

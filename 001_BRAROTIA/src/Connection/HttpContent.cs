@@ -143,6 +143,8 @@ namespace BRAROTIA.Connection
         protected int TotalLines { get; set; }
         protected internal bool ReadingBody { get; set; }
         protected long CurrentReadPostion { get; set; }
+        // A line's CR ended the last chunk or read; its LF starts the next one.
+        protected bool LineFeedPending { get; set; }
 
         public bool ContainsMultiForm
         {
@@ -249,6 +251,7 @@ namespace BRAROTIA.Connection
             Headers.Clear();
             TotalLines = 0;
             Line = "";
+            LineFeedPending = false;
         }
 
 
@@ -264,7 +267,7 @@ namespace BRAROTIA.Connection
                 {
 
                     int length = stream.Read(buffer, 0, 1000);
-                    int i = 0;
+                    int i = LineFeedPending && buffer[0] == 10 ? 1 : 0;
                     StringBuilder tempString = new StringBuilder(5000);
                     for (; i < length; i += 2)
                     {
@@ -397,6 +400,7 @@ namespace BRAROTIA.Connection
                         }
                     };
 
+                    LineFeedPending = i == length + 1 && buffer[length - 1] == 13;
                     CurrentReadPostion += length;
                 }
             }

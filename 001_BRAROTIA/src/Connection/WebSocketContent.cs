@@ -158,7 +158,7 @@ namespace BRAROTIA.Connection
                             ReadingHeader = false;
                         }
                     }
-                    else if (CurrentFrame.Masked && FrameReadPosition == 10 && stream.Length - LastPosition >= 10 && CurrentFrame.LengthByteSize == 8)
+                    else if (CurrentFrame.Masked && FrameReadPosition == 10 && stream.Length - LastPosition >= 14 && CurrentFrame.LengthByteSize == 8)
                     {
                         stream.Position = CurrentReadPosition;
                         stream.Read(CurrentFrame.Mask, 0, 4);
@@ -166,7 +166,7 @@ namespace BRAROTIA.Connection
                         ReadingHeader = false;
                         HeaderLength = CurrentReadPosition;
                     }
-                    else if (CurrentFrame.Masked && FrameReadPosition == 4 && stream.Length - LastPosition >= 4 && CurrentFrame.LengthByteSize == 2)
+                    else if (CurrentFrame.Masked && FrameReadPosition == 4 && stream.Length - LastPosition >= 8 && CurrentFrame.LengthByteSize == 2)
                     {
                         stream.Position = CurrentReadPosition;
                         stream.Read(CurrentFrame.Mask, 0, 4);
@@ -244,7 +244,9 @@ namespace BRAROTIA.Connection
             }
             else
             {
-                Reset();
+                // Rebased, not Reset(): a frame header read in part keeps its place.
+                LastPosition -= CurrentReadPosition;
+                CurrentReadPosition = 0;
                 stream.SetLength(0);
             }
         }
