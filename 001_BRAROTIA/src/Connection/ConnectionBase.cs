@@ -893,8 +893,8 @@ namespace BRAROTIA.Connection
         public void DoRequest(Stream requestStream, Stream responseStream, ConnectionContext connectionContext,
             WebSocketOpcodes opcode = WebSocketOpcodes.Text, bool renderHttpHeader = false)
         {
-            // The flag is set before the write lock is taken, so a write cycle that is already
-            // running may pick up the data only on its next pass.
+            // The flag is set again inside the lock, once the data is queued, so a write cycle
+            // that was running meanwhile cannot clear it before the data is sent.
             connectionContext.DataToWriteExists = true;
             lock (connectionContext.WriteLock)
             {
@@ -934,6 +934,7 @@ namespace BRAROTIA.Connection
                     if (requestStream != null)
                         requestStream.CopyTo(connectionContext.WriterStream);
                 }
+                connectionContext.DataToWriteExists = true;
             }
         }
 
