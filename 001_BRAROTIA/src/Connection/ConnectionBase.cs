@@ -498,6 +498,18 @@ namespace BRAROTIA.Connection
             }
             finally
             {
+                // Data queued just before a requested disconnect (CLOSESESSION) still goes out.
+                if (connectionContext.DataToWriteExists && connectionContext.Connected)
+                {
+                    try
+                    {
+                        InternalWrite(connectionContext);
+                    }
+                    catch (Exception)
+                    {
+                    }
+                }
+
                 // The socket is always closed and AfterDisconnect is always raised, whether the
                 // loop ended normally or through an error.
                 connectionContext.TcpClient.Close();
@@ -892,9 +904,6 @@ namespace BRAROTIA.Connection
         public void DoRequest(Stream requestStream, Stream responseStream, ConnectionContext connectionContext,
             WebSocketOpcodes opcode = WebSocketOpcodes.Text, bool renderHttpHeader = false)
         {
-            // The flag is set before the write lock is taken, so a write cycle that is already
-            // running may pick up the data only on its next pass.
-            connectionContext.DataToWriteExists = true;
             lock (connectionContext.WriteLock)
             {
                 if (connectionContext.Protocol == ConnectionProtocol.WebSocket)
@@ -933,6 +942,10 @@ namespace BRAROTIA.Connection
                     if (requestStream != null)
                         requestStream.CopyTo(connectionContext.WriterStream);
                 }
+
+                // Set under the lock, after the data, so a write cycle that is running cannot
+                // clear it before the data is written.
+                connectionContext.DataToWriteExists = true;
             }
         }
 
