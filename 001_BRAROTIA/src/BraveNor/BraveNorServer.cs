@@ -477,6 +477,7 @@ namespace BRAROTIA.BraveNor
             session.PermissionsToConfirm = toConfirm;
             foreach (var screen in session.Screens.Values)
                 screen.Permissions = (permissions & high) | ClientAccessPermissions.View;
+            UpdateClientPermissions(session);
             return null;
         }
 

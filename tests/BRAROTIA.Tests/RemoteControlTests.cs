@@ -1,0 +1,96 @@
+using System.Drawing;
+using System.Linq;
+using BRAROTIA.BraveNor;
+using BRAROTIA.Common;
+using Xunit;
+using Cursor = System.Windows.Forms.Cursor;
+using WinScreen = System.Windows.Forms.Screen;
+
+namespace BRAROTIA.Tests
+{
+    public class RemoteControlTests
+    {
+        private static readonly string ScreenName = WinScreen.PrimaryScreen.DeviceName;
+
+        private class GrantingDialog : IPermissionRequest
+        {
+            public void ShowDialog(BRAROTIASession session, string screenName, ClientAccessPermissions permissions)
+            {
+                ((BraveNorServer)session.Parent).SetPermission(session, screenName, permissions);
+            }
+        }
+
+        [Fact]
+        public void MouseCommandWithoutTheMouseRightIsRefused()
+        {
+            using (var server = new TestServer())
+            {
+                server.Server.DefaultPermissions = ClientAccessPermissions.All & ~ClientAccessPermissions.Mouse;
+                server.Open();
+                using (var client = new TestClient(server.Port))
+                {
+                    client.Login();
+                    Cursor.Position = new Point(5, 5);
+                    client.Send("MM " + ScreenName + ",50,60,L>");
+                    client.Expect("ERROR PERMISSION");
+                    Assert.Equal(new Point(5, 5), Cursor.Position);
+                }
+            }
+        }
+
+        [Fact]
+        public void AcceptedRequestSendsAccessSetAndTheMouseMoves()
+        {
+            using (var server = new TestServer())
+            {
+                server.Server.DefaultPermissions = ClientAccessPermissions.View;
+                server.Server.PermissionsToConfirm = ClientAccessPermissions.Mouse;
+                ((IConnectable)server.Server).Add(new GrantingDialog());
+                server.Open();
+                using (var client = new TestClient(server.Port))
+                {
+                    client.Login();
+                    client.Send("REQUESTPERMISSION " + ScreenName + ",MOUSE=TRUE>");
+                    client.Expect("ACCESS SET," + ScreenName + ",\"MOUSE=TRUE");
+                    client.Send("MM " + ScreenName + ",70,80,L>ACCESS GET," + ScreenName + ">");
+                    client.Expect("ACCESS SET");
+                    Assert.Equal(new Point(70, 80), Cursor.Position);
+                }
+            }
+        }
+
+        [Fact]
+        public void ClipboardGetAndSetPassThroughTheEvents()
+        {
+            using (var server = new TestServer())
+            {
+                object desktop = null;
+                server.Server.BeforeSetClipboard += (object sender, ClipboardContext context, ref bool handled) => { desktop = context.Value; handled = true; };
+                server.Server.BeforeGetClipboard += (object sender, ClipboardContext context, ref bool handled) => { context.Value = desktop + "!"; handled = true; };
+                server.Open();
+                using (var client = new TestClient(server.Port))
+                {
+                    client.Login();
+                    client.Send("CLIPBOARD SET,TEXT,hello>CLIPBOARD GET,TEXT>");
+                    Assert.Equal("CLIPBOARD GET,TEXT,hello!", client.Expect("CLIPBOARD"));
+                }
+            }
+        }
+
+        [Fact]
+        public void CloseSessionTellsTheClient()
+        {
+            using (var server = new TestServer())
+            {
+                server.Open();
+                using (var client = new TestClient(server.Port))
+                {
+                    client.Login();
+                    server.Server.CloseSession(server.Server.Sessions.ToList()[0]);
+                    client.Expect("CLOSESESSION");
+                    Assert.Equal(0, server.Server.Sessions.Count);
+                }
+            }
+        }
+    }
+}
