@@ -498,6 +498,18 @@ namespace BRAROTIA.Connection
             }
             finally
             {
+                // Data queued just before a requested disconnect (CLOSESESSION) still goes out.
+                if (connectionContext.DataToWriteExists && connectionContext.Connected)
+                {
+                    try
+                    {
+                        InternalWrite(connectionContext);
+                    }
+                    catch (Exception)
+                    {
+                    }
+                }
+
                 // The socket is always closed and AfterDisconnect is always raised, whether the
                 // loop ended normally or through an error.
                 connectionContext.TcpClient.Close();
@@ -893,9 +905,6 @@ namespace BRAROTIA.Connection
         public void DoRequest(Stream requestStream, Stream responseStream, ConnectionContext connectionContext,
             WebSocketOpcodes opcode = WebSocketOpcodes.Text, bool renderHttpHeader = false)
         {
-            // The flag is set again inside the lock, once the data is queued, so a write cycle
-            // that was running meanwhile cannot clear it before the data is sent.
-            connectionContext.DataToWriteExists = true;
             lock (connectionContext.WriteLock)
             {
                 if (connectionContext.Protocol == ConnectionProtocol.WebSocket)
@@ -934,6 +943,9 @@ namespace BRAROTIA.Connection
                     if (requestStream != null)
                         requestStream.CopyTo(connectionContext.WriterStream);
                 }
+
+                // Set under the lock, after the data, so a write cycle that is running cannot
+                // clear it before the data is written.
                 connectionContext.DataToWriteExists = true;
             }
         }
