@@ -1,5 +1,6 @@
 using BRAROTIA.BraveNor;
 using BRAROTIA.Common;
+using System.Windows.Forms;
 
 namespace BRAROTIA.Winforms
 {
@@ -9,6 +10,17 @@ namespace BRAROTIA.Winforms
     public class DialogBase : MWMBase
     {
         private BraveNorServer _server;
+
+        /// <summary>
+        /// Made on the thread that creates the dialog, the UI thread. The server calls dialogs on
+        /// its own threads; they show their forms through this control's Invoke.
+        /// </summary>
+        protected Control UIControl { get; } = new Control();
+
+        public DialogBase()
+        {
+            UIControl.CreateControl();
+        }
 
         public BraveNorServer Server
         {

@@ -1,9 +1,10 @@
 using System.ComponentModel;
 using BRAROTIA.BraveNor;
-using System.Windows.Threading;
 
 namespace BRAROTIA.Winforms
 {
+    public delegate void PermissionDialog(BRAROTIASession session, string screenName, ClientAccessPermissions permission);
+
     /// <summary>
     /// Shows permission requests from the server on the thread that created this object.
     /// </summary>
@@ -17,17 +18,13 @@ namespace BRAROTIA.Winforms
             set { this._text = value; }
         }
 
-        private Dispatcher UIDispatcher { get; set; }
-
         #endregion
         #region Fields
         private string _text = "User {0} on {1} requesting the following permissions";
         #endregion
         public PermissionRequestDialog()
         {
-            // Captures the creating thread's dispatcher, so this object must be created on the UI
-            // thread.
-            UIDispatcher = Dispatcher.CurrentDispatcher;
+            // UIControl is made here, so this object must be created on the UI thread.
         }
 
         public void Close()
@@ -49,7 +46,7 @@ namespace BRAROTIA.Winforms
         public void ShowDialog(BRAROTIASession session, string screenName, ClientAccessPermissions permission)
         {
             // Invoke blocks the caller until the form has been created on the UI thread.
-            this.UIDispatcher.Invoke(new PermissionDialog(this.CreateAndShowForm), session, screenName, permission);
+            this.UIControl.Invoke(new PermissionDialog(this.CreateAndShowForm), session, screenName, permission);
         }
 
         private void InitializeComponent()
