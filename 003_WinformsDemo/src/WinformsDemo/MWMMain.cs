@@ -150,7 +150,7 @@ namespace WinformsDemo
                     {
                         pipeServer.CopyTo(ss);
                         LoadLicense = ss.StringData;
-                        UIDispatcher.BeginInvoke(new DoLoadLicense(this.DoLoadLicense));
+                        BeginInvoke(new DoLoadLicense(this.DoLoadLicense));
                     }
                 }
                 pipeServer.Disconnect();
@@ -161,13 +161,10 @@ namespace WinformsDemo
         public BackgroundWorker PipeWorker { get; set; }
         public NamedPipeServerStream PipeServer { get; set; }
 
-        private System.Windows.Threading.Dispatcher UIDispatcher { get; set; }
-
         #region  File Menu Click Handlers
 
         private void Form1_Load(object sender, EventArgs e)
         {
-            UIDispatcher = System.Windows.Threading.Dispatcher.CurrentDispatcher;
             _braveNorServer1.ChannelTcpClient = tcpClient1;
             _braveNorServer1.ProxyTcpClient = tcpClient2;
             permissionRequestDialog1.Server = _braveNorServer1;
@@ -236,6 +233,7 @@ namespace WinformsDemo
                 }
                 else
                 {
+                    notifyIcon1.Visible = false;
                     Environment.Exit(4);
                 }
 
@@ -427,7 +425,7 @@ namespace WinformsDemo
 
         private void HScopeMain_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (!ExitFromApplication || Environment.HasShutdownStarted)
+            if (!ExitFromApplication && !Environment.HasShutdownStarted)
             {
                 e.Cancel = true;
                 this.Hide();
@@ -507,7 +505,9 @@ namespace WinformsDemo
         private void exitToolStripMenuItem_Click(object sender, EventArgs e)
         {
             ExitFromApplication = true;
-            Application.Exit();
+            // Closing the main window ends Application.Run; under Mono, Application.Exit raises
+            // no FormClosed, where the usage is saved.
+            Close();
         }
 
         #endregion
@@ -730,7 +730,7 @@ namespace WinformsDemo
 
         private void _braveNorServer1_LicenseError(object sender, object licenseErrorObject, ref bool handled)
         {
-            UIDispatcher.Invoke(new ShowLicenseError(ShowLicenseError), (LicenseIssueCollection)licenseErrorObject);
+            Invoke(new ShowLicenseError(ShowLicenseError), (LicenseIssueCollection)licenseErrorObject);
         }
 
         public braveNor.LicenseErrorFrm LicenseErrorFrm;
@@ -747,6 +747,9 @@ namespace WinformsDemo
 
         private void MWMMain_FormClosed(object sender, FormClosedEventArgs e)
         {
+            // Under Mono the container does not dispose the tray icon, and a visible one
+            // crashes the runtime's shutdown.
+            notifyIcon1.Visible = false;
             LicenseManager.SaveUsage();
         }
 
@@ -757,7 +760,7 @@ namespace WinformsDemo
 
         private void _braveNorServer1_LicenseStateChanged(object sender)
         {
-            UIDispatcher.BeginInvoke(new DoLoadLicense(UpdateLicenseText));
+            BeginInvoke(new DoLoadLicense(UpdateLicenseText));
         }
 
         private void _braveNorServer1_BeforeSetClipboard(object sender, ClipboardContext clipboardContext, ref bool handled)
