@@ -90,7 +90,7 @@ namespace BRAROTIA.BraveNor
                         break;
                     case "[DEFAULT]":
                     {
-                        var defaultDirectory = "" + KnownFolders.GetPath(KnownFolder.Downloads) + "\\braveNor";
+                        var defaultDirectory = Path.Combine(KnownFolders.GetPath(KnownFolder.Downloads), "braveNor");
                         if (!Directory.Exists(defaultDirectory))
                         {
                             System.IO.Directory.CreateDirectory(defaultDirectory);        
@@ -99,7 +99,7 @@ namespace BRAROTIA.BraveNor
                         break;
                     }
                     default:
-                        var directoryInfo = new DirectoryInfo(this.PhysicalPath + "\\");
+                        var directoryInfo = new DirectoryInfo(this.PhysicalPath + Path.DirectorySeparatorChar);
                         DirectoryInfo[] directories = directoryInfo.GetDirectories("*.*");
                         foreach (DirectoryInfo directory in directories)
                         {
@@ -108,7 +108,7 @@ namespace BRAROTIA.BraveNor
                             fileMetaData.Name = directory.Name;
                             fileMetaData.ModifiedDateTime = directory.LastWriteTime;
                             fileMetaData.CreationDateTime = directory.CreationTime;
-                            fileMetaData.PhysicalPath = this.PhysicalPath + "\\" + directory.Name;
+                            fileMetaData.PhysicalPath = this.PhysicalPath + Path.DirectorySeparatorChar + directory.Name;
                             fileMetaData.MetaDataType = MetaDataType.Folder;
                         }
                         var files = directoryInfo.GetFiles("*.*");
@@ -120,7 +120,7 @@ namespace BRAROTIA.BraveNor
                             fileMetaData.Size = file.Length;
                             fileMetaData.ModifiedDateTime = file.LastWriteTime;
                             fileMetaData.CreationDateTime = file.CreationTime;
-                            fileMetaData.PhysicalPath = this.PhysicalPath + "\\" + file.Name;
+                            fileMetaData.PhysicalPath = this.PhysicalPath + Path.DirectorySeparatorChar + file.Name;
                             fileMetaData.MetaDataType = MetaDataType.File;
                         }
                         break;
@@ -141,7 +141,7 @@ namespace BRAROTIA.BraveNor
                 fileMetaData.Name = directory.Name;
                 fileMetaData.ModifiedDateTime = directory.LastWriteTime;
                 fileMetaData.CreationDateTime = directory.CreationTime;
-                fileMetaData.PhysicalPath = this.PhysicalPath + "\\" + directory.Name;
+                fileMetaData.PhysicalPath = adir + Path.DirectorySeparatorChar + directory.Name;
                 fileMetaData.MetaDataType = MetaDataType.Folder;
             }
             var files = directoryInfo.GetFiles("*.*");
@@ -153,7 +153,7 @@ namespace BRAROTIA.BraveNor
                 fileMetaData.Size = file.Length;
                 fileMetaData.ModifiedDateTime = file.LastWriteTime;
                 fileMetaData.CreationDateTime = file.CreationTime;
-                fileMetaData.PhysicalPath = this.PhysicalPath + "\\" + file.Name;
+                fileMetaData.PhysicalPath = adir + Path.DirectorySeparatorChar + file.Name;
                 fileMetaData.MetaDataType = MetaDataType.File;
             }
         }
@@ -164,7 +164,7 @@ namespace BRAROTIA.BraveNor
             switch (this.PhysicalPath)
             {
                 case ("[DESKTOP]"):
-                    return KnownFolders.GetPath(KnownFolder.Downloads);
+                    return KnownFolders.GetPath(KnownFolder.Desktop);
                 case ("[DOCUMENTS]"):
                     return KnownFolders.GetPath(KnownFolder.Documents);
                 case ("[DOWNLOADS]"):
@@ -175,7 +175,7 @@ namespace BRAROTIA.BraveNor
                     return KnownFolders.GetPath(KnownFolder.Music);
                 case ("[DEFAULT]"):
                 {
-                        var defaultDirectory = "" + KnownFolders.GetPath(KnownFolder.Downloads) + "\\braveNor";
+                        var defaultDirectory = Path.Combine(KnownFolders.GetPath(KnownFolder.Downloads), "braveNor");
                         if (!Directory.Exists(defaultDirectory))
                         {
                             System.IO.Directory.CreateDirectory(defaultDirectory);

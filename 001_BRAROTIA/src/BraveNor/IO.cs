@@ -310,6 +310,13 @@ namespace BRAROTIA.BraveNor
 
         public void Browse()
         {
+            // Off Windows there is no Explorer: the shell opens the file's folder instead.
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+            {
+                Process.Start(Path.GetDirectoryName(PhysicalAddress));
+                return;
+            }
+
             // The path is quoted so spaces survive, and Explorer opens with the file selected.
             var args = "/select, \"" + PhysicalAddress + "\"";
             Process.Start("explorer.exe", args);

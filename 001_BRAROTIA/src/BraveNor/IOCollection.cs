@@ -76,7 +76,7 @@ namespace BRAROTIA.BraveNor
                 {
                   if (item.State == IOState.Started)
                   {
-                    value += item.Stream.Position;
+                    value += item.Position;
                   }
                 }
                 return value;
