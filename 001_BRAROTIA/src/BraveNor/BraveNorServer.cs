@@ -382,9 +382,6 @@ namespace BRAROTIA.BraveNor
         {
             var stream = new StringStream { StringData = command + ">" };
             TcpServer.DoRequest(stream, null, connectionContext, WebSocketOpcodes.Text);
-            // DoRequest raises the flag before it appends; a write cycle ending meanwhile clears
-            // it, so a command sent from another thread would wait for the next write.
-            connectionContext.DataToWriteExists = true;
         }
 
         #endregion
