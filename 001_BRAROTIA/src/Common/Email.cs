@@ -90,37 +90,20 @@ namespace BRAROTIA.Common
 					binaryWriter.Write(Encoding.UTF8.GetBytes("X-Unsent: 1" + Environment.NewLine));
 				}
 
-				var assembly = typeof(SmtpClient).Assembly;
-				var mailWriterType = assembly.GetType("System.Net.Mail.MailWriter");
-
-				var mailWriterContructor =
-					mailWriterType.GetConstructor(
-						BindingFlags.Instance | BindingFlags.NonPublic,
-						null,
-						new[] { typeof(Stream) },
-						null);
-
-				var mailWriter = mailWriterContructor.Invoke(new object[] { filestream });
-
-				var sendMethod = typeof(MailMessage).GetMethod(
-					"Send",
-					BindingFlags.Instance | BindingFlags.NonPublic);
-				sendMethod.Invoke(
-					message,
-					BindingFlags.Instance | BindingFlags.NonPublic,
-					null,
-					new[] { mailWriter, true, true },
-					null);
-
-				var closeMethod = mailWriter.GetType().GetMethod(
-					"Close",
-					BindingFlags.Instance | BindingFlags.NonPublic);
-				closeMethod.Invoke(
-					mailWriter,
-					BindingFlags.Instance | BindingFlags.NonPublic,
-					null,
-					new object[] { },
-					null);
+				// The message is written as SMTP would send it, into an empty folder of its own,
+				// and copied from there after the header.
+				var folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+				Directory.CreateDirectory(folder);
+				try
+				{
+					new SmtpClient { DeliveryMethod = SmtpDeliveryMethod.SpecifiedPickupDirectory, PickupDirectoryLocation = folder }.Send(message);
+					using (var written = File.OpenRead(Directory.GetFiles(folder)[0]))
+						written.CopyTo(filestream);
+				}
+				finally
+				{
+					Directory.Delete(folder, true);
+				}
 			}
 		}
 	}

@@ -461,13 +461,22 @@ namespace WinformsDemo
                         CpuId = LicenseCheck.GetCpuId()
                     };
                     requestData.StringData = LicenseCheck.CreateRequestString(licenseInfo);
+                    requestData.Position = 0;
                     // The attachment reads from requestData, so the message has to be saved inside
                     // this using block, before the stream is disposed.
                     emailMessage.Attachments.Add(new Attachment(requestData, NetworkTools.GetHostName() + ".mwmlicreq"));
 
-                    var tempMailPath = System.IO.Path.GetTempPath() + "\\mymessage.eml";
+                    var tempMailPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "mymessage.eml");
                     Email.Save(emailMessage, tempMailPath, true);
-                    Process.Start(tempMailPath);
+                    try
+                    {
+                        Process.Start(tempMailPath);
+                    }
+                    catch (Win32Exception)
+                    {
+                        // Off Windows a document has no associated program to start; the desktop's opener has.
+                        Process.Start("xdg-open", tempMailPath);
+                    }
                 }
             }
         }

@@ -588,6 +588,7 @@ namespace WinformsDemo
             this.LicenseText.Size = new System.Drawing.Size(332, 13);
             this.LicenseText.TabIndex = 24;
             this.LicenseText.UseMnemonic = false;
+            this.LicenseText.Click += new System.EventHandler(this.LicenseText_Click);
             // 
             // shapeLabel1
             // 

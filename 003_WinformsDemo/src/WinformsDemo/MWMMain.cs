@@ -665,7 +665,7 @@ namespace WinformsDemo
                         licenseErrorUc.Label.Text = "SSL Security Support";
                         break;
                     case MWMLicenseIssue.LicenseExpired:
-                        licenseErrorUc.Label.Text = String.Format("License Expired, It was valid till {0}", licenseIssuesList[i].Value1);
+                        licenseErrorUc.Label.Text = String.Format("License Expired, It was valid till {0}", licenseIssuesList[i].Value2);
                         break;
                     case MWMLicenseIssue.NotHavingManageProfilesPermission:
                         licenseErrorUc.Label.Text = "Manage Profiles";
