@@ -13,6 +13,7 @@ using Xunit;
 
 namespace BRAROTIA.Tests
 {
+    [Collection("Desktop program")]
     public class DesktopProgramTests : IDisposable
     {
         private readonly string _folder = Path.Combine(Path.GetTempPath(), "brarotia-tests-" + Guid.NewGuid().ToString("N"));
