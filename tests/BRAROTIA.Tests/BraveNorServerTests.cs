@@ -1,5 +1,7 @@
 using System.Drawing;
 using System.Windows.Forms;
+using BRAROTIA.BraveNor;
+using BRAROTIA.Common;
 using BRAROTIA.License;
 using Xunit;
 
@@ -35,6 +37,24 @@ namespace BRAROTIA.Tests
             }
         }
     
+        private class DenyingDesktopUser : IConfirmAuthentication
+        {
+            public bool ShowDialog(BRAROTIASession session) => false;
+        }
+
+        [Fact]
+        public void DesktopUserDenyingANewConnectionRefusesTheLogin()
+        {
+            using (var server = new TestServer())
+            {
+                server.Server.PermissionsToConfirm = ClientAccessPermissions.NewConection;
+                ((IConnectable)server.Server).Add(new DenyingDesktopUser());
+                server.Open();
+                using (var client = new TestClient(server.Port))
+                    Assert.Equal("LOGIN FAILED,Denied by the desktop user", client.Login());
+            }
+        }
+
         [Fact]
         public void SixthSessionIsRefusedByTheFreeLicence()
         {
