@@ -281,7 +281,7 @@ namespace BRAROTIA.Winforms
             this.panel1.Dock = System.Windows.Forms.DockStyle.Bottom;
             this.panel1.Location = new System.Drawing.Point(0, -21);
             this.panel1.Name = "panel1";
-            this.panel1.Size = new System.Drawing.Size(0, 21);
+            this.panel1.Size = new System.Drawing.Size(0, 23);
             this.panel1.TabIndex = 1;
             // 
             // PermissionsBtn

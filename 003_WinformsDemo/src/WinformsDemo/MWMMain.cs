@@ -765,9 +765,9 @@ namespace WinformsDemo
 
         private void _braveNorServer1_BeforeSetClipboard(object sender, ClipboardContext clipboardContext, ref bool handled)
         {
-            if (shapeLabel1.InvokeRequired)
+            if (InvokeRequired)
             {
-                shapeLabel1.Invoke(new MethodInvoker(() =>
+                Invoke(new MethodInvoker(() =>
                 {
                     Clipboard.SetText((string)clipboardContext.Value);
 
@@ -782,9 +782,9 @@ namespace WinformsDemo
 
         private void _braveNorServer1_BeforeGetClipboard(object sender, ClipboardContext clipboardContext, ref bool handled)
         {
-            if (shapeLabel1.InvokeRequired)
+            if (InvokeRequired)
             {
-                shapeLabel1.Invoke(new MethodInvoker(() =>
+                Invoke(new MethodInvoker(() =>
                 {
                     clipboardContext.Value = Clipboard.GetText();
 
