@@ -8,6 +8,9 @@ using System.Threading;
 using BRAROTIA.BraveNor;
 using BRAROTIA.Connection;
 
+// The tests share one X display, GDI+ and the desktop pointer: they run one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace BRAROTIA.Tests
 {
     /// <summary>
