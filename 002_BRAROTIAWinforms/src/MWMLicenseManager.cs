@@ -85,17 +85,33 @@ namespace BRAROTIA.Winforms
         }
 
         /// <summary>
-        /// False when nothing has been saved yet (the first run). Profiles the server already has
-        /// are updated in place, others are added.
+        /// False when nothing has been saved yet (the first run).
         /// </summary>
         public bool LoadSettings(BraveNorServer server)
         {
             if (!File.Exists(SettingsFile))
                 return false;
 
-            var settings = JsonComponentUtil.LoadFromJson<ProfilesContainer>(File.ReadAllText(SettingsFile));
+            ApplySettings(server, JsonComponentUtil.LoadFromJson<ProfilesContainer>(File.ReadAllText(SettingsFile)));
+            return true;
+        }
+
+        public void SaveSettings(BraveNorServer server)
+        {
+            Directory.CreateDirectory(Folder);
+            File.WriteAllText(SettingsFile, JsonComponentUtil.GetJsonFrom<ProfilesContainer>(GetSettings(server)));
+        }
+
+        /// <summary>
+        /// Puts the settings into the server and its TcpServer (setting the certificate loads it).
+        /// Profiles the server already has are updated in place, others are added, and those the
+        /// settings lack are removed.
+        /// </summary>
+        public static void ApplySettings(BraveNorServer server, ProfilesContainer settings)
+        {
             server.TcpServer.Port = settings.Port;
-            server.TcpServer.SslProtocol = settings.UseSSL ? SslProtocols.Tls : SslProtocols.None;
+            server.TcpServer.SslProtocol = settings.UseSSL ? SslProtocols.Tls12 : SslProtocols.None;
+            server.TcpServer.SslCertificate = null;
             server.TcpServer.SslCertificatePassword = settings.SSLPassword;
             server.TcpServer.SslCertificate = settings.SSLCertificate;
             server.IgnoreBandwidthLimitation = settings.NoBandwidthLimitation;
@@ -106,6 +122,10 @@ namespace BRAROTIA.Winforms
             server.DefaultProfileEnabled = settings.DefaultProfile.Enabled;
 
             lock (server.Profiles.LockObject)
+            {
+                for (var i = server.Profiles.Count - 1; i >= 0; i--)
+                    if (!settings.Profiles.Exists(profile => profile.Name == server.Profiles.GetKey(i)))
+                        server.Profiles.Remove(server.Profiles.GetKey(i));
                 foreach (var profile in settings.Profiles)
                 {
                     var existing = server.Profiles[profile.Name];
@@ -118,10 +138,13 @@ namespace BRAROTIA.Winforms
                         if (property.IsDefined(typeof(DataMemberAttribute), false))
                             property.SetValue(existing, property.GetValue(profile, null), null);
                 }
-            return true;
+            }
         }
 
-        public void SaveSettings(BraveNorServer server)
+        /// <summary>
+        /// The server's settings; the profiles are the server's own instances.
+        /// </summary>
+        public static ProfilesContainer GetSettings(BraveNorServer server)
         {
             var settings = new ProfilesContainer
             {
@@ -140,9 +163,7 @@ namespace BRAROTIA.Winforms
             lock (server.Profiles.LockObject)
                 for (var i = 0; i < server.Profiles.Count; i++)
                     settings.Profiles.Add(server.Profiles[i]);
-
-            Directory.CreateDirectory(Folder);
-            File.WriteAllText(SettingsFile, JsonComponentUtil.GetJsonFrom<ProfilesContainer>(settings));
+            return settings;
         }
     }
 }

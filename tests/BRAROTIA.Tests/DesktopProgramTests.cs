@@ -69,7 +69,7 @@ namespace BRAROTIA.Tests
         {
             var saved = NewServer();
             saved.TcpServer.Port = 17001;
-            saved.TcpServer.SslProtocol = SslProtocols.Tls;
+            saved.TcpServer.SslProtocol = SslProtocols.Tls12;
             saved.BandWidthInKbits = 256;
             saved.UseProfiles = true;
             saved.Password = "secret";
@@ -81,7 +81,7 @@ namespace BRAROTIA.Tests
             new MWMLicenseManager { Folder = _folder }.LoadSettings(loaded);
 
             Assert.Equal(17001, loaded.TcpServer.Port);
-            Assert.Equal(SslProtocols.Tls, loaded.TcpServer.SslProtocol);
+            Assert.Equal(SslProtocols.Tls12, loaded.TcpServer.SslProtocol);
             Assert.Equal(256, loaded.BandWidthInKbits);
             Assert.True(loaded.UseProfiles);
             Assert.Equal("secret", loaded.Password);

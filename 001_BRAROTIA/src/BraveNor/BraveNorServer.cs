@@ -208,12 +208,18 @@ namespace BRAROTIA.BraveNor
         #region Open and close
 
         /// <summary>
-        /// Starts listening on the TcpServer's port; throws when the port can't be had.
+        /// Starts listening on the TcpServer's port; throws when the port can't be had. SSL the
+        /// licence refuses raises LicenseError and the server stays closed.
         /// </summary>
         public void Open()
         {
             if (_active)
                 return;
+            if (TcpServer.SslProtocol != System.Security.Authentication.SslProtocols.None && !License.CheckSSL())
+            {
+                OnLicenseError(License.GetErrorObject());
+                return;
+            }
             TcpServer.Active = true;
             _active = true;
             AfterOpen?.Invoke(this);
@@ -444,6 +450,11 @@ namespace BRAROTIA.BraveNor
             ClientAccessPermissions permissions, high, toConfirm;
             if (UseProfiles)
             {
+                if (!License.CheckManageProfiles())
+                {
+                    OnLicenseError(License.GetErrorObject());
+                    return "Licence does not allow profiles";
+                }
                 Profile profile = null;
                 lock (Profiles.LockObject)
                     for (var i = 0; i < Profiles.Count; i++)

@@ -221,6 +221,8 @@ namespace BRAROTIA.Connection
 
         protected override bool Connect()
         {
+            // Close sets TryDisconnect after the last listen loop has ended; a new loop starts clear.
+            TryDisconnect = false;
             StartListenThread();
             return base.Connect();
         }

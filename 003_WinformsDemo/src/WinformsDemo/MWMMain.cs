@@ -469,10 +469,10 @@ namespace WinformsDemo
 
             LinksText.Refresh();
             sb.AppendLine("Local Link:");
-            sb.Append(tcpServer1.SslProtocol == System.Security.Authentication.SslProtocols.Tls ? "https://" : "http://");
+            sb.Append(tcpServer1.SslProtocol != System.Security.Authentication.SslProtocols.None ? "https://" : "http://");
             sb.AppendLine(NetworkTools.LocalIPAddress() + ":" + ((int)tcpServer1.Port).ToString());
             sb.AppendLine("Local DNS Link:");
-            sb.Append(tcpServer1.SslProtocol == System.Security.Authentication.SslProtocols.Tls ? "https://" : "http://");
+            sb.Append(tcpServer1.SslProtocol != System.Security.Authentication.SslProtocols.None ? "https://" : "http://");
             sb.AppendLine(NetworkTools.GetHostName() + ":" + ((int)tcpServer1.Port).ToString());
             LinksText.Text = sb.ToString();
             LinksText.Text = sb.ToString();
