@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Security.Cryptography.X509Certificates;
 using System.Windows.Forms;
 using BRAROTIA.BraveNor;
 using BRAROTIA.Common;
@@ -165,14 +166,16 @@ namespace BRAROTIA.Winforms
             _settings.UseProfiles = UseProfilesCheck.Checked;
             try
             {
-                MWMLicenseManager.ApplySettings(Server, _settings);
+                // The certificate loads as the TcpServer will load it, before anything is applied.
+                if (_settings.SSLCertificate != "" && _settings.SSLPassword != "")
+                    new X509Certificate2(_settings.SSLCertificate, _settings.SSLPassword).Dispose();
             }
             catch (Exception ex)
             {
-                // A certificate that does not open with its password.
                 MessageBox.Show(this, ex.Message, "Certificate");
                 return;
             }
+            MWMLicenseManager.ApplySettings(Server, _settings);
             DialogResult = DialogResult.OK;
         }
 
@@ -198,16 +201,16 @@ namespace BRAROTIA.Winforms
             this.UserNameEdt = new TextBox { Name = "UserNameEdt", Location = new Point(160, 19), Size = new Size(200, 20) };
             this.PasswordEdt = new TextBox { Name = "PasswordEdt", Location = new Point(160, 47), Size = new Size(200, 20), PasswordChar = '*' };
             this.UseProfilesCheck = new CheckBox { Name = "UseProfilesCheck", Location = new Point(12, 272), Text = "Use profiles", AutoSize = true };
-            this.ProfilesList = new ListView { Name = "ProfilesList", Location = new Point(10, 20), Size = new Size(250, 160), View = View.Details, FullRowSelect = true, MultiSelect = false, HideSelection = false };
-            this.ProfileUserNameEdt = new TextBox { Name = "ProfileUserNameEdt", Location = new Point(270, 36), Size = new Size(225, 20) };
-            this.ProfilePasswordEdt = new TextBox { Name = "ProfilePasswordEdt", Location = new Point(270, 78), Size = new Size(225, 20), PasswordChar = '*' };
-            this.ProfileEnabledCheck = new CheckBox { Name = "ProfileEnabledCheck", Location = new Point(270, 104), Text = "Enabled", AutoSize = true, Enabled = false };
-            this.AddBtn = NewButton("AddBtn", "Add", Resources._1439231579_add_user, 270, 128);
-            this.EditBtn = NewButton("EditBtn", "Edit", Resources._1439230915_edit_property, 347, 128);
-            this.DeleteBtn = NewButton("DeleteBtn", "Delete", Resources._1439231598_icon_trash_a, 424, 128);
+            this.ProfilesList = new ListView { Name = "ProfilesList", Location = new Point(10, 20), Size = new Size(240, 160), View = View.Details, FullRowSelect = true, MultiSelect = false, HideSelection = false };
+            this.ProfileUserNameEdt = new TextBox { Name = "ProfileUserNameEdt", Location = new Point(258, 36), Size = new Size(226, 20) };
+            this.ProfilePasswordEdt = new TextBox { Name = "ProfilePasswordEdt", Location = new Point(258, 78), Size = new Size(226, 20), PasswordChar = '*' };
+            this.ProfileEnabledCheck = new CheckBox { Name = "ProfileEnabledCheck", Location = new Point(258, 104), Text = "Enabled", AutoSize = true, Enabled = false };
+            this.AddBtn = NewButton("AddBtn", "Add", Resources._1439231579_add_user, 258, 128);
+            this.EditBtn = NewButton("EditBtn", "Edit", Resources._1439230915_edit_property, 335, 128);
+            this.DeleteBtn = NewButton("DeleteBtn", "Delete", Resources._1439231598_icon_trash_a, 412, 128);
             this.EditBtn.Enabled = this.DeleteBtn.Enabled = false;
-            this.OkBtn = new Button { Name = "OkBtn", Location = new Point(344, 505), Text = "OK" };
-            this.CancelBtn = new Button { Name = "CancelBtn", Location = new Point(425, 505), Text = "Cancel", DialogResult = DialogResult.Cancel };
+            this.OkBtn = new Button { Name = "OkBtn", Location = new Point(352, 505), Text = "OK" };
+            this.CancelBtn = new Button { Name = "CancelBtn", Location = new Point(433, 505), Text = "Cancel", DialogResult = DialogResult.Cancel };
             this.OpenCertificate = new OpenFileDialog { Filter = "Certificates (*.pfx)|*.pfx|All files (*.*)|*.*", Title = "SSL certificate" };
             this.ProfilesList.Columns.Add("User name", 150);
             this.ProfilesList.Columns.Add("Enabled", 80);
@@ -235,9 +238,9 @@ namespace BRAROTIA.Winforms
             loginGroup.Controls.Add(NewLabel("Password", 70, 50));
             loginGroup.Controls.AddRange(new Control[] { UserNameEdt, PasswordEdt });
 
-            var profilesGroup = new GroupBox { Location = new Point(12, 296), Size = new Size(506, 196), Text = "Profiles" };
-            profilesGroup.Controls.Add(NewLabel("User name", 270, 20));
-            profilesGroup.Controls.Add(NewLabel("Password", 270, 62));
+            var profilesGroup = new GroupBox { Location = new Point(12, 296), Size = new Size(496, 196), Text = "Profiles" };
+            profilesGroup.Controls.Add(NewLabel("User name", 258, 20));
+            profilesGroup.Controls.Add(NewLabel("Password", 258, 62));
             profilesGroup.Controls.AddRange(new Control[] { ProfilesList, ProfileUserNameEdt, ProfilePasswordEdt, ProfileEnabledCheck, AddBtn, EditBtn, DeleteBtn });
 
             this.Controls.Add(NewLabel("Port", 12, 14));
@@ -245,7 +248,7 @@ namespace BRAROTIA.Winforms
             this.Controls.AddRange(new Control[] { PortEdt, sslGroup, BandwidthEdt, NoLimitCheck, loginGroup, UseProfilesCheck, profilesGroup, OkBtn, CancelBtn });
             this.AcceptButton = this.OkBtn;
             this.CancelButton = this.CancelBtn;
-            this.ClientSize = new Size(530, 540);
+            this.ClientSize = new Size(520, 540);
             this.FormBorderStyle = FormBorderStyle.FixedDialog;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
