@@ -147,9 +147,6 @@ namespace BRAROTIA.Tests
                 settings.Port = TestServer.FreePort();
                 MWMLicenseManager.ApplySettings(server.Server, settings);
                 server.Server.Active = false;
-                // Started again a moment later, as a user does: the old listen loop clears
-                // TcpServer.Listener when it ends.
-                System.Threading.Thread.Sleep(500);
                 server.Server.Active = true;
                 using (var client = new TestClient(settings.Port))
                     Assert.Equal("LOGIN SUCCESS,user", client.Login());

@@ -164,11 +164,14 @@ namespace BRAROTIA.Connection
 
         protected internal virtual void Listen()
         {
+            // A restart may make a new Listener before this loop has ended; only this loop's own
+            // listener is stopped and forgotten here.
+            var listener = Listener;
             try
             {
                 while (!TryDisconnect && !ListenThread.CancellationPending)
                 {
-                    System.Net.Sockets.TcpClient client = Listener.AcceptTcpClient();
+                    System.Net.Sockets.TcpClient client = listener.AcceptTcpClient();
 
                     if (TryDisconnect) return;
 
@@ -189,16 +192,19 @@ namespace BRAROTIA.Connection
                     StartStreamThread(connectionContext);
                     OnAfterConnect(connectionContext);
                 }
-                Listener.Stop();
+                listener.Stop();
             }
             catch (Exception e)
             {
             }
             finally
             {
-                TryDisconnect = false;
-                Connected = false;
-                Listener = null;
+                if (Listener == listener)
+                {
+                    TryDisconnect = false;
+                    Connected = false;
+                    Listener = null;
+                }
             }
         }
 
