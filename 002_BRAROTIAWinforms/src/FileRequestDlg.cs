@@ -92,14 +92,15 @@ namespace BRAROTIA.Winforms
 
         private void AcceptBtn_Click(object sender, EventArgs e)
         {
-            // An existing file is replaced only when Overwrite is checked. Otherwise the request
-            // is moved to a free numbered name.
-            if (File.Exists(IO.PhysicalAddress) && !OverwriteCheck.Checked)
+            // An existing file is replaced by an upload only when Overwrite is checked. Otherwise
+            // the request is moved to a free numbered name.
+            if (IO.Direction == IODirection.Upload && File.Exists(IO.PhysicalAddress) && !OverwriteCheck.Checked)
             {
-                // Cuts at the last dot, so "C:\data\report.v2.txt" gives noExt "C:\data\report.v2"
-                // and ext ".txt", and the first candidate is "C:\data\report.v2_1.txt".
-                string noExt = IO.PhysicalAddress.IndexOf('.') != -1 ? IO.PhysicalAddress.Substring(0, IO.PhysicalAddress.LastIndexOf(".", StringComparison.Ordinal)) : IO.PhysicalAddress;
-                string ext = IO.PhysicalAddress.IndexOf('.') != -1 ? IO.PhysicalAddress.Substring(IO.PhysicalAddress.LastIndexOf(".", StringComparison.Ordinal)) : String.Empty;
+                // Cuts at the file name's last dot, so "C:\data\report.v2.txt" gives noExt
+                // "C:\data\report.v2" and ext ".txt", and the first candidate is
+                // "C:\data\report.v2_1.txt"; a dot in a folder name is left alone.
+                string ext = Path.GetExtension(IO.PhysicalAddress);
+                string noExt = IO.PhysicalAddress.Substring(0, IO.PhysicalAddress.Length - ext.Length);
                 bool exist = true;
                 int i = 1;
                 // Tries _1, _2, _3 and so on, and keeps the first name that does not exist yet.

@@ -107,11 +107,15 @@ namespace BRAROTIA.Winforms
             UpdateIO(session);
         }
 
+        /// <summary>
+        /// The server calls these on its threads. They marshal through the form: under Mono the
+        /// list of a panel never shown answers InvokeRequired false from any thread.
+        /// </summary>
         void IIOProgress.UpdateIO(IO io)
         {
-            if (IOList.InvokeRequired)
+            if (FindForm().InvokeRequired)
             {
-                IOList.Invoke(new System.Windows.Forms.MethodInvoker(() => UpdateIO(io)));
+                FindForm().Invoke(new System.Windows.Forms.MethodInvoker(() => UpdateIO(io)));
             }
             else
             {
@@ -157,9 +161,9 @@ namespace BRAROTIA.Winforms
 
         void IIOProgress.AddIO(IO io)
         {
-            if (IOList.InvokeRequired)
+            if (FindForm().InvokeRequired)
             {
-                IOList.Invoke(new System.Windows.Forms.MethodInvoker(() => AddAnIO(io)));
+                FindForm().Invoke(new System.Windows.Forms.MethodInvoker(() => AddAnIO(io)));
             }
             else
             {
@@ -209,9 +213,9 @@ namespace BRAROTIA.Winforms
 
         void IIOProgress.RemoveIO(IO io)
         {
-            if (IOList.InvokeRequired)
+            if (FindForm().InvokeRequired)
             {
-                IOList.Invoke(new System.Windows.Forms.MethodInvoker(() => RemoveAnIO(io)));
+                FindForm().Invoke(new System.Windows.Forms.MethodInvoker(() => RemoveAnIO(io)));
             }
             else
             {
@@ -317,7 +321,8 @@ namespace BRAROTIA.Winforms
             this.panel1.Dock = System.Windows.Forms.DockStyle.Bottom;
             this.panel1.Location = new System.Drawing.Point(0, -21);
             this.panel1.Name = "panel1";
-            this.panel1.Size = new System.Drawing.Size(0, 21);
+            // 22 high: under Mono the docked buttons draw no caption at 21.
+            this.panel1.Size = new System.Drawing.Size(0, 22);
             this.panel1.TabIndex = 1;
             // 
             // CleanBtn

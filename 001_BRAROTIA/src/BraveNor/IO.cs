@@ -310,10 +310,11 @@ namespace BRAROTIA.BraveNor
 
         public void Browse()
         {
-            // Off Windows there is no Explorer: the shell opens the file's folder instead.
+            // Off Windows there is no Explorer: the desktop's opener opens the file's folder
+            // instead (Mono's shell execute starts no program for a folder).
             if (Environment.OSVersion.Platform != PlatformID.Win32NT)
             {
-                Process.Start(Path.GetDirectoryName(PhysicalAddress));
+                Process.Start("xdg-open", "\"" + Path.GetDirectoryName(PhysicalAddress) + "\"");
                 return;
             }
 
@@ -324,8 +325,12 @@ namespace BRAROTIA.BraveNor
 
         public void Open()
         {
-            // Opens the file with the program associated with it in the shell.
-            Process.Start(PhysicalAddress);
+            // Opens the file with the program associated with it in the shell; off Windows a
+            // document has none, the desktop's opener has.
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+                Process.Start("xdg-open", "\"" + PhysicalAddress + "\"");
+            else
+                Process.Start(PhysicalAddress);
         }
 
         /// <summary>

@@ -588,9 +588,11 @@ namespace WinformsDemo
 
         private void _braveNorServer1_IOStateChanged(object sender, IOItemContext ioItemContext)
         {
-            if (shapeLabel1.InvokeRequired)
+            // Through the shown form: under Mono the hidden badge answers InvokeRequired false off
+            // the UI thread, and showing it there gives it a handle on the server's thread.
+            if (InvokeRequired)
             {
-                shapeLabel1.Invoke(new MethodInvoker(() =>
+                Invoke(new MethodInvoker(() =>
                 {
                     UpdateIoNumber();
 
