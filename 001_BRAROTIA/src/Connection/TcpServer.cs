@@ -199,22 +199,27 @@ namespace BRAROTIA.Connection
             }
             finally
             {
-                if (Listener == listener)
+                lock (LockObject)
                 {
-                    TryDisconnect = false;
-                    Connected = false;
-                    Listener = null;
+                    if (Listener == listener)
+                    {
+                        TryDisconnect = false;
+                        Connected = false;
+                        Listener = null;
+                    }
                 }
             }
         }
 
         protected void StartListenThread()
         {
-            Listener = new TcpListener(IPAddress.Any, Port);
+            var listener = new TcpListener(IPAddress.Any, Port);
             // Not every platform offers NAT traversal (Mono on Linux throws); listening goes on
             // without it. Starting here makes a port in use fail the Open call itself.
-            try { Listener.AllowNatTraversal(true); } catch (SocketException) { }
-            Listener.Start();
+            try { listener.AllowNatTraversal(true); } catch (SocketException) { }
+            listener.Start();
+            lock (LockObject)
+                Listener = listener;
             ListenThread = new BackgroundWorker();
             ListenThread.DoWork += StartListen;
             ListenThread.RunWorkerAsync();
