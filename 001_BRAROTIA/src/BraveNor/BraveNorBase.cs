@@ -1,4 +1,6 @@
+using System;
 using BRAROTIA.Common;
+using BRAROTIA.Connection;
 
 namespace BRAROTIA.BraveNor
 {
@@ -94,6 +96,26 @@ namespace BRAROTIA.BraveNor
         public static bool ComparePermissions(ClientAccessPermissions flag, ClientAccessPermissions set)
         {
             return (flag & set) == flag;
+        }
+
+        /// <summary>
+        /// Replaces the routes with the web client's embedded files and its generated
+        /// /scripts/defaults.js.
+        /// </summary>
+        public static void RegisterWebClient(RouteCollection routes, Func<ConnectionContext, bool> sendDefaults)
+        {
+            routes.Clear();
+            routes.RegisterRoute("/Index.html", "Resources.Index.html");
+            routes.RegisterRoute("/content/setting.png", "Resources.setting.png");
+            routes.RegisterRoute("/scripts/WebMachine.js", "Resources.WebMachine.js");
+            routes.RegisterRoute("/content/BRAROTIA_RT.css", "Resources.BRAROTIA_RT.css");
+            routes.RegisterRoute("/content/loadingframe.gif", "Resources.loadingframe.gif");
+            routes.RegisterRoute("/scripts/keylayouts.js", "Resources.keylayouts.js");
+            routes.RegisterRoute("/scripts/defaults.js", null, sendDefaults);
+            routes.RegisterRoute("/content/BudyIcon.png", "Resources.BudyIcon.png");
+            routes.RegisterRoute("/content/braveNor.png", "Resources.braveNor.png");
+            routes.RegisterRoute("/content/braveNor_small.png", "Resources.braveNor_small.png");
+            routes.RegisterRoute("/content/siteicon.ico", "Resources.siteicon.ico");
         }
     }
 }

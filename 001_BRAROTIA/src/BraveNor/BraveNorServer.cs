@@ -157,18 +157,7 @@ namespace BRAROTIA.BraveNor
                 _tcpServer.AfterDisconnect += InternalDisconnect;
                 _tcpServer.RequestForStreams += InternalRequestStream;
                 _tcpServer.ConnectionTypeChanged += InternalConnectionTypeChanged;
-                _tcpServer.Routes.Clear();
-                _tcpServer.Routes.RegisterRoute("/Index.html", "Resources.Index.html");
-                _tcpServer.Routes.RegisterRoute("/content/setting.png", "Resources.setting.png");
-                _tcpServer.Routes.RegisterRoute("/scripts/WebMachine.js", "Resources.WebMachine.js");
-                _tcpServer.Routes.RegisterRoute("/content/BRAROTIA_RT.css", "Resources.BRAROTIA_RT.css");
-                _tcpServer.Routes.RegisterRoute("/content/loadingframe.gif", "Resources.loadingframe.gif");
-                _tcpServer.Routes.RegisterRoute("/scripts/keylayouts.js", "Resources.keylayouts.js");
-                _tcpServer.Routes.RegisterRoute("/scripts/defaults.js", null, SendDefaults);
-                _tcpServer.Routes.RegisterRoute("/content/BudyIcon.png", "Resources.BudyIcon.png");
-                _tcpServer.Routes.RegisterRoute("/content/braveNor.png", "Resources.braveNor.png");
-                _tcpServer.Routes.RegisterRoute("/content/braveNor_small.png", "Resources.braveNor_small.png");
-                _tcpServer.Routes.RegisterRoute("/content/siteicon.ico", "Resources.siteicon.ico");
+                RegisterWebClient(_tcpServer.Routes, SendDefaults);
             }
         }
 
