@@ -70,15 +70,68 @@ namespace BRAROTIA.Tests
         }
 
         [Fact]
-        public void ChannelLogsIn()
+        public void AReconnectingHostIsPairedWithTheWaitingGuest()
         {
             using (var server = new TestServer(false))
             {
-                Channel(server);
+                Proxy(server);
+                var query = "/websocket?token=" + Uri.EscapeDataString(ChannelServer.CreateMeetingToken(Key, "m1", "h1", "g1")) + "&direction=";
+                using (var host = new TestClient(server.Port, query + "HOST"))
+                using (var guest = new TestClient(server.Port, query + "GUEST"))
+                {
+                    host.Expect("PEERCONNECTED PROXY,PROXY");
+                    guest.Expect("PEERCONNECTED PROXY,PROXY");
+                    using (var newHost = new TestClient(server.Port, query + "HOST"))
+                    {
+                        newHost.Expect("PEERCONNECTED PROXY,PROXY");
+                        guest.Expect("PEERCONNECTED PROXY,PROXY");
+                        Thread.Sleep(500);
+                        guest.Send("CHAT from guest>");
+                        Assert.Equal("CHAT from guest", newHost.Expect("CHAT"));
+                    }
+                }
+            }
+        }
+
+        [Fact]
+        public void ChannelLogsInAndForgetsTheUserWhoLeaves()
+        {
+            using (var server = new TestServer(false))
+            {
+                var channel = Channel(server);
                 using (var client = new TestClient(server.Port))
                 {
                     client.Send("CHANNEL LOGIN,user,pwd>");
                     Assert.Equal("CHANNEL SUCCESS", client.Expect("CHANNEL "));
+                    client.Close();
+                }
+                var deadline = DateTime.Now.AddSeconds(10);
+                while (channel.Users.Count > 0 && DateTime.Now < deadline)
+                    Thread.Sleep(50);
+                Assert.Equal(0, channel.Users.Count);
+            }
+        }
+
+        [Fact]
+        public void MeetingCommandsNeedTheLoginAndAValidTokenOfTheUsersOwnMeeting()
+        {
+            using (var server = new TestServer(false))
+            {
+                Channel(server);
+                using (var owner = new TestClient(server.Port))
+                using (var other = new TestClient(server.Port))
+                {
+                    owner.Send("MEETING REGISTER,client-1,Review,2026-12-14T10:00:00Z,2026-12-14T11:00:00Z>");
+                    owner.Expect("ERROR PERMISSION");
+                    var token = Register(owner);
+                    other.Send("CHANNEL LOGIN,other,pwd>");
+                    other.Expect("CHANNEL SUCCESS");
+                    other.Send("MEETING CANCEL," + token + ">");
+                    other.Expect("ERROR PERMISSION");
+                    owner.Send("MEETING INVITE,bm90LWEtdG9rZW4=,Please join,guest@example.com>");
+                    owner.Expect("ERROR PERMISSION");
+                    owner.Send("MEETING CANCEL," + token + ">");
+                    owner.Expect("MEETING CANCELLED");
                 }
             }
         }
@@ -131,8 +184,11 @@ namespace BRAROTIA.Tests
                 var channel = Channel(server);
                 using (var client = new TestClient(server.Port))
                 {
-                    client.Send("MEETING CANCEL," + Register(client) + ">");
-                    Assert.Equal("MEETING CANCELLED," + channel.Meetings[0].Id + ",client-1", client.Expect("MEETING CANCELLED"));
+                    var token = Register(client);
+                    var id = channel.Meetings[0].Id;
+                    client.Send("MEETING CANCEL," + token + ">");
+                    Assert.Equal("MEETING CANCELLED," + id + ",client-1", client.Expect("MEETING CANCELLED"));
+                    Assert.False(channel.Meetings.ContainsKey(id));
                 }
             }
         }

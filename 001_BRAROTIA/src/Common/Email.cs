@@ -30,7 +30,7 @@ namespace BRAROTIA.Common
 		{
 			try
 			{
-				var smtpClient = new SmtpClient();
+				using var smtpClient = new SmtpClient();
 
 				var server = serverAddress.Split(':');
 				smtpClient.Port = server.Length > 1 ? int.Parse(server[1]) : 587;
@@ -42,7 +42,7 @@ namespace BRAROTIA.Common
 				smtpClient.UseDefaultCredentials = false;
 				smtpClient.Credentials = new NetworkCredential(userName, passWord);
 
-				var email = new MailMessage(senderEmailAddress, to);
+				using var email = new MailMessage(senderEmailAddress, to);
 				string[] ccs = cc.Split(',');
 				foreach (var cstr in ccs)
 				{

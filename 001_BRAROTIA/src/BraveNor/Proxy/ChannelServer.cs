@@ -93,6 +93,8 @@ namespace BRAROTIA.BraveNor.Proxy
                 {
                     var channelSession = connectionContext.Session.Get<ChannelSession>("HSCOPECHANNELSESSION");
                     this.Sessions.Remove(channelSession.User.Id);
+                    this.Users.Remove(channelSession.User.Id);
+                    channelSession.User.Sessions.Remove(channelSession.Id);
                 }
             }
         }
@@ -182,6 +184,12 @@ namespace BRAROTIA.BraveNor.Proxy
                     break;
                 case CommandType.Meeting:
                     var meetingCommand = (ChannelMeetingCommand)command;
+                    // Meeting commands are for a logged-in user, and a token must name one of the user's meetings.
+                    var user = connectionContext.Session.Get<ChannelSession>("HSCOPECHANNELSESSION").User;
+                    if (!connectionContext.Authenticated || (meetingCommand.Token != null && !this.FindMeetingByToken(meetingCommand.Token).Users.ContainsKey(user.Id)))
+                    {
+                        throw new AccessDeniedException("No meeting permission");
+                    }
                     switch (meetingCommand.MeetingCommandType)
                     {
                         case ChannelServerMeetingCommandType.Register:
@@ -336,8 +344,17 @@ namespace BRAROTIA.BraveNor.Proxy
 
         public Meeting FindMeetingByToken(string token)
         {
-            ExtractedMeeting extractedMeeting = ExtractMeetingToken(this.HashKey, token);
-            return this.Meetings[extractedMeeting.MeetingId];
+            Meeting meeting = null;
+            try
+            {
+                ExtractedMeeting extractedMeeting = ExtractMeetingToken(this.HashKey, token);
+                meeting = this.Meetings[extractedMeeting.MeetingId];
+            }
+            catch (Exception)
+            {
+                // A token that is cut short or made with another key names no meeting.
+            }
+            return meeting ?? throw new AccessDeniedException("Unknown meeting token");
         }
 
         public virtual void RegisterMeeting(string meetingId, bool accepted)
@@ -432,6 +449,7 @@ namespace BRAROTIA.BraveNor.Proxy
         public virtual void CancelMeeting(string meetingToken)
         {
             var meeting = this.FindMeetingByToken(meetingToken);
+            this.Meetings.Remove(meeting.Id);
             for (int i = 0; i < meeting.Users.Count; i++)
             {
                 meeting.Users[i].Meetings.Remove(meeting.Id);

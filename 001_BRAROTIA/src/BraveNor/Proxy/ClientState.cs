@@ -74,9 +74,17 @@ namespace BRAROTIA.BraveNor.Proxy
 
         public TKey GetKey(int index)
         {
-            // Unlike every other member, this reads the keys without taking the lock. ElementAt
-            // walks the keys in sort order, so the cost grows with the index.
-            return System.Linq.Enumerable.ElementAt(Dictionary.Keys, index);
+            // ElementAt walks the keys in sort order, so the cost grows with the index.
+            bool locked = false;
+            try
+            {
+                System.Threading.Monitor.Enter(_lockObject, ref locked);
+                return System.Linq.Enumerable.ElementAt(Dictionary.Keys, index);
+            }
+            finally
+            {
+                if (locked) System.Threading.Monitor.Exit(_lockObject);
+            }
         }
 
         /// <summary>

@@ -54,9 +54,9 @@ namespace BRAROTIA.BraveNor.Proxy
           _tcpServer.ConnectionTypeChanged -= InternalConnectionTypeChanged;
         }
 
+        _tcpServer = value;
         if (value != null)
         {
-          _tcpServer = value;
           _tcpServer.WebSocketFramesStart += InternalWebSocketStart;
           _tcpServer.WebSocketFramesEnd += InternalWebSocketEnd;
           _tcpServer.AfterRead += InternalReceive;
@@ -122,10 +122,16 @@ namespace BRAROTIA.BraveNor.Proxy
               // We check if we have a session. that is IMPORTANT. we have to do other stuff, if theres not a session attached
               for (var i = 0; i < peerProfile.Sessions.Count; i++)
               {
-                if (((ProxySession) peerProfile.Sessions[i]).Id != proxySession.Id)
+                var oldSession = (ProxySession) peerProfile.Sessions[i];
+                if (oldSession.Id != proxySession.Id)
                 {
-                  // disconnect all other connections because we have a new connection.
-                  ((ProxySession) peerProfile.Sessions[i]).Connection.Disconnect();
+                  // disconnect all other connections because we have a new connection; their peer waits for this one.
+                  oldSession.Connection.Disconnect();
+                  if (oldSession.Peer != null)
+                  {
+                    oldSession.Peer.Peer = null;
+                    oldSession.Peer = null;
+                  }
                 }
               }
 
@@ -264,7 +270,10 @@ namespace BRAROTIA.BraveNor.Proxy
         if (connectionContext.Protocol == ConnectionProtocol.WebSocket && connectionContext.Session.ContainsKey("PROXYSESSION"))
         {
           var proxySession = connectionContext.Session.Get<ProxySession>("PROXYSESSION");
-          Meetings.Remove(proxySession.MeetingInfo.MeetingId);
+          var meeting = Meetings[proxySession.MeetingInfo.MeetingId];
+          // A session that a reconnect with its join id replaced leaves the meeting to the new session.
+          if (meeting == null || !meeting.Users.ContainsKey(proxySession.JoinId) || meeting.Users[proxySession.JoinId].Sessions.ContainsKey(proxySession.Id))
+            Meetings.Remove(proxySession.MeetingInfo.MeetingId);
           if (proxySession.Peer != null)
           {
             proxySession.Peer.Connection.Disconnect();
