@@ -78,6 +78,15 @@ namespace BRAROTIA.Tests
         }
 
         [Fact]
+        public void RemovedScreenCanBeAddedAgain()
+        {
+            var screens = new ScreenCollection(null);
+            screens.Add(ScreenName, WinScreen.PrimaryScreen);
+            screens.Remove(ScreenName);
+            screens.Add(ScreenName, WinScreen.PrimaryScreen).Dispose();
+        }
+
+        [Fact]
         public void CloseSessionTellsTheClient()
         {
             using (var server = new TestServer())

@@ -45,6 +45,7 @@ namespace BRAROTIA.BraveNor
             {
                 var screen = this[viewName];
                 screen.Dispose();
+                base.Remove(viewName);
             }
         }
 
