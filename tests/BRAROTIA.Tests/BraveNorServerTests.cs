@@ -81,6 +81,14 @@ namespace BRAROTIA.Tests
         }
 
         [Fact]
+        public void StringListIndexerKeepsTheLinesInOrder()
+        {
+            var list = new StringList("a\nz");
+            list[0] = "a\nb\nc";
+            Assert.Equal(new[] { "a", "b", "c", "z" }, list);
+        }
+
+        [Fact]
         public void OpenScreenSendsTheDesktopThenOnlyWhatChanged()
         {
             using (var server = new TestServer())

@@ -31,7 +31,7 @@ namespace BRAROTIA.Common
                     while ((line = reader.ReadLine()) != null)
                     {
                         if (i == 0) base[index] = line;
-                        else base.Insert(index, line);
+                        else base.Insert(index + i, line);
                         i++;
                     }
                 }
