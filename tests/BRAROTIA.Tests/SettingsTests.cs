@@ -138,6 +138,14 @@ namespace BRAROTIA.Tests
         }
 
         [Fact]
+        public void AssigningAMaskKeepsARightSetDirectly()
+        {
+            var profile = new Profile { HighKeyboard = true };
+            profile.DefaultPermissions = ClientAccessPermissions.Keyboard;
+            Assert.Equal(ClientAccessPermissions.Keyboard, profile.PermissionsHigh);
+        }
+
+        [Fact]
         public void NewPortTakesEffectWhenTheServerStartsAgain()
         {
             using (var server = new TestServer())

@@ -132,8 +132,9 @@ namespace BRAROTIA.BraveNor
 			set
 			{
 				// Setting one mask calls SetValues, which rewrites the bools for all three masks
-				// from the current fields; the other two masks keep their values because the
-				// fields are unchanged.
+				// from the fields; GetValues first brings the fields up to date with the bools, so
+				// the other two masks keep their values, including bools changed directly.
+				this.GetValues();
 				this._defaultPermissions = value;
 				this.SetValues();
 			}
@@ -151,6 +152,7 @@ namespace BRAROTIA.BraveNor
 			}
 			set
 			{
+				this.GetValues();
 				this._permissionsHigh = value;
 				this.SetValues();
 			}
@@ -168,6 +170,7 @@ namespace BRAROTIA.BraveNor
 			}
 			set
 			{
+				this.GetValues();
 				this._permissionsToConfirm = value;
 				this.SetValues();
 			}
