@@ -47,9 +47,9 @@ namespace BRAROTIA.BraveNor
 			{
 				OSCaptureCommands.SelectObject(this.HDC, this.HBitmap);
 				Bitmap = System.Drawing.Image.FromHbitmap(this.HBitmap);
-
-				OSCaptureCommands.DeleteDC(desktopDc);
 			}
+
+			OSCaptureCommands.DeleteDC(desktopDc);
 		}
 
 		public void Capture()
@@ -77,6 +77,7 @@ namespace BRAROTIA.BraveNor
 			if (Bitmap != null)
 			{
 				Bitmap.Dispose();
+				Bitmap = null;
 			}
 
 			if (this.HBitmap != IntPtr.Zero)
@@ -93,9 +94,9 @@ namespace BRAROTIA.BraveNor
 
 		public void UpdateImage()
 		{
-			// Recreates the handles only when Width or Height changed since the last build; a
-			// change to Left or Top alone needs no rebuild.
-			if (this.Bitmap.Width != this.Width || this.Bitmap.Height != this.Height) 
+			// Recreates the handles only when no bitmap was built or Width or Height changed since
+			// the last build; a change to Left or Top alone needs no rebuild.
+			if (this.Bitmap == null || this.Bitmap.Width != this.Width || this.Bitmap.Height != this.Height) 
 			{
 				this.CreateImage();
 			}

@@ -196,11 +196,11 @@ namespace BRAROTIA.BraveNor
         {
             using (Graphics graphics = Graphics.FromImage(InternalBitmapBuffer1.Bitmap))
             {
-                graphics.FillRectangle(new SolidBrush(Color.Black), new Rectangle(0, 0, InternalBitmapBuffer1.Width, InternalBitmapBuffer1.Height));
+                graphics.FillRectangle(Brushes.Black, new Rectangle(0, 0, InternalBitmapBuffer1.Width, InternalBitmapBuffer1.Height));
             }
             using (Graphics graphics = Graphics.FromImage(InternalBitmapBuffer2.Bitmap))
             {
-                graphics.FillRectangle(new SolidBrush(Color.Black), new Rectangle(0, 0, InternalBitmapBuffer1.Width, InternalBitmapBuffer1.Height));
+                graphics.FillRectangle(Brushes.Black, new Rectangle(0, 0, InternalBitmapBuffer1.Width, InternalBitmapBuffer1.Height));
             }
         }
 
