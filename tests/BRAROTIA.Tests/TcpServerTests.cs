@@ -165,6 +165,18 @@ namespace BRAROTIA.Tests
             }
         }
 
+        [Fact]
+        public void DisposeEndsLiveConnections()
+        {
+            using (var server = Start(null))
+            {
+                var stream = Connect(server, Upgrade + "\r\n");
+                ReadHeader(stream);
+                server.TcpServer.Dispose();
+                Assert.Equal(-1, stream.ReadByte());
+            }
+        }
+
         private static TestServer Start(ConnectionEvents afterRead)
         {
             var server = new TestServer(withBraveNor: false);

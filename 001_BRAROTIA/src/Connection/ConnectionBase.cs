@@ -135,7 +135,7 @@ namespace BRAROTIA.Connection
 
         ~ConnectionBase()
         {
-            Dispose(true);
+            Dispose(false);
         }
 
         #endregion Destructors
@@ -179,7 +179,7 @@ namespace BRAROTIA.Connection
 
         protected override void Dispose(bool disposing)
         {
-            if (!disposing)
+            if (disposing)
                 Close();
 
             base.Dispose(disposing);
