@@ -453,20 +453,23 @@ namespace BRAROTIA.Connection
             connectionContext.TcpClient.ReceiveBufferSize = BufferSize;
             connectionContext.TcpClient.SendBufferSize = BufferSize;
 
-            // SslProtocols.None means a plain TCP stream; any other value wraps the socket in TLS.
-            if (SslProtocol == SslProtocols.None)
-            {
-                connectionContext.Stream = connectionContext.TcpClient.GetStream();
-                connectionContext.NetworkStream = (NetworkStream)connectionContext.Stream;
-            }
-            else
-            {
-                StartSsl(connectionContext);
-            }
-
-            connectionContext.Connected = true;
             try
             {
+                // SslProtocols.None means a plain TCP stream; any other value wraps the socket in
+                // TLS. A failed handshake ends like any other error: the socket is closed and
+                // ConnectionError and AfterDisconnect are raised.
+                if (SslProtocol == SslProtocols.None)
+                {
+                    connectionContext.Stream = connectionContext.TcpClient.GetStream();
+                    connectionContext.NetworkStream = (NetworkStream)connectionContext.Stream;
+                }
+                else
+                {
+                    StartSsl(connectionContext);
+                }
+
+                connectionContext.Connected = true;
+
                 // The loop runs until this connection or the whole component asks to disconnect,
                 // or the socket drops.
                 while (!connectionContext.TryDisconnect && connectionContext.TcpClient.Connected && !TryDisconnect)
@@ -896,7 +899,7 @@ namespace BRAROTIA.Connection
             if (connectionContext.IsServerSocket)
                 connectionContext.SslStream.AuthenticateAsServer(ServerCertificate, false, SslProtocol, true);
             else
-                connectionContext.SslStream.AuthenticateAsClient(connectionContext.Request.Host);
+                connectionContext.SslStream.AuthenticateAsClient(connectionContext.Host);
 
             connectionContext.SslProtocol = SslProtocol;
             connectionContext.Stream = connectionContext.SslStream;
