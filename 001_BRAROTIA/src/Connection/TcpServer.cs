@@ -173,7 +173,11 @@ namespace BRAROTIA.Connection
                 {
                     System.Net.Sockets.TcpClient client = listener.AcceptTcpClient();
 
-                    if (TryDisconnect) return;
+                    if (TryDisconnect)
+                    {
+                        client.Close();
+                        return;
+                    }
 
                     var connectionContext = new ConnectionContext
                                                 {
