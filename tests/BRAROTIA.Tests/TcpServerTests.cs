@@ -165,57 +165,6 @@ namespace BRAROTIA.Tests
             }
         }
 
-        [Fact]
-        public void DisposeEndsLiveConnections()
-        {
-            using (var server = Start(null))
-            {
-                var stream = Connect(server, Upgrade + "\r\n");
-                ReadHeader(stream);
-                server.TcpServer.Dispose();
-                Assert.Equal(-1, stream.ReadByte());
-            }
-        }
-
-        [Fact]
-        public void TlsClientOfASocketUrlStartsTheHandshake()
-        {
-            var listener = new TcpListener(System.Net.IPAddress.Loopback, 0);
-            listener.Start();
-            using (var client = new BRAROTIA.Connection.TcpClient { SslProtocol = System.Security.Authentication.SslProtocols.Tls12 })
-            {
-                client.ConnectTo("tcp://127.0.0.1:" + ((System.Net.IPEndPoint)listener.LocalEndpoint).Port);
-                using (var peer = listener.AcceptTcpClient())
-                {
-                    peer.ReceiveTimeout = 10000;
-                    Assert.Equal(0x16, peer.GetStream().ReadByte());
-                }
-                listener.Stop();
-            }
-        }
-
-        [Fact]
-        public void FailedTlsHandshakeClosesTheClientAndRaisesAfterDisconnect()
-        {
-            var listener = new TcpListener(System.Net.IPAddress.Loopback, 0);
-            listener.Start();
-            var disconnected = new ManualResetEventSlim();
-            using (var client = new BRAROTIA.Connection.TcpClient { SslProtocol = System.Security.Authentication.SslProtocols.Tls12 })
-            {
-                client.AfterDisconnect += (s, c) => disconnected.Set();
-                var context = client.ConnectTo("http://127.0.0.1:" + ((System.Net.IPEndPoint)listener.LocalEndpoint).Port + "/");
-                using (var peer = listener.AcceptTcpClient())
-                {
-                    peer.ReceiveTimeout = 10000;
-                    peer.Client.Shutdown(SocketShutdown.Send);
-                    Assert.True(disconnected.Wait(10000));
-                    Assert.NotNull(context.Exception);
-                    while (peer.GetStream().Read(new byte[1024], 0, 1024) > 0) { }
-                }
-                listener.Stop();
-            }
-        }
-
         private static TestServer Start(ConnectionEvents afterRead)
         {
             var server = new TestServer(withBraveNor: false);
@@ -271,6 +220,57 @@ namespace BRAROTIA.Tests
             for (var read = 0; read < payload.Length; )
                 read += stream.Read(payload, read, payload.Length - read);
             return payload;
+        }
+
+        [Fact]
+        public void DisposeEndsLiveConnections()
+        {
+            using (var server = Start(null))
+            {
+                var stream = Connect(server, Upgrade + "\r\n");
+                ReadHeader(stream);
+                server.TcpServer.Dispose();
+                Assert.Equal(-1, stream.ReadByte());
+            }
+        }
+
+        [Fact]
+        public void TlsClientOfASocketUrlStartsTheHandshake()
+        {
+            var listener = new TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            using (var client = new BRAROTIA.Connection.TcpClient { SslProtocol = System.Security.Authentication.SslProtocols.Tls12 })
+            {
+                client.ConnectTo("tcp://127.0.0.1:" + ((System.Net.IPEndPoint)listener.LocalEndpoint).Port);
+                using (var peer = listener.AcceptTcpClient())
+                {
+                    peer.ReceiveTimeout = 10000;
+                    Assert.Equal(0x16, peer.GetStream().ReadByte());
+                }
+                listener.Stop();
+            }
+        }
+
+        [Fact]
+        public void FailedTlsHandshakeClosesTheClientAndRaisesAfterDisconnect()
+        {
+            var listener = new TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            var disconnected = new ManualResetEventSlim();
+            using (var client = new BRAROTIA.Connection.TcpClient { SslProtocol = System.Security.Authentication.SslProtocols.Tls12 })
+            {
+                client.AfterDisconnect += (s, c) => disconnected.Set();
+                var context = client.ConnectTo("http://127.0.0.1:" + ((System.Net.IPEndPoint)listener.LocalEndpoint).Port + "/");
+                using (var peer = listener.AcceptTcpClient())
+                {
+                    peer.ReceiveTimeout = 10000;
+                    peer.Client.Shutdown(SocketShutdown.Send);
+                    Assert.True(disconnected.Wait(10000));
+                    Assert.NotNull(context.Exception);
+                    while (peer.GetStream().Read(new byte[1024], 0, 1024) > 0) { }
+                }
+                listener.Stop();
+            }
         }
     }
 }
