@@ -205,9 +205,10 @@ namespace BRAROTIA.Connection
             {
                 lock (LockObject)
                 {
+                    // The disconnect request stays set: the connection loops end on it, and it may
+                    // be set only after this loop has ended. Connect clears it.
                     if (Listener == listener)
                     {
-                        TryDisconnect = false;
                         Connected = false;
                         Listener = null;
                     }
@@ -236,7 +237,7 @@ namespace BRAROTIA.Connection
 
         protected override bool Connect()
         {
-            // Close sets TryDisconnect after the last listen loop has ended; a new loop starts clear.
+            // Close leaves TryDisconnect set; a new loop starts clear.
             TryDisconnect = false;
             StartListenThread();
             return base.Connect();
