@@ -135,7 +135,7 @@ namespace BRAROTIA.Connection
 
         ~ConnectionBase()
         {
-            Dispose(true);
+            Dispose(false);
         }
 
         #endregion Destructors
@@ -179,7 +179,7 @@ namespace BRAROTIA.Connection
 
         protected override void Dispose(bool disposing)
         {
-            if (!disposing)
+            if (disposing)
                 Close();
 
             base.Dispose(disposing);
@@ -272,8 +272,11 @@ namespace BRAROTIA.Connection
 
         private void WebSocketClientHandShake(ConnectionContext connectionContext)
         {
-            var random = new Random(10000);
-            var key = random.Next() + "-" + random.Next() + "-" + random.Next() + "-" + random.Next() + "-";
+            // RFC 6455: the key is a random 16-byte nonce, base64-encoded.
+            var random = new Random();
+            var nonce = new byte[16];
+            random.NextBytes(nonce);
+            var key = Convert.ToBase64String(nonce);
             // The key is kept in the session so CheckForWebSocketHandShake can verify the server's
             // accept value.
             connectionContext.Session["WEBSOCKETKEY"] = key;
@@ -453,20 +456,23 @@ namespace BRAROTIA.Connection
             connectionContext.TcpClient.ReceiveBufferSize = BufferSize;
             connectionContext.TcpClient.SendBufferSize = BufferSize;
 
-            // SslProtocols.None means a plain TCP stream; any other value wraps the socket in TLS.
-            if (SslProtocol == SslProtocols.None)
-            {
-                connectionContext.Stream = connectionContext.TcpClient.GetStream();
-                connectionContext.NetworkStream = (NetworkStream)connectionContext.Stream;
-            }
-            else
-            {
-                StartSsl(connectionContext);
-            }
-
-            connectionContext.Connected = true;
             try
             {
+                // SslProtocols.None means a plain TCP stream; any other value wraps the socket in
+                // TLS. A failed handshake ends like any other error: the socket is closed and
+                // ConnectionError and AfterDisconnect are raised.
+                if (SslProtocol == SslProtocols.None)
+                {
+                    connectionContext.Stream = connectionContext.TcpClient.GetStream();
+                    connectionContext.NetworkStream = (NetworkStream)connectionContext.Stream;
+                }
+                else
+                {
+                    StartSsl(connectionContext);
+                }
+
+                connectionContext.Connected = true;
+
                 // The loop runs until this connection or the whole component asks to disconnect,
                 // or the socket drops.
                 while (!connectionContext.TryDisconnect && connectionContext.TcpClient.Connected && !TryDisconnect)
@@ -896,7 +902,7 @@ namespace BRAROTIA.Connection
             if (connectionContext.IsServerSocket)
                 connectionContext.SslStream.AuthenticateAsServer(ServerCertificate, false, SslProtocol, true);
             else
-                connectionContext.SslStream.AuthenticateAsClient(connectionContext.Request.Host);
+                connectionContext.SslStream.AuthenticateAsClient(connectionContext.Host);
 
             connectionContext.SslProtocol = SslProtocol;
             connectionContext.Stream = connectionContext.SslStream;
