@@ -272,11 +272,8 @@ namespace BRAROTIA.Connection
 
         private void WebSocketClientHandShake(ConnectionContext connectionContext)
         {
-            // RFC 6455: the key is a random 16-byte nonce, base64-encoded.
-            var random = new Random();
-            var nonce = new byte[16];
-            random.NextBytes(nonce);
-            var key = Convert.ToBase64String(nonce);
+            var random = new Random(10000);
+            var key = random.Next() + "-" + random.Next() + "-" + random.Next() + "-" + random.Next() + "-";
             // The key is kept in the session so CheckForWebSocketHandShake can verify the server's
             // accept value.
             connectionContext.Session["WEBSOCKETKEY"] = key;
