@@ -165,6 +165,25 @@ namespace BRAROTIA.Tests
             }
         }
 
+        [Fact]
+        public void BrowserMultipartFormIsDecoded()
+        {
+            string seen = null;
+            var done = new ManualResetEventSlim();
+            using (var server = Start((s, c) =>
+            {
+                try { seen = c.Request.Form["note"] + "|" + c.Request.Form.GetByName("file").RequestStreamType + "|" + c.Request.Form.GetByName("file").Text; }
+                finally { done.Set(); }
+            }))
+            {
+                const string body = "------WebKitFormBoundaryQ7\r\nContent-Disposition: form-data; name=\"note\"\r\n\r\nhi there\r\n------WebKitFormBoundaryQ7\r\n" +
+                    "Content-Disposition: form-data; name=\"file\"; filename=\"a.txt\"\r\nContent-Type: text/plain\r\n\r\nx-y\r\nz\r\n------WebKitFormBoundaryQ7--\r\n";
+                Connect(server, "POST /upload HTTP/1.1\r\nHost: 127.0.0.1\r\nContent-Type: multipart/form-data; boundary=----WebKitFormBoundaryQ7\r\nContent-Length: " + body.Length + "\r\n\r\n" + body);
+                Assert.True(done.Wait(10000));
+                Assert.Equal("hi there|File|x-y\r\nz", seen);
+            }
+        }
+
         private static TestServer Start(ConnectionEvents afterRead)
         {
             var server = new TestServer(withBraveNor: false);

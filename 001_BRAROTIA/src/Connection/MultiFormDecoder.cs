@@ -61,12 +61,14 @@ namespace BRAROTIA.Connection
                 for (int i = 0; i < read; i++)
                 {
                     // BoundaryLocation counts how many boundary characters have matched in a row.
-                    // Any other byte resets it to zero.
+                    // Any other byte resets it to zero, unless only the boundary's leading '-'s
+                    // have matched and another '-' comes: the line "------x" still ends in "----x".
                     if (BoundaryLocation < Boundary.Length && buffer[i] == Boundary[BoundaryLocation])
                     {
                         BoundaryLocation++;
 
-                        SecondPosition = i + CurrentReadLocation - Boundary.Length;
+                        // The value ends before the "\r\n--" that leads the boundary.
+                        SecondPosition = i + CurrentReadLocation - read + 1 - Boundary.Length - 4;
                         // Once the whole boundary has matched and a part is open, the bytes
                         // between FirstPosition and SecondPosition become that part's value.
                         if (BoundaryLocation == Boundary.Length && CurrentRequestParameter != null)
@@ -76,11 +78,15 @@ namespace BRAROTIA.Connection
                                 SecondPosition);
                         }
 
-                        FirstPosition = i + CurrentReadLocation;
+                        if (BoundaryLocation == Boundary.Length)
+                        {
+                            Location = MultiFormDecoderLocation.ReadingBoundary;
+                            FirstPosition = i + CurrentReadLocation - read;
+                        }
                     }
                     else
                     {
-                        BoundaryLocation = 0;
+                        BoundaryLocation = buffer[i] == Boundary[0] && Boundary.Substring(0, BoundaryLocation).Trim(Boundary[0]) == "" ? BoundaryLocation : 0;
                     }
 
                     // A carriage return marks the end of a boundary or header line. The line is
@@ -97,7 +103,7 @@ namespace BRAROTIA.Connection
                                 Location = MultiFormDecoderLocation.ReadingHeaderContentLine;
                                 break;
                         }
-                        SecondPosition = i + CurrentReadLocation;
+                        SecondPosition = i + CurrentReadLocation - read;
                     }
 
                     if (buffer[i] == 10)
@@ -137,20 +143,20 @@ namespace BRAROTIA.Connection
                                         break;
                                     }
 
-                                    // Each ';'-separated piece is split on ':' and its key
-                                    // compared, case-sensitively, after trimming. Values are kept
-                                    // untrimmed.
+                                    // Each ';'-separated piece is split at its first ':' or '='
+                                    // and its key compared, case-sensitively, after trimming.
+                                    // Values are kept untrimmed; the name loses its quotes.
                                     var parameters = memory.StringData.Split(';');
 
                                     foreach (var prm in parameters)
                                     {
-                                        var iValue = prm.Split(':');
+                                        var iValue = prm.Split(new[] { ':', '=' }, 2);
 
                                         if (iValue[0].Trim() == "Content-Disposition") CurrentRequestParameter.ContentDispositionType = ContentDispositionType.FormData;
 
                                         if (iValue[0].Trim() == "name" && iValue.Length > 1)
                                         {
-                                            RequestParameters.Add(iValue[1],CurrentRequestParameter);
+                                            RequestParameters.Add(iValue[1].Trim().Trim('"'),CurrentRequestParameter);
                                             CurrentRequestParameter.ContentDispositionType = ContentDispositionType.FormData;
                                         }
                                         if (iValue[0].Trim() == "filename")
@@ -164,12 +170,17 @@ namespace BRAROTIA.Connection
                                 }
                                 break;
 
+                            // A line feed inside a value ends no line; continue leaves
+                            // FirstPosition at the value's start.
+                            case MultiFormDecoderLocation.ReadingContent:
+                                continue;
+
                             default:
                                 throw new ArgumentOutOfRangeException();
                         }
 
                         // The next line or value starts just after this line feed.
-                        FirstPosition = i + CurrentReadLocation + 1;
+                        FirstPosition = i + CurrentReadLocation - read + 1;
                     }
                 }
             } while (read > 0);
