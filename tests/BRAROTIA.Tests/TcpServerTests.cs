@@ -184,6 +184,19 @@ namespace BRAROTIA.Tests
             }
         }
 
+        [Fact]
+        public void HeadersEndingInBareLineFeedsAreAllRead()
+        {
+            string seen = null;
+            var done = new ManualResetEventSlim();
+            using (var server = Start((s, c) => { seen = c.Request.Headers["Host"].Value + " " + ((StringStream)c.Request.Body).StringData; done.Set(); }))
+            {
+                Connect(server, "POST /x HTTP/1.1\nHost: h\nContent-Length: 3\n\na=1");
+                Assert.True(done.Wait(10000));
+                Assert.Equal("h a=1", seen);
+            }
+        }
+
         private static TestServer Start(ConnectionEvents afterRead)
         {
             var server = new TestServer(withBraveNor: false);

@@ -164,9 +164,10 @@ namespace BRAROTIA.Connection
                 if (string.IsNullOrEmpty(ContentType))
                     return "";
                 string[] areas = ContentType.Split(';');
-                if (ContainsMultiForm && areas.Length == 2)
+                string area = areas.FirstOrDefault(a => a.Trim().StartsWith("boundary=", StringComparison.Ordinal));
+                if (ContainsMultiForm && area != null)
                 {
-                    string[] areas2 = areas[1].Split('=');
+                    string[] areas2 = area.Split(new[] { '=' }, 2);
                     return areas2[1];
                 }
                 else
@@ -269,7 +270,8 @@ namespace BRAROTIA.Connection
                     int length = stream.Read(buffer, 0, 1000);
                     int i = LineFeedPending && buffer[0] == 10 ? 1 : 0;
                     StringBuilder tempString = new StringBuilder(5000);
-                    for (; i < length; i += 2)
+                    // A line ends in CR LF or in a bare LF.
+                    for (; i < length; i += i < length && buffer[i] == 10 ? 1 : 2)
                     {
                         int i2 = i;
                         while (i < length && buffer[i] != 13 && buffer[i] != 10) i++;
@@ -324,7 +326,7 @@ namespace BRAROTIA.Connection
                                 }
                                 #endregion AcceptEncoding
 
-                                stream.Position = i + CurrentReadPostion + 2;
+                                stream.Position = i + CurrentReadPostion + (buffer[i] == 10 ? 1 : 2);
 
 
                                 MemoryStream tempStream = new MemoryStream();
@@ -356,8 +358,8 @@ namespace BRAROTIA.Connection
 
                                         tempString2 = Line.Substring(tempString2.IndexOf(' ') + 1);
 
-                                        StatusCode = Convert.ToUInt16(tempString2.Substring(0, tempString2.IndexOf(' ')));
-                                        StatusText = tempString2.Substring(tempString2.IndexOf(' ') + 1);
+                                        StatusCode = Convert.ToUInt16(tempString2.Split(' ')[0]);
+                                        StatusText = tempString2.IndexOf(' ') == -1 ? "" : tempString2.Substring(tempString2.IndexOf(' ') + 1);
                                     }
                                     else
                                         if (!IsResponse && TotalLines == 1)
@@ -442,7 +444,7 @@ namespace BRAROTIA.Connection
                     throw new ArgumentOutOfRangeException();
             }
             if (!IsResponse)
-                StringUtility.AppendString(stream, HttpCommand + " " + Path + " " + protocolVersion + "\r\n");
+                StringUtility.AppendString(stream, HttpCommand + " " + Path + (string.IsNullOrEmpty(QueryString) ? "" : "?" + QueryString) + " " + protocolVersion + "\r\n");
             else
                 StringUtility.AppendString(stream, protocolVersion + " " + StatusCode + " " + StatusText + "\r\n");
 
