@@ -19,5 +19,20 @@ namespace BRAROTIA.Tests
             Assert.StartsWith("GET /x?a=1 HTTP/1.1\r\n", rendered.StringData);
         }
 
+        [Fact]
+        public void Rfc2396ValuesAreUrlEncoded()
+        {
+            var parameters = new RequestParameters(UrlEncodingType.Rfc2396);
+            parameters["q"] = "a&b";
+            Assert.Equal("q=a%26b", parameters.Text);
+        }
+
+        [Fact]
+        public void SignUrlSeparatesAnExistingQuery()
+        {
+            var parameters = new RequestParameters();
+            parameters["b"] = "2";
+            Assert.Equal("http://h/p?a=1&b=2", parameters.SignUrl("http://h/p?a=1"));
+        }
     }
 }

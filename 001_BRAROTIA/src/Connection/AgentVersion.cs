@@ -20,7 +20,7 @@ namespace BRAROTIA.Connection
         [DataMember(Name = "Webkit")]
         public string Webkit { get; set; }
 
-        [DataMember(Name = "Safari")]
+        [DataMember(Name = "Chrome")]
         public string Chrome { get; set; }
 
         [DataMember(Name = "Mobile")]

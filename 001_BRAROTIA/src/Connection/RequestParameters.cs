@@ -109,14 +109,16 @@ namespace BRAROTIA.Connection
         }
 
         /// <summary>
-        /// A "?" is added only if the URL has none. When it already has a query, the parameters are
-        /// appended with no separator before them.
+        /// A "?" is added only if the URL has none. When it already has a query, the separator goes
+        /// before the parameters.
         /// </summary>
         public String SignUrl(String url, String separator)
         {
             var sb = new StringBuilder(url);
             if (url.IndexOf("?") == -1)
                 sb.Append("?");
+            else if (!url.EndsWith("?"))
+                sb.Append(separator);
             sb.Append(GetRequestsString(separator));
             return sb.ToString();
         }
@@ -177,10 +179,10 @@ namespace BRAROTIA.Connection
                     switch (keyValuePair.Value.EncodingType == UrlEncodingType.Auto ? UrlEncodingType : keyValuePair.Value.EncodingType)
                     {
                         case UrlEncodingType.Rfc2396:
-                            urlBuilder.Append(Tools.UrlEncodeRfc2396(keyValuePair.Key.Trim()) + "=" + Tools.HtmlEncode(keyValuePair.Value.Text));
+                            urlBuilder.Append(Tools.UrlEncodeRfc2396(keyValuePair.Key.Trim()) + "=" + Tools.UrlEncodeRfc2396(keyValuePair.Value.Text));
                             break;
                         case UrlEncodingType.Rfc1738:
-                            urlBuilder.Append(Tools.UrlEncodeRfc1738(keyValuePair.Key.Trim()) + "=" + Tools.UrlEncodeRfc2396(keyValuePair.Value.Text));
+                            urlBuilder.Append(Tools.UrlEncodeRfc1738(keyValuePair.Key.Trim()) + "=" + Tools.UrlEncodeRfc1738(keyValuePair.Value.Text));
                             break;
                         case UrlEncodingType.NoEncode:
                             urlBuilder.Append(keyValuePair.Key.Trim() + "=" + keyValuePair.Value.Text);
