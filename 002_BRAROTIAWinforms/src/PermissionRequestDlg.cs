@@ -73,7 +73,12 @@ namespace BRAROTIA.Winforms
                 )
                 ValueProvided = false;
 
-            // TouchEvent is ticked here but never takes part in the confirmation checks above.
+            if (((permissions & BRAROTIA.BraveNor.ClientAccessPermissions.TouchEvent)
+                & session.PermissionsToConfirm) > 0
+                && ((session.Client.Permissions & BRAROTIA.BraveNor.ClientAccessPermissions.TouchEvent)) == 0
+                )
+                ValueProvided = false;
+
             downloadCheck.Checked = (permissions & BRAROTIA.BraveNor.ClientAccessPermissions.FileDownload) > 0;
             uploadCheck.Checked = (permissions & BRAROTIA.BraveNor.ClientAccessPermissions.FileUpload) > 0;
             listCheck.Checked = (permissions & BRAROTIA.BraveNor.ClientAccessPermissions.DirList) > 0;
@@ -127,9 +132,9 @@ namespace BRAROTIA.Winforms
             GetClipboardCheck.Checked = GetClipboardCheck.Checked && GetClipboardCheck.Enabled;
 
 
-            // When none of download, upload, list, keyboard or mouse is allowed, the request
-            // resolves to no rights without asking. Clipboard and touch are left out of this test.
-            if (!(downloadCheck.Enabled || uploadCheck.Enabled || listCheck.Enabled || keyboardCheck.Enabled || mouseCheck.Enabled))
+            // When none of the rights is allowed, the request resolves to no rights without asking.
+            if (!(downloadCheck.Enabled || uploadCheck.Enabled || listCheck.Enabled || keyboardCheck.Enabled || mouseCheck.Enabled
+                || touchCheck.Enabled || SetClipboardCheck.Enabled || GetClipboardCheck.Enabled))
             {
                 Permissions = 0;
                 ValueProvided = true;

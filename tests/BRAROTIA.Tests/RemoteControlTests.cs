@@ -1,7 +1,12 @@
 using System.Drawing;
+using System;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
 using BRAROTIA.BraveNor;
 using BRAROTIA.Common;
+using BRAROTIA.Winforms;
 using Xunit;
 using Cursor = System.Windows.Forms.Cursor;
 using WinScreen = System.Windows.Forms.Screen;
@@ -89,6 +94,35 @@ namespace BRAROTIA.Tests
                     server.Server.CloseSession(server.Server.Sessions.ToList()[0]);
                     client.Expect("CLOSESESSION");
                     Assert.Equal(0, server.Server.Sessions.Count);
+                }
+            }
+        }
+
+        [Fact]
+        public void TouchNeedingConfirmationWithinATouchOnlyCeilingIsAskedFor()
+        {
+            using (var server = new TestServer())
+            using (var dialog = new PermissionRequestDialog { Server = server.Server })
+            {
+                server.Server.DefaultPermissions = ClientAccessPermissions.View;
+                server.Server.PermissionsHigh = ClientAccessPermissions.View | ClientAccessPermissions.Touch;
+                server.Server.PermissionsToConfirm = ClientAccessPermissions.Touch;
+                server.Open();
+                using (var client = new TestClient(server.Port))
+                {
+                    client.Login();
+                    var access = Task.Factory.StartNew(() =>
+                    {
+                        client.Send("REQUESTPERMISSION " + ScreenName + ",TOUCH=TRUE>ACCESS GET," + ScreenName + ">");
+                        client.Expect("ACCESS SET");
+                        return client.Expect("ACCESS SET");
+                    }, TaskCreationOptions.LongRunning);
+                    for (var deadline = DateTime.Now.AddSeconds(15); !access.IsCompleted && DateTime.Now < deadline; Thread.Sleep(10))
+                        Application.DoEvents();
+                    var asked = Application.OpenForms.OfType<PermissionRequestDlg>().SingleOrDefault();
+                    asked?.Close();
+                    Assert.NotNull(asked);
+                    Assert.Contains("TOUCH=FALSE", access.Result);
                 }
             }
         }
