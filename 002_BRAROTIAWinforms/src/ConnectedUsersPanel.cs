@@ -77,6 +77,8 @@ namespace BRAROTIA.Winforms
                 if (_server != null) ((IConnectable)_server).Remove(this);
                 (value as IConnectable)?.Add(this);
                 _server = value;
+                // The rows of the old server go; the new server's sessions are listed below.
+                UsersList.Items.Clear();
                 if (_server != null)
                 {
                     // Sessions that existed before the assignment are added here, because the
@@ -243,6 +245,8 @@ namespace BRAROTIA.Winforms
             {
                 components.Dispose();
             }
+            // A disposed panel takes no more callbacks from a server that keeps running.
+            if (disposing && _server != null) ((IConnectable)_server).Remove(this);
             base.Dispose(disposing);
         }
 
@@ -378,9 +382,9 @@ namespace BRAROTIA.Winforms
                 // round(100 * 0.5) - 4 = 46 pixels wide, inside a 96-pixel frame.
                 if (e.ColumnIndex == 3 && !string.IsNullOrEmpty(e.SubItem.Text))
                 {
-                    e.Graphics.FillRectangle(new SolidBrush(Color.Blue),
+                    e.Graphics.FillRectangle(Brushes.Blue,
                         new Rectangle(e.SubItem.Bounds.Left + 2, e.SubItem.Bounds.Top + 2, (int)(Math.Round(e.SubItem.Bounds.Width * (Convert.ToInt16(e.SubItem.Text) * 0.01)) - 4), e.SubItem.Bounds.Height - 4));
-                e.Graphics.DrawRectangle(new Pen(Color.Black, 1), new Rectangle(e.SubItem.Bounds.Left + 2, e.SubItem.Bounds.Top + 2, e.SubItem.Bounds.Width - 4, e.SubItem.Bounds.Height - 4));
+                e.Graphics.DrawRectangle(Pens.Black, new Rectangle(e.SubItem.Bounds.Left + 2, e.SubItem.Bounds.Top + 2, e.SubItem.Bounds.Width - 4, e.SubItem.Bounds.Height - 4));
                     
                 }
                 else

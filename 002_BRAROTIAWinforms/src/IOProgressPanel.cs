@@ -293,6 +293,8 @@ namespace BRAROTIA.Winforms
             {
                 components.Dispose();
             }
+            // A disposed panel takes no more callbacks from a server that keeps running.
+            if (disposing && _server != null) ((IConnectable)_server).Remove(this);
             base.Dispose(disposing);
         }
 
@@ -414,10 +416,10 @@ namespace BRAROTIA.Winforms
                // The background is drawn first so that the bar is painted over a cleared cell.
                if (e.ColumnIndex == 3  && !string.IsNullOrEmpty(e.SubItem.Text))
                 {
-                    e.Graphics.FillRectangle(new SolidBrush(Color.Blue),
+                    e.Graphics.FillRectangle(Brushes.Blue,
                         new Rectangle(e.SubItem.Bounds.Left + 2, e.SubItem.Bounds.Top + 2, (int) (Math.Round(e.SubItem.Bounds.Width * (Convert.ToInt16(e.SubItem.Text)*0.01)) - 4), e.SubItem.Bounds.Height - 4));
 
-                e.Graphics.DrawRectangle(new Pen(Color.Black, 1), new Rectangle(e.SubItem.Bounds.Left + 2, e.SubItem.Bounds.Top + 2, e.SubItem.Bounds.Width - 4, e.SubItem.Bounds.Height - 4));
+                e.Graphics.DrawRectangle(Pens.Black, new Rectangle(e.SubItem.Bounds.Left + 2, e.SubItem.Bounds.Top + 2, e.SubItem.Bounds.Width - 4, e.SubItem.Bounds.Height - 4));
                 }
                 else
                 {

@@ -91,5 +91,27 @@ namespace BRAROTIA.Tests
                 }
             }
         }
+
+        [Fact]
+        public void DisposedPanelLeavesLaterLoginsAlone()
+        {
+            using (var server = new TestServer())
+            {
+                using (var form = new Form { StartPosition = FormStartPosition.Manual, Location = new System.Drawing.Point(-2000, 0) })
+                {
+                    var panel = new ConnectedUsersPanel { Dock = DockStyle.Fill };
+                    form.Controls.Add(panel);
+                    form.Show();
+                    panel.Server = server.Server;
+                }
+                server.Open();
+                using (var client = new TestClient(server.Port))
+                {
+                    client.Login();
+                    client.Send("QUALITY GET>");
+                    Assert.StartsWith("QUALITY SET", client.Expect(""));
+                }
+            }
+        }
     }
 }
