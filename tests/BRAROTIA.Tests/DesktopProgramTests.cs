@@ -128,5 +128,16 @@ namespace BRAROTIA.Tests
                 form.Dispose();
             }
         }
+
+        [Fact]
+        public void MainWindowClosesWhenWindowsShutsDown()
+        {
+            using (var form = new MWMMain())
+            {
+                var closing = new FormClosingEventArgs(CloseReason.WindowsShutDown, false);
+                typeof(Form).GetMethod("OnFormClosing", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { closing });
+                Assert.False(closing.Cancel);
+            }
+        }
     }
 }

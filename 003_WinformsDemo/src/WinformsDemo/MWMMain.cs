@@ -425,7 +425,7 @@ namespace WinformsDemo
 
         private void HScopeMain_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (!ExitFromApplication && !Environment.HasShutdownStarted)
+            if (!ExitFromApplication && e.CloseReason != CloseReason.WindowsShutDown)
             {
                 e.Cancel = true;
                 this.Hide();
