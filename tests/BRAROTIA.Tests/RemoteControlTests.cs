@@ -1,5 +1,5 @@
-using System.Drawing;
 using System;
+using System.Drawing;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
