@@ -11,6 +11,7 @@ namespace BRAROTIA.Tests
     public class RelayTests
     {
         private const string Key = "relay-test-key";
+        private static readonly string MeetingQuery = "/websocket?token=" + Uri.EscapeDataString(ChannelServer.CreateMeetingToken(Key, "m1", "h1", "g1")) + "&direction=";
 
         private static ProxyServer Proxy(TestServer server)
         {
@@ -52,9 +53,8 @@ namespace BRAROTIA.Tests
             using (var server = new TestServer(false))
             {
                 Proxy(server);
-                var query = "/websocket?token=" + Uri.EscapeDataString(ChannelServer.CreateMeetingToken(Key, "m1", "h1", "g1")) + "&direction=";
-                using (var host = new TestClient(server.Port, query + "HOST"))
-                using (var guest = new TestClient(server.Port, query + "GUEST"))
+                using (var host = new TestClient(server.Port, MeetingQuery + "HOST"))
+                using (var guest = new TestClient(server.Port, MeetingQuery + "GUEST"))
                 {
                     host.Expect("PEERCONNECTED PROXY,PROXY");
                     guest.Expect("PEERCONNECTED PROXY,PROXY");
@@ -75,13 +75,12 @@ namespace BRAROTIA.Tests
             using (var server = new TestServer(false))
             {
                 Proxy(server);
-                var query = "/websocket?token=" + Uri.EscapeDataString(ChannelServer.CreateMeetingToken(Key, "m1", "h1", "g1")) + "&direction=";
-                using (var host = new TestClient(server.Port, query + "HOST"))
-                using (var guest = new TestClient(server.Port, query + "GUEST"))
+                using (var host = new TestClient(server.Port, MeetingQuery + "HOST"))
+                using (var guest = new TestClient(server.Port, MeetingQuery + "GUEST"))
                 {
                     host.Expect("PEERCONNECTED PROXY,PROXY");
                     guest.Expect("PEERCONNECTED PROXY,PROXY");
-                    using (var newHost = new TestClient(server.Port, query + "HOST"))
+                    using (var newHost = new TestClient(server.Port, MeetingQuery + "HOST"))
                     {
                         newHost.Expect("PEERCONNECTED PROXY,PROXY");
                         guest.Expect("PEERCONNECTED PROXY,PROXY");

@@ -62,17 +62,25 @@ namespace BRAROTIA.Tests
             }
         }
 
+        /// <summary>
+        /// A users panel on the server, shown on a form off the screen, which other tests capture and compare.
+        /// </summary>
+        private static Form ShowPanel(TestServer server, out ConnectedUsersPanel panel)
+        {
+            var form = new Form { StartPosition = FormStartPosition.Manual, Location = new System.Drawing.Point(-2000, 0) };
+            panel = new ConnectedUsersPanel { Dock = DockStyle.Fill };
+            form.Controls.Add(panel);
+            form.Show();
+            panel.Server = server.Server;
+            return form;
+        }
+
         [Fact]
         public void PanelListsTheSessionAndDisconnectClosesIt()
         {
-            // Off the screen, which other tests capture and compare.
             using (var server = new TestServer())
-            using (var form = new Form { StartPosition = FormStartPosition.Manual, Location = new System.Drawing.Point(-2000, 0) })
+            using (ShowPanel(server, out var panel))
             {
-                var panel = new ConnectedUsersPanel { Dock = DockStyle.Fill };
-                form.Controls.Add(panel);
-                form.Show();
-                panel.Server = server.Server;
                 server.Open();
                 using (var client = new TestClient(server.Port))
                 {
@@ -97,13 +105,7 @@ namespace BRAROTIA.Tests
         {
             using (var server = new TestServer())
             {
-                using (var form = new Form { StartPosition = FormStartPosition.Manual, Location = new System.Drawing.Point(-2000, 0) })
-                {
-                    var panel = new ConnectedUsersPanel { Dock = DockStyle.Fill };
-                    form.Controls.Add(panel);
-                    form.Show();
-                    panel.Server = server.Server;
-                }
+                ShowPanel(server, out _).Dispose();
                 server.Open();
                 using (var client = new TestClient(server.Port))
                 {
