@@ -22,8 +22,7 @@ namespace BRAROTIA.Connection
     {
         Socket = 0,
         Http,
-        WebSocket,
-        Tcp = Socket
+        WebSocket
     }
 
     public enum ConnectionState

@@ -413,7 +413,7 @@ namespace WinformsDemo
             this.tcpClient1.Closing = false;
             this.tcpClient1.Compressions = BRAROTIA.Connection.CompressionMethods.Deflate | BRAROTIA.Connection.CompressionMethods.GZip;
             this.tcpClient1.Connected = false;
-            this.tcpClient1.ConnectionProtocol = BRAROTIA.Connection.ConnectionProtocol.Tcp;
+            this.tcpClient1.ConnectionProtocol = BRAROTIA.Connection.ConnectionProtocol.Socket;
             this.tcpClient1.DenyUnTrustedList = true;
             this.tcpClient1.Initializing = false;
             this.tcpClient1.LiveConnection = false;
@@ -451,7 +451,7 @@ namespace WinformsDemo
             this.tcpClient2.Closing = false;
             this.tcpClient2.Compressions = BRAROTIA.Connection.CompressionMethods.Deflate | BRAROTIA.Connection.CompressionMethods.GZip;
             this.tcpClient2.Connected = false;
-            this.tcpClient2.ConnectionProtocol = BRAROTIA.Connection.ConnectionProtocol.Tcp;
+            this.tcpClient2.ConnectionProtocol = BRAROTIA.Connection.ConnectionProtocol.Socket;
             this.tcpClient2.DenyUnTrustedList = true;
             this.tcpClient2.Initializing = false;
             this.tcpClient2.LiveConnection = false;
