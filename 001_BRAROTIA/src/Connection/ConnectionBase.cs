@@ -630,7 +630,7 @@ namespace BRAROTIA.Connection
 
                         // A raw socket with the default protocol raises AfterRead with whatever
                         // bytes were read.
-                        if (connectionContext.Protocol == default(ConnectionProtocol))
+                        if (connectionContext.Protocol == ConnectionProtocol.Socket)
                             OnAfterRead(connectionContext);
                     }
                 }
@@ -927,7 +927,7 @@ namespace BRAROTIA.Connection
 
                 // A raw socket and HTTP both take the unframed path, with an optional HTTP header
                 // placed first.
-                if (connectionContext.Protocol == default(ConnectionProtocol) || connectionContext.Protocol == ConnectionProtocol.Http)
+                if (connectionContext.Protocol == ConnectionProtocol.Socket || connectionContext.Protocol == ConnectionProtocol.Http)
                 {
                     connectionContext.WriterStream.Position = connectionContext.WriterStream.Length;
                     if (requestStream != null)
