@@ -208,7 +208,7 @@ namespace BRAROTIA.Connection
         /// </summary>
         public void LockWrite()
         {
-            LockNumber.Count2++;
+            LockNumber.WriteLockCount++;
 
             Monitor.Enter(WriteLock);
         }
@@ -220,7 +220,7 @@ namespace BRAROTIA.Connection
         public void UnLockWrite()
         {
             Monitor.Exit(WriteLock);
-            LockNumber.Count2--;
+            LockNumber.WriteLockCount--;
 
         }
 
