@@ -848,7 +848,7 @@ namespace BRAROTIA.Connection
             return AcceptedTrustedOnly && TrustedList.TryGetValue(value, out trusted) && trusted || !AcceptedTrustedOnly;
         }
 
-        public void RemoveFromTrustdList(string value)
+        public void RemoveFromTrustedList(string value)
         {
             // Removing a value that is not listed does nothing.
             TrustedList.Remove(value);
