@@ -23,7 +23,7 @@ namespace BRAROTIA.Connection
         /// </summary>
         public HttpContent()
         {
-            CurrentReadPostion = 0;
+            CurrentReadPosition = 0;
         }
 
         public ushort StatusCode
@@ -142,7 +142,7 @@ namespace BRAROTIA.Connection
 
         protected int TotalLines { get; set; }
         protected internal bool ReadingBody { get; set; }
-        protected long CurrentReadPostion { get; set; }
+        protected long CurrentReadPosition { get; set; }
         // A line's CR ended the last chunk or read; its LF starts the next one.
         protected bool LineFeedPending { get; set; }
 
@@ -246,7 +246,7 @@ namespace BRAROTIA.Connection
 
         public void Reset()
         {
-            CurrentReadPostion = 0;
+            CurrentReadPosition = 0;
             ReadingBody = false;
             Form = null;
             Headers.Clear();
@@ -261,10 +261,10 @@ namespace BRAROTIA.Connection
         {
 
             byte[] buffer = new byte[1000];
-            stream.Position = CurrentReadPostion;
+            stream.Position = CurrentReadPosition;
             if (!ReadingBody)
             {
-                while (CurrentReadPostion < stream.Length)
+                while (CurrentReadPosition < stream.Length)
                 {
 
                     int length = stream.Read(buffer, 0, 1000);
@@ -326,7 +326,7 @@ namespace BRAROTIA.Connection
                                 }
                                 #endregion AcceptEncoding
 
-                                stream.Position = i + CurrentReadPostion + (buffer[i] == 10 ? 1 : 2);
+                                stream.Position = i + CurrentReadPosition + (buffer[i] == 10 ? 1 : 2);
 
 
                                 MemoryStream tempStream = new MemoryStream();
@@ -336,7 +336,7 @@ namespace BRAROTIA.Connection
                                 stream.SetLength(0);
                                 tempStream.Position = 0;
                                 tempStream.CopyTo(stream);
-                                CurrentReadPostion = stream.Length;
+                                CurrentReadPosition = stream.Length;
                                 break;
 
 
@@ -403,7 +403,7 @@ namespace BRAROTIA.Connection
                     };
 
                     LineFeedPending = i == length + 1 && buffer[length - 1] == 13;
-                    CurrentReadPostion += length;
+                    CurrentReadPosition += length;
                 }
             }
         }
