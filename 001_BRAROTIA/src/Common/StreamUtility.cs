@@ -12,10 +12,10 @@ namespace BRAROTIA.Common
         /// Copies to stream.
         /// </summary>
         /// <param name="stream">The stream.</param>
-        /// <param name="destinatioStream">The destinatio stream.</param>
+        /// <param name="destinationStream">The destination stream.</param>
         /// <param name="start">The start.</param>
         /// <param name="end">The end.</param>
-        public static void CopyToStream(this Stream stream, Stream destinatioStream, long start, long end)
+        public static void CopyToStream(this Stream stream, Stream destinationStream, long start, long end)
         {
             byte[] data = new byte[32000];
             stream.Position = start;
@@ -23,7 +23,7 @@ namespace BRAROTIA.Common
             while (stream.Position < end)
             {
                 int bytesRead = stream.Read(data, 0, (int)((end - stream.Position) < 32000 ? (end - stream.Position) : 32000));
-                destinatioStream.Write(data, 0, bytesRead);
+                destinationStream.Write(data, 0, bytesRead);
             }
 
         }
