@@ -50,9 +50,9 @@ namespace BRAROTIA.Connection
         {
             get
             {
-                //encode the form only when requested because we don't want to slow things down with form encoding which might not be required
+                //decode the form only when requested because we don't want to slow things down with form decoding which might not be required
                 if (_form == null)
-                    EncodeForm();
+                    DecodeForm();
                 return _form;
             }
             internal set { _form = value; }
@@ -175,7 +175,7 @@ namespace BRAROTIA.Connection
             }
         }
 
-        private void EncodeForm()
+        private void DecodeForm()
         {
             if (Body.Length == 0)
                 return; //no form for this request
