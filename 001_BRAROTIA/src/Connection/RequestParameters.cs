@@ -156,16 +156,16 @@ namespace BRAROTIA.Connection
         public StringStream GetRequestsStream(String separator)
         {
             var stream = new StringStream();
-            Boolean failedMatch = false;
+            Boolean hasFile = false;
             foreach (var keyValuePair in this)
             {
                 if (keyValuePair.Value.RequestStreamType == RequestContentType.File)
                 {
-                    failedMatch = true;
+                    hasFile = true;
                     break;
                 }
             }
-            if (!failedMatch)
+            if (!hasFile)
             {
                 StringBuilder urlBuilder = new StringBuilder();
                 foreach (KeyValuePair<String, RequestParameter> keyValuePair in this)
