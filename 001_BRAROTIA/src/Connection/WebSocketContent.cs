@@ -115,16 +115,16 @@ namespace BRAROTIA.Connection
                         stream.Read(buffer, 0, 1);
                         CurrentReadPosition += 1;
                         CurrentFrame.Masked = (buffer[0] >> 7) > 0;
-                        var mask = (byte) (buffer[0] & 127);
-                        if (mask < 126)
+                        var payloadLength = (byte) (buffer[0] & 127);
+                        if (payloadLength < 126)
                         {
-                            CurrentFrame.Length = mask;
+                            CurrentFrame.Length = payloadLength;
                             if (!CurrentFrame.Masked)
                                 ReadingHeader = false;
                         }
-                        if (mask == 126)
+                        if (payloadLength == 126)
                             CurrentFrame.LengthByteSize = 2;
-                        if (mask == 127)
+                        if (payloadLength == 127)
                             CurrentFrame.LengthByteSize = 8;
                     }
                     else if (stream.Length - LastPosition >= 6 && FrameReadPosition == 2 && CurrentFrame.LengthByteSize == 2)
@@ -188,14 +188,14 @@ namespace BRAROTIA.Connection
                 }
                 else
                 {
-                    var v = (int) (CurrentReadPosition + CurrentFrame.Length - CurrentFrame.Stream.Length > stream.Length
+                    var end = (int) (CurrentReadPosition + CurrentFrame.Length - CurrentFrame.Stream.Length > stream.Length
                                        ? stream.Length
                                        : CurrentReadPosition + CurrentFrame.Length - CurrentFrame.Stream.Length);
                     CurrentFrame.Stream.Position = CurrentFrame.Stream.Length;
-                    StreamUtility.CopyToStream(stream, CurrentFrame.Stream, CurrentReadPosition, v);
-                    if (v != stream.Length)
+                    StreamUtility.CopyToStream(stream, CurrentFrame.Stream, CurrentReadPosition, end);
+                    if (end != stream.Length)
                         Console.WriteLine("WOW!");
-                    CurrentReadPosition = v;
+                    CurrentReadPosition = end;
                     if (CurrentFrame.Done)
                     {
                         if (CurrentFrame.Final)
