@@ -30,8 +30,8 @@ namespace BRAROTIA.Connection
 			Assembly assembly = this.GetType().Assembly;
 			// The embedded resource name is the assembly name followed by
 			// .Resources.UserAgents.js.
-			string userAgent = assembly.GetName().Name + ".Resources.UserAgents.js";
-			using (Stream s = assembly.GetManifestResourceStream(userAgent))
+			string resourceName = assembly.GetName().Name + ".Resources.UserAgents.js";
+			using (Stream s = assembly.GetManifestResourceStream(resourceName))
 			{
 				var data = new StringStream();
 				// Throws if that resource is missing, because the stream is then null.
