@@ -59,7 +59,7 @@ namespace BRAROTIA.Connection
             this.Stream.SetLength(0);
             // The mask repeats every four bytes, so byte 5 is XORed with Mask[1].
             for (int i = 0; i < bytes.Length; i++)
-                bytes[i] = (byte)((int)bytes[i] ^ (int)this.Mask[i % 4]);
+                bytes[i] = (byte)(bytes[i] ^ this.Mask[i % 4]);
 
             this.Stream.Write(bytes, 0, bytes.Length);
 
