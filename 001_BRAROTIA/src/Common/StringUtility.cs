@@ -206,37 +206,37 @@ namespace BRAROTIA.Common
 			if ((value[0] == '"') || (value.IndexOf('\\') != -1))
 			{
 				StringBuilder str = new StringBuilder();
-				int num = 0;
+				int start = 0;
 				int i = 0;
-				bool flag1 = false;
+				bool quoted = false;
 
 				if (value[0] == '"')
 				{
-					num = 1;
+					start = 1;
 					i = 1;
-					flag1 = true;
+					quoted = true;
 				}
 
 				while ((i < value.Length))
 				{
-					if (((flag1 && (value[i] == '"')) && (i < (value.Length - 1))))
+					if (((quoted && (value[i] == '"')) && (i < (value.Length - 1))))
 					{
 						throw new FormatException("Wrong Escaped String Format " + value);
 					}
 
-					if (flag1 && (value[i] == '"') && (i == value.Length - 1))
+					if (quoted && (value[i] == '"') && (i == value.Length - 1))
 					{
 						break;
 					}
 
 					if (value[i] == '\\')
 					{
-						str.Append(value.Substring(num, i - num));
+						str.Append(value.Substring(start, i - start));
 						if ((i + 1) < value.Length)
 						{
 							str.Append(value.Substring(i + 1, 1));
 							i++;
-							num = i + 1;
+							start = i + 1;
 						}
 						else
 						{
@@ -247,7 +247,7 @@ namespace BRAROTIA.Common
 					i++;
 				}
 
-				str.Append(value.Substring(num, i - num));
+				str.Append(value.Substring(start, i - start));
 				return str.ToString();
 			}
 
@@ -268,24 +268,24 @@ namespace BRAROTIA.Common
 
 			if (((((value.IndexOf('"') != -1) || (value.IndexOf('\\') != -1)) || (value.IndexOf(',') != -1)) || (value.IndexOf(':') != -1)) || (value.IndexOf(';') != -1) || (value.IndexOf('#') != -1) || (value.IndexOf('>') != -1))
 			{
-				int num1 = 0;
-				StringBuilder str1 = new StringBuilder();
-				int num;
-				str1.Append("\"");
+				int start = 0;
+				StringBuilder str = new StringBuilder();
+				int i;
+				str.Append("\"");
 
-				for (num = 0; num < value.Length; num++)
+				for (i = 0; i < value.Length; i++)
 				{
-					if (((value[num] == '"') || (value[num] == '#')) || ((value[num] == '\\') || (value[num] == ';') || (value[num] == ',')))
+					if (((value[i] == '"') || (value[i] == '#')) || ((value[i] == '\\') || (value[i] == ';') || (value[i] == ',')))
 					{
-						str1.Append(value.Substring(num1, num - num1));
-						str1.Append(@"\" + value.Substring(num, 1));
-						num1 = num + 1;
+						str.Append(value.Substring(start, i - start));
+						str.Append(@"\" + value.Substring(i, 1));
+						start = i + 1;
 					}
 				}
 
-				str1.Append(value.Substring(num1, num - num1));
-				str1.Append("\"");
-				return str1.ToString();
+				str.Append(value.Substring(start, i - start));
+				str.Append("\"");
+				return str.ToString();
 			}
 
 			return value;
