@@ -17,8 +17,7 @@ namespace BRAROTIA.Common
 			DataContractJsonSerializer tempSerializer = new DataContractJsonSerializer(typeof(T));
 			StringStream tempStream = new StringStream { StringData = json, Position = 0 };
 
-			T dataContract = (T)tempSerializer.ReadObject(tempStream);
-			return dataContract;
+			return (T)tempSerializer.ReadObject(tempStream);
 		}
 
 		/// <summary>
@@ -33,8 +32,7 @@ namespace BRAROTIA.Common
 			DataContractSerializer tempSerializer = new DataContractSerializer(typeof(T));
 			StringStream tempStream = new StringStream { StringData = xml, Position = 0 };
 
-			T dataContract = (T)tempSerializer.ReadObject(tempStream);
-			return dataContract;
+			return (T)tempSerializer.ReadObject(tempStream);
 		}
 
 		/// <summary>

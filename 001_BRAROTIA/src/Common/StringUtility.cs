@@ -187,8 +187,7 @@ namespace BRAROTIA.Common
 		/// <returns>Returns byte array from Base64.</returns>
 		public static byte[] Base64DecodeBytes(this string base64EncodedData)
 		{
-			var base64EncodedBytes = Convert.FromBase64String(base64EncodedData);
-			return base64EncodedBytes;
+			return Convert.FromBase64String(base64EncodedData);
 		}
 
 		/// <summary>
