@@ -167,8 +167,7 @@ namespace BRAROTIA.Connection
                 string area = areas.FirstOrDefault(a => a.Trim().StartsWith("boundary=", StringComparison.Ordinal));
                 if (ContainsMultiForm && area != null)
                 {
-                    string[] areas2 = area.Split(new[] { '=' }, 2);
-                    return areas2[1];
+                    return area.Split(new[] { '=' }, 2)[1];
                 }
                 else
                     return "";
@@ -233,9 +232,9 @@ namespace BRAROTIA.Connection
                 {
                     foreach (string s in areas)
                     {
-                        string[] as2 = s.Split('=');
-                        if (as2.Length >= 2) QueryStringValues[UrlUtility.UrlDecode(as2[0], Encoding.UTF8)] = UrlUtility.UrlDecode(as2[1], Encoding.UTF8);
-                        else QueryStringValues[UrlUtility.UrlDecode(as2[0], Encoding.UTF8)] = "";
+                        string[] pair = s.Split('=');
+                        if (pair.Length >= 2) QueryStringValues[UrlUtility.UrlDecode(pair[0], Encoding.UTF8)] = UrlUtility.UrlDecode(pair[1], Encoding.UTF8);
+                        else QueryStringValues[UrlUtility.UrlDecode(pair[0], Encoding.UTF8)] = "";
 
                     }
                 }
@@ -273,12 +272,12 @@ namespace BRAROTIA.Connection
                     // A line ends in CR LF or in a bare LF.
                     for (; i < length; i += i < length && buffer[i] == 10 ? 1 : 2)
                     {
-                        int i2 = i;
+                        int lineStart = i;
                         while (i < length && buffer[i] != 13 && buffer[i] != 10) i++;
                         tempString.Clear();
 
                         tempString.Append(Line);
-                        for (int j = i2; j < i; j++)
+                        for (int j = lineStart; j < i; j++)
                         {
                             if (buffer[j] == 13 || buffer[j] == 10) continue;
                             tempString.Append((char)buffer[j]);
@@ -347,19 +346,19 @@ namespace BRAROTIA.Connection
                                     //we are reading all the headers
                                     if (IsResponse && TotalLines == 1)
                                     {
-                                        string tempString2 = Line;
-                                        string tempString3 = tempString2.Substring(0, tempString2.IndexOf(' '));
-                                        string[] areas = tempString3.Split('/');
+                                        string status = Line;
+                                        string version = status.Substring(0, status.IndexOf(' '));
+                                        string[] areas = version.Split('/');
 
                                         if (areas.Length > 1 && areas[1] == "1.1")
                                             HttpVersion = HttpVersion.V1n1;
                                         else
                                             HttpVersion = HttpVersion.V1;
 
-                                        tempString2 = Line.Substring(tempString2.IndexOf(' ') + 1);
+                                        status = Line.Substring(status.IndexOf(' ') + 1);
 
-                                        StatusCode = Convert.ToUInt16(tempString2.Split(' ')[0]);
-                                        StatusText = tempString2.IndexOf(' ') == -1 ? "" : tempString2.Substring(tempString2.IndexOf(' ') + 1);
+                                        StatusCode = Convert.ToUInt16(status.Split(' ')[0]);
+                                        StatusText = status.IndexOf(' ') == -1 ? "" : status.Substring(status.IndexOf(' ') + 1);
                                     }
                                     else
                                         if (!IsResponse && TotalLines == 1)
@@ -378,9 +377,9 @@ namespace BRAROTIA.Connection
                                                 QueryString = "";
                                             }
 
-                                            string[] protocolVersion2 = resource.Length > 2 ? resource[2].Split('/') : new string[0];
+                                            string[] protocolVersion = resource.Length > 2 ? resource[2].Split('/') : new string[0];
 
-                                            if (protocolVersion2.Length > 1 && protocolVersion2[1] == "1.1")
+                                            if (protocolVersion.Length > 1 && protocolVersion[1] == "1.1")
                                                 HttpVersion = HttpVersion.V1n1;
                                             else
                                                 HttpVersion = HttpVersion.V1;
