@@ -150,20 +150,20 @@ namespace BRAROTIA.Connection
 
                                     foreach (var prm in parameters)
                                     {
-                                        var iValue = prm.Split(new[] { ':', '=' }, 2);
+                                        var pair = prm.Split(new[] { ':', '=' }, 2);
 
-                                        if (iValue[0].Trim() == "Content-Disposition") CurrentRequestParameter.ContentDispositionType = ContentDispositionType.FormData;
+                                        if (pair[0].Trim() == "Content-Disposition") CurrentRequestParameter.ContentDispositionType = ContentDispositionType.FormData;
 
-                                        if (iValue[0].Trim() == "name" && iValue.Length > 1)
+                                        if (pair[0].Trim() == "name" && pair.Length > 1)
                                         {
-                                            RequestParameters.Add(iValue[1].Trim().Trim('"'),CurrentRequestParameter);
+                                            RequestParameters.Add(pair[1].Trim().Trim('"'),CurrentRequestParameter);
                                             CurrentRequestParameter.ContentDispositionType = ContentDispositionType.FormData;
                                         }
-                                        if (iValue[0].Trim() == "filename")
+                                        if (pair[0].Trim() == "filename")
                                             CurrentRequestParameter.RequestStreamType = RequestContentType.File;
 
-                                        if (iValue[0].Trim() == "Content-Type" && iValue.Length > 1)
-                                            CurrentRequestParameter.ContentType = iValue[1];
+                                        if (pair[0].Trim() == "Content-Type" && pair.Length > 1)
+                                            CurrentRequestParameter.ContentType = pair[1];
                                     }
                                     Location = MultiFormDecoderLocation.ReadingHeaderContent;
 
