@@ -110,23 +110,23 @@ namespace BRAROTIA.Common
                 {
                     StringBuilder tempString = new StringBuilder();
                     bool quoteFlag = false;
-                    bool delimiterHit = false;
+                    bool fieldStarted = false;
                     for (int i = 0; i < line.Length; i++)
                     {
-                        if (line[i] == ' ' && !delimiterHit)
+                        if (line[i] == ' ' && !fieldStarted)
                             continue;
                         //check for embedded quotes
                         if (line[i] == QuoteChar && i < line.Length - 1 && line[i + 1] == QuoteChar)
                         {
                             tempString.Append(QuoteChar);
-                            delimiterHit = true;
+                            fieldStarted = true;
                             continue;
                         }
                         //check for containing characters
-                        if (line[i] == QuoteChar && !quoteFlag && !delimiterHit)
+                        if (line[i] == QuoteChar && !quoteFlag && !fieldStarted)
                         {
                             quoteFlag = true;
-                            delimiterHit = true;
+                            fieldStarted = true;
                             continue;
                         }
                         if (line[i] == QuoteChar && quoteFlag)
@@ -149,7 +149,7 @@ namespace BRAROTIA.Common
                                 if (i == line.Length-1 && line[i] != Delimiter )
                                     tempString.Append(line[i]);
                                 tempList.Add(tempString.ToString());
-                                delimiterHit = false;
+                                fieldStarted = false;
                                 tempString.Clear();
                                 continue;
                             }
@@ -158,7 +158,7 @@ namespace BRAROTIA.Common
                         tempString.Append(line[i]);
                         if (i == line.Length - 1)
                             tempList.Add(tempString.ToString());
-                        delimiterHit = true;
+                        fieldStarted = true;
                     }
                 }
                 Clear();
