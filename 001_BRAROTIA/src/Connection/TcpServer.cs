@@ -106,19 +106,19 @@ namespace BRAROTIA.Connection
                     {
                         string[] extensions = connectionContext.Request.Headers["Sec-WebSocket-Extensions"].Value.Split(';');
                         connectionContext.WebSocketContent.ClientExtensions = WebSocketExtensions.None;
-                        foreach (string s in extensions)
+                        foreach (string extension in extensions)
                         {
-                            string[] kvp = s.Split('=');
-                            if (kvp[0].Trim() == "permessage-deflate") connectionContext.WebSocketContent.ClientExtensions |= WebSocketExtensions.PerMessageDeflate;
-                            if (kvp[0].Trim() == "client_max_window_bits")
+                            string[] parts = extension.Split('=');
+                            if (parts[0].Trim() == "permessage-deflate") connectionContext.WebSocketContent.ClientExtensions |= WebSocketExtensions.PerMessageDeflate;
+                            if (parts[0].Trim() == "client_max_window_bits")
                             {
                                 connectionContext.WebSocketContent.ClientExtensions |= WebSocketExtensions.ClientMaxWindowBits;
-                                if (kvp.Length == 2)
-                                    connectionContext.WebSocketContent.ClientMaxWindowBits = Convert.ToInt16(kvp[1]);
+                                if (parts.Length == 2)
+                                    connectionContext.WebSocketContent.ClientMaxWindowBits = Convert.ToInt16(parts[1]);
                             }
-                            if (kvp[0].Trim() == "client_no_context_takeover")
+                            if (parts[0].Trim() == "client_no_context_takeover")
                                 connectionContext.WebSocketContent.ClientExtensions |= WebSocketExtensions.ClientMaxWindowBits;
-                            if (kvp[0].Trim() == "server_no_context_takeover")
+                            if (parts[0].Trim() == "server_no_context_takeover")
                                 connectionContext.WebSocketContent.ClientExtensions |= WebSocketExtensions.ServerNoContextTakeover;
                         }
                     }
