@@ -198,7 +198,7 @@ namespace BRAROTIA.Connection
                 }
                 listener.Stop();
             }
-            catch (Exception e)
+            catch (Exception)
             {
             }
             finally
