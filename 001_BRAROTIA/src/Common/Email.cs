@@ -76,8 +76,7 @@ namespace BRAROTIA.Common
 
 		public static bool IsValidEmail(this string emailAddress)
 		{
-			var regExpress = new EmailValidator();
-			return regExpress.IsValidEmail(emailAddress);
+			return new EmailValidator().IsValidEmail(emailAddress);
 		}
 
 		public static void Save(this MailMessage message, string filename, bool addUnsentHeader = true)
