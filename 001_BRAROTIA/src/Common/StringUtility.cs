@@ -145,13 +145,13 @@ namespace BRAROTIA.Common
 			byte[] result;
 			SHA1 sha = new SHA1CryptoServiceProvider();
 			result = sha.ComputeHash(message);
-			StringBuilder sb1 = new StringBuilder(20);
+			StringBuilder sb = new StringBuilder(20);
 			foreach (byte b in result)
 			{
-				sb1.Append((char)b);
+				sb.Append((char)b);
 			}
 
-			return sb1.ToString();
+			return sb.ToString();
 		}
 
 		/// <summary>
