@@ -107,7 +107,7 @@ namespace BRAROTIA.Tests
                 var links = form.Controls.Find("LinksText", true)[0];
                 menu["Links"].PerformClick();
                 Assert.True(links.Visible);
-                Assert.Contains(NetworkTools.NetWorkIsAvailable() ? ":16500" : "Not connected", links.Text);
+                Assert.Contains(NetworkTools.NetworkIsAvailable() ? ":16500" : "Not connected", links.Text);
                 menu["Links"].PerformClick();
                 Assert.False(links.Visible);
 

@@ -26,7 +26,7 @@ namespace BRAROTIA.Connection
             }
             return localIP;
         }
-        public static bool NetWorkIsAvailable()
+        public static bool NetworkIsAvailable()
         {
             return System.Net.NetworkInformation.NetworkInterface.GetIsNetworkAvailable();
 

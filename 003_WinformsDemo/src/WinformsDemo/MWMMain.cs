@@ -455,7 +455,7 @@ namespace WinformsDemo
             {
                 return;
             }
-            if (!NetworkTools.NetWorkIsAvailable())
+            if (!NetworkTools.NetworkIsAvailable())
             {
                 LinksText.Text = @"Not connected to network";
                 return;
