@@ -91,6 +91,6 @@ namespace BRAROTIA.BraveNor
             }
         }
 
-        public FileAcccess TransferAccess { get; set; }
+        public FileAccessLevel TransferAccess { get; set; }
     }
 }

@@ -7,7 +7,7 @@ namespace BRAROTIA.BraveNor
     {
 
         public string UserName { get; set; }
-        public FileAcccess Permission { get; set; }
+        public FileAccessLevel Permission { get; set; }
 
     }
 }

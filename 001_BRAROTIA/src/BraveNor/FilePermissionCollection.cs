@@ -4,7 +4,7 @@ namespace BRAROTIA.BraveNor
 {
     public class FilePermissionCollection : List<FilePermission>
     {
-        public FilePermission Add(string userName, FileAcccess permission)
+        public FilePermission Add(string userName, FileAccessLevel permission)
         {
             var filePermission = new FilePermission
             {
