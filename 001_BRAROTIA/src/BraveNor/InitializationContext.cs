@@ -18,7 +18,7 @@ namespace BRAROTIA.BraveNor
 
         public int Quality { get; set; }
 
-        public ClientCapabilities ClientCapabiliteis { get; set; }
+        public ClientCapabilities ClientCapabilities { get; set; }
 
         #endregion
 	}
