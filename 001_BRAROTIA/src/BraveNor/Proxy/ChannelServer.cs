@@ -326,7 +326,7 @@ namespace BRAROTIA.BraveNor.Proxy
 
             meeting.Id = Guid.NewGuid().ToString();
             meeting.ClientId = command.ClientId;
-            meeting.StarTime = command.StartTime;
+            meeting.StartTime = command.StartTime;
             meeting.EndTime = command.EndTime;
             meeting.MeetingName = command.MeetingName;
 

@@ -11,9 +11,9 @@ namespace BRAROTIA.BraveNor.Proxy
         public string MeetingName { get; set; }
 
         /// <summary>
-        /// No check ties StarTime to EndTime; an end before the start is accepted.
+        /// No check ties StartTime to EndTime; an end before the start is accepted.
         /// </summary>
-        public System.DateTime StarTime { get; set; }
+        public System.DateTime StartTime { get; set; }
         public System.DateTime EndTime { get; set; }
         public string MeetingId { get; set; }
         public UserProfileCollection Users
