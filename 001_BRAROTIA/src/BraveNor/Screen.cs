@@ -96,7 +96,7 @@ namespace BRAROTIA.BraveNor
 
         public CaptureImage InternalBitmapBuffer1 { get; set; }
         public CaptureImage InternalBitmapBuffer2 { get; set; }
-        public CaptureImage FronBuffer { get; set; }
+        public CaptureImage FrontBuffer { get; set; }
 
         /// <summary>
         /// Only 0 or 1; Capture flips it each frame so the two buffers take turns as the front
@@ -232,9 +232,9 @@ namespace BRAROTIA.BraveNor
                 InternalBitmapBuffer1.UpdateImage();
                 InternalBitmapBuffer2.UpdateImage();
             }
-            FronBuffer = BufferState == 0 ? InternalBitmapBuffer1 : InternalBitmapBuffer2;
+            FrontBuffer = BufferState == 0 ? InternalBitmapBuffer1 : InternalBitmapBuffer2;
             BufferState = BufferState ^ 1;
-            FronBuffer.Capture();
+            FrontBuffer.Capture();
         }
 
         /// <summary>
@@ -621,7 +621,7 @@ namespace BRAROTIA.BraveNor
                 invalidatedArea.Width = ((invalidatedArea.Left + invalidatedArea.Width) > Width) ? Width - invalidatedArea.Left : invalidatedArea.Width;
                 invalidatedArea.Height = ((invalidatedArea.Top + invalidatedArea.Height) > Height) ? Height - invalidatedArea.Top : invalidatedArea.Height;
 
-                invalidatedArea.GetImage(FronBuffer.Bitmap);
+                invalidatedArea.GetImage(FrontBuffer.Bitmap);
             }
 
             // Each area owns its own stream, so the parallel encodes share no state.
