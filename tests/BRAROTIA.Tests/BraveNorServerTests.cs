@@ -47,7 +47,7 @@ namespace BRAROTIA.Tests
         {
             using (var server = new TestServer())
             {
-                server.Server.PermissionsToConfirm = ClientAccessPermissions.NewConection;
+                server.Server.PermissionsToConfirm = ClientAccessPermissions.NewConnection;
                 ((IConnectable)server.Server).Add(new DenyingDesktopUser());
                 server.Open();
                 using (var client = new TestClient(server.Port))

@@ -395,7 +395,7 @@ namespace BRAROTIA.BraveNor
             var password = command.Values.Count > 1 ? command.Values[1] : "";
             var reason = Authenticate(session, userName, password);
 
-            if (reason == null && ComparePermissions(ClientAccessPermissions.NewConection, session.PermissionsToConfirm))
+            if (reason == null && ComparePermissions(ClientAccessPermissions.NewConnection, session.PermissionsToConfirm))
             {
                 var confirmed = true;
                 foreach (var dialog in GetConnectedObjects<IConfirmAuthentication>())

@@ -35,7 +35,7 @@ namespace BRAROTIA.BraveNor
 		}
 
 		/// <summary>
-		/// Spreads the three masks into their bool properties, one flag per bool; NewConection and
+		/// Spreads the three masks into their bool properties, one flag per bool; NewConnection and
 		/// IOState exist only in the confirm mask.
 		/// </summary>
 		void SetValues()
@@ -69,8 +69,7 @@ namespace BRAROTIA.BraveNor
 			this.ConfirmIOList = ((int)_permissionsToConfirm & (int)ClientAccessPermissions.IOList) > 0;
 			this.ConfirmGetClipboard = ((int)_permissionsToConfirm & (int)ClientAccessPermissions.GetClipboard) > 0;
 			this.ConfirmSetClipboard = ((int)_permissionsToConfirm & (int)ClientAccessPermissions.SetClipboard) > 0;
-			// Enum member name spelled NewConection; the property is ConfirmNewConnection.
-			this.ConfirmNewConnection = ((int)_permissionsToConfirm & (int)ClientAccessPermissions.NewConection) > 0;
+			this.ConfirmNewConnection = ((int)_permissionsToConfirm & (int)ClientAccessPermissions.NewConnection) > 0;
 			this.ConfirmIOState = ((int)_permissionsToConfirm & (int)ClientAccessPermissions.IOState) > 0;			
 		}
 
@@ -113,7 +112,7 @@ namespace BRAROTIA.BraveNor
 			_permissionsToConfirm |= this.ConfirmIOList ? ClientAccessPermissions.IOList : 0;
 			_permissionsToConfirm |= this.ConfirmSetClipboard ? ClientAccessPermissions.SetClipboard : 0;
 			_permissionsToConfirm |= this.ConfirmGetClipboard ? ClientAccessPermissions.GetClipboard : 0;
-			_permissionsToConfirm |= this.ConfirmNewConnection ? ClientAccessPermissions.NewConection : 0;
+			_permissionsToConfirm |= this.ConfirmNewConnection ? ClientAccessPermissions.NewConnection : 0;
 			_permissionsToConfirm |= this.ConfirmIOState ? ClientAccessPermissions.IOState : 0;		
 		}
 		
