@@ -9,9 +9,9 @@ namespace BRAROTIA.BraveNor
 {
     public class ScreenCollection : Dictionary<string, BraveNor.Screen>, IParentSupport
     {
-        public ScreenCollection(BRAROTIASession mwmSession)
+        public ScreenCollection(BRAROTIASession session)
         {
-            Parent = mwmSession;
+            Parent = session;
         }
 
         public void StartView(string viewName)
@@ -51,9 +51,9 @@ namespace BRAROTIA.BraveNor
 
         public Screen Add(string viewName, WinScreen screen) 
         {
-            var screenScreen = new Screen(viewName, screen, this);
-            base.Add(viewName, screenScreen);
-            return screenScreen;
+            var newScreen = new Screen(viewName, screen, this);
+            base.Add(viewName, newScreen);
+            return newScreen;
         }
 
         public object Parent { get; set; }
