@@ -83,12 +83,12 @@ namespace BRAROTIA.BraveNor
         {
             stream.SetLength(0);
 
-            var jpgEncoder = GetEncoder(ImageFormat.Gif);
+            var gifEncoder = GetEncoder(ImageFormat.Gif);
 
             var myEncoderParameters = new EncoderParameters(1);
             myEncoderParameters.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, (long)quality);
 
-            Image.Save(stream, jpgEncoder, myEncoderParameters);
+            Image.Save(stream, gifEncoder, myEncoderParameters);
         }
 
         /// <summary>
