@@ -219,8 +219,8 @@ namespace BRAROTIA.BraveNor.Proxy
 
         public static ExtractedMeeting ExtractMeetingToken(string hashKey, string meetingToken)
         {
-            string[] temp = StringUtility.Decrypt(StringUtility.Base64Decode(meetingToken), hashKey).Split(':');
-            return new ExtractedMeeting {MeetingId = temp[0], JoinIdHostPeer = temp[1], JoinIdGuestPeer = temp[2]};
+            string[] parts = StringUtility.Decrypt(StringUtility.Base64Decode(meetingToken), hashKey).Split(':');
+            return new ExtractedMeeting {MeetingId = parts[0], JoinIdHostPeer = parts[1], JoinIdGuestPeer = parts[2]};
         }
 
         public bool Active
