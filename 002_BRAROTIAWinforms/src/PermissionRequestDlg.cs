@@ -29,35 +29,35 @@ namespace BRAROTIA.Winforms
             Permissions = permissions;
             ValueProvided = true;
 
-            // Example: FileDownload requested, listed in PermissionsToConfirm and absent from
+            // Example: IODownload requested, listed in PermissionsToConfirm and absent from
             // session.Client.Permissions clears ValueProvided, so the dialog waits for the user.
-            if (((permissions & BRAROTIA.BraveNor.ClientAccessPermissions.FileDownload)
+            if (((permissions & BRAROTIA.BraveNor.ClientAccessPermissions.IODownload)
                 & session.PermissionsToConfirm) > 0
-                && ((session.Client.Permissions & BRAROTIA.BraveNor.ClientAccessPermissions.FileDownload)) == 0
+                && ((session.Client.Permissions & BRAROTIA.BraveNor.ClientAccessPermissions.IODownload)) == 0
                 )
                 ValueProvided = false;
 
-            if (((permissions & BRAROTIA.BraveNor.ClientAccessPermissions.FileUpload)
+            if (((permissions & BRAROTIA.BraveNor.ClientAccessPermissions.IOUpload)
                 & session.PermissionsToConfirm) > 0
-                && ((session.Client.Permissions & BRAROTIA.BraveNor.ClientAccessPermissions.FileUpload)) == 0
+                && ((session.Client.Permissions & BRAROTIA.BraveNor.ClientAccessPermissions.IOUpload)) == 0
                 )
                 ValueProvided = false;
 
-            if (((permissions & BRAROTIA.BraveNor.ClientAccessPermissions.DirList)
+            if (((permissions & BRAROTIA.BraveNor.ClientAccessPermissions.IOList)
                 & session.PermissionsToConfirm) > 0
-                && ((session.Client.Permissions & BRAROTIA.BraveNor.ClientAccessPermissions.DirList)) == 0
+                && ((session.Client.Permissions & BRAROTIA.BraveNor.ClientAccessPermissions.IOList)) == 0
                 )
                 ValueProvided = false;
 
-            if (((permissions & BRAROTIA.BraveNor.ClientAccessPermissions.KeyboardEvent)
+            if (((permissions & BRAROTIA.BraveNor.ClientAccessPermissions.Keyboard)
                 & session.PermissionsToConfirm) > 0
-                && ((session.Client.Permissions & BRAROTIA.BraveNor.ClientAccessPermissions.KeyboardEvent)) == 0
+                && ((session.Client.Permissions & BRAROTIA.BraveNor.ClientAccessPermissions.Keyboard)) == 0
                 )
                 ValueProvided = false;
 
-            if (((permissions & BRAROTIA.BraveNor.ClientAccessPermissions.MouseEvent)
+            if (((permissions & BRAROTIA.BraveNor.ClientAccessPermissions.Mouse)
                 & session.PermissionsToConfirm) > 0
-                && ((session.Client.Permissions & BRAROTIA.BraveNor.ClientAccessPermissions.MouseEvent)) == 0
+                && ((session.Client.Permissions & BRAROTIA.BraveNor.ClientAccessPermissions.Mouse)) == 0
                 )
                 ValueProvided = false;
 
@@ -73,18 +73,18 @@ namespace BRAROTIA.Winforms
                 )
                 ValueProvided = false;
 
-            if (((permissions & BRAROTIA.BraveNor.ClientAccessPermissions.TouchEvent)
+            if (((permissions & BRAROTIA.BraveNor.ClientAccessPermissions.Touch)
                 & session.PermissionsToConfirm) > 0
-                && ((session.Client.Permissions & BRAROTIA.BraveNor.ClientAccessPermissions.TouchEvent)) == 0
+                && ((session.Client.Permissions & BRAROTIA.BraveNor.ClientAccessPermissions.Touch)) == 0
                 )
                 ValueProvided = false;
 
-            downloadCheck.Checked = (permissions & BRAROTIA.BraveNor.ClientAccessPermissions.FileDownload) > 0;
-            uploadCheck.Checked = (permissions & BRAROTIA.BraveNor.ClientAccessPermissions.FileUpload) > 0;
-            listCheck.Checked = (permissions & BRAROTIA.BraveNor.ClientAccessPermissions.DirList) > 0;
-            keyboardCheck.Checked = (permissions & BRAROTIA.BraveNor.ClientAccessPermissions.KeyboardEvent) > 0;
-            mouseCheck.Checked = (permissions & BRAROTIA.BraveNor.ClientAccessPermissions.MouseEvent) > 0;
-            touchCheck.Checked = (permissions & BRAROTIA.BraveNor.ClientAccessPermissions.TouchEvent) > 0;
+            downloadCheck.Checked = (permissions & BRAROTIA.BraveNor.ClientAccessPermissions.IODownload) > 0;
+            uploadCheck.Checked = (permissions & BRAROTIA.BraveNor.ClientAccessPermissions.IOUpload) > 0;
+            listCheck.Checked = (permissions & BRAROTIA.BraveNor.ClientAccessPermissions.IOList) > 0;
+            keyboardCheck.Checked = (permissions & BRAROTIA.BraveNor.ClientAccessPermissions.Keyboard) > 0;
+            mouseCheck.Checked = (permissions & BRAROTIA.BraveNor.ClientAccessPermissions.Mouse) > 0;
+            touchCheck.Checked = (permissions & BRAROTIA.BraveNor.ClientAccessPermissions.Touch) > 0;
             SetClipboardCheck.Checked = (permissions & BRAROTIA.BraveNor.ClientAccessPermissions.SetClipboard) > 0;
             GetClipboardCheck.Checked = (permissions & BRAROTIA.BraveNor.ClientAccessPermissions.GetClipboard) > 0;
 
@@ -94,26 +94,26 @@ namespace BRAROTIA.Winforms
             GetClipboardCheck.Enabled = BraveNorBase.GetPermissionsHigh(BraveNor.ClientAccessPermissions.GetClipboard,
                 session.PermissionsHigh) > 0;
 
-            downloadCheck.Enabled = BraveNorBase.GetPermissionsHigh(BRAROTIA.BraveNor.ClientAccessPermissions.FileDownload,
+            downloadCheck.Enabled = BraveNorBase.GetPermissionsHigh(BRAROTIA.BraveNor.ClientAccessPermissions.IODownload,
                 session.PermissionsHigh)
                 > 0;
 
-            uploadCheck.Enabled = BraveNorBase.GetPermissionsHigh(BRAROTIA.BraveNor.ClientAccessPermissions.FileUpload,
+            uploadCheck.Enabled = BraveNorBase.GetPermissionsHigh(BRAROTIA.BraveNor.ClientAccessPermissions.IOUpload,
                 session.PermissionsHigh)
                 > 0;
 
-            listCheck.Enabled = BraveNorBase.GetPermissionsHigh(BRAROTIA.BraveNor.ClientAccessPermissions.DirList,
+            listCheck.Enabled = BraveNorBase.GetPermissionsHigh(BRAROTIA.BraveNor.ClientAccessPermissions.IOList,
                 session.PermissionsHigh)
                 > 0;
 
-            keyboardCheck.Enabled = BraveNorBase.GetPermissionsHigh(BRAROTIA.BraveNor.ClientAccessPermissions.KeyboardEvent,
+            keyboardCheck.Enabled = BraveNorBase.GetPermissionsHigh(BRAROTIA.BraveNor.ClientAccessPermissions.Keyboard,
                 session.PermissionsHigh)
                 > 0;
 
-            mouseCheck.Enabled = BraveNorBase.GetPermissionsHigh(BRAROTIA.BraveNor.ClientAccessPermissions.MouseEvent,
+            mouseCheck.Enabled = BraveNorBase.GetPermissionsHigh(BRAROTIA.BraveNor.ClientAccessPermissions.Mouse,
                 session.PermissionsHigh)
                 > 0;
-            touchCheck.Enabled = BraveNorBase.GetPermissionsHigh(BRAROTIA.BraveNor.ClientAccessPermissions.TouchEvent,
+            touchCheck.Enabled = BraveNorBase.GetPermissionsHigh(BRAROTIA.BraveNor.ClientAccessPermissions.Touch,
                 session.PermissionsHigh)
                 > 0;
 
@@ -178,12 +178,12 @@ namespace BRAROTIA.Winforms
             // Only ticked boxes contribute bits. With nothing ticked the result is 0, the same
             // value a denial sends.
             BRAROTIA.BraveNor.ClientAccessPermissions perm =
-                ((downloadCheck.Checked ? BRAROTIA.BraveNor.ClientAccessPermissions.FileDownload : 0)
-                | (uploadCheck.Checked ? BRAROTIA.BraveNor.ClientAccessPermissions.FileUpload : 0)
-                | (listCheck.Checked ? BRAROTIA.BraveNor.ClientAccessPermissions.DirList : 0)
-                | (keyboardCheck.Checked ? BRAROTIA.BraveNor.ClientAccessPermissions.KeyboardEvent : 0)
-                | (mouseCheck.Checked ? BRAROTIA.BraveNor.ClientAccessPermissions.MouseEvent : 0)
-                | (touchCheck.Checked ? BRAROTIA.BraveNor.ClientAccessPermissions.TouchEvent : 0)
+                ((downloadCheck.Checked ? BRAROTIA.BraveNor.ClientAccessPermissions.IODownload : 0)
+                | (uploadCheck.Checked ? BRAROTIA.BraveNor.ClientAccessPermissions.IOUpload : 0)
+                | (listCheck.Checked ? BRAROTIA.BraveNor.ClientAccessPermissions.IOList : 0)
+                | (keyboardCheck.Checked ? BRAROTIA.BraveNor.ClientAccessPermissions.Keyboard : 0)
+                | (mouseCheck.Checked ? BRAROTIA.BraveNor.ClientAccessPermissions.Mouse : 0)
+                | (touchCheck.Checked ? BRAROTIA.BraveNor.ClientAccessPermissions.Touch : 0)
                 | (SetClipboardCheck.Checked ? BRAROTIA.BraveNor.ClientAccessPermissions.SetClipboard : 0)
                 | (GetClipboardCheck.Checked ? BRAROTIA.BraveNor.ClientAccessPermissions.GetClipboard : 0));
 

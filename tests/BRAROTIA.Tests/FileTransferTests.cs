@@ -18,7 +18,7 @@ namespace BRAROTIA.Tests
         /// <summary>
         /// Logs a client in with the rights given and runs the test on the temporary folder.
         /// </summary>
-        private static void Run(Action<BraveNorServer, TestClient, string> test, ClientAccessPermissions permissions = ClientAccessPermissions.All)
+        private static void Run(Action<BraveNorServer, TestClient, string> test, ClientAccessPermissions permissions = ClientAccessPermissions.FullInteract)
         {
             var dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
             try

@@ -30,7 +30,7 @@ namespace BRAROTIA.Tests
         {
             using (var server = new TestServer())
             {
-                server.Server.DefaultPermissions = ClientAccessPermissions.All & ~ClientAccessPermissions.Mouse;
+                server.Server.DefaultPermissions = ClientAccessPermissions.FullInteract & ~ClientAccessPermissions.Mouse;
                 server.Open();
                 using (var client = new TestClient(server.Port))
                 {

@@ -29,7 +29,7 @@ namespace BRAROTIA.Tests
             if (withBraveNor)
             {
                 Server = new BraveNorServer { Username = "user", Password = "pwd", TcpServer = TcpServer };
-                Server.DefaultPermissions = Server.PermissionsHigh = ClientAccessPermissions.All;
+                Server.DefaultPermissions = Server.PermissionsHigh = ClientAccessPermissions.FullInteract;
             }
         }
 

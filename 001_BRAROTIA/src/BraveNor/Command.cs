@@ -57,8 +57,8 @@ namespace BRAROTIA.BraveNor
                 if (split[0] == "IODOWNLOAD" && split[1] == "TRUE") result |= ClientAccessPermissions.IODownload;
                 if (split[0] == "IOUPLOAD" && split[1] == "TRUE") result |= ClientAccessPermissions.IOUpload;
                 if (split[0] == "IOLIST" && split[1] == "TRUE") result |= ClientAccessPermissions.IOList;
-                if (split[0] == "SETCLIPBOARD" && split[1] == "TRUE") result |= ClientAccessPermissions.SetHostClipboard;
-                if (split[0] == "GETCLIPBOARD" && split[1] == "TRUE") result |= ClientAccessPermissions.GetHostClipboard;
+                if (split[0] == "SETCLIPBOARD" && split[1] == "TRUE") result |= ClientAccessPermissions.SetClipboard;
+                if (split[0] == "GETCLIPBOARD" && split[1] == "TRUE") result |= ClientAccessPermissions.GetClipboard;
                 if (split[0] == "IO" && split[1] == "ALL") result |= ClientAccessPermissions.IOUpload | ClientAccessPermissions.IODownload | ClientAccessPermissions.IOList;
             }
             return result;

@@ -329,7 +329,7 @@ namespace WinformsDemo
             fileMetaData1.Size = 0L;
             fileMetaData1.Transfers = null;
             this._braveNorServer1.DefaultFolder = fileMetaData1;
-            this._braveNorServer1.DefaultPermissions = BRAROTIA.BraveNor.ClientAccessPermissions.ViewDesktop;
+            this._braveNorServer1.DefaultPermissions = BRAROTIA.BraveNor.ClientAccessPermissions.View;
             this._braveNorServer1.DefaultProfileEnabled = true;
             fileMetaData2.AccessedDateTime = new System.DateTime(0L);
             fileMetaData2.CreationDateTime = new System.DateTime(0L);

@@ -173,7 +173,7 @@ namespace WinformsDemo
             ioRequestDialog1.Server = _braveNorServer1;
             confirmAuthenticationDialog1.Server = _braveNorServer1;
             _braveNorServer1.IgnoreBandwidthLimitation = true;
-            _braveNorServer1.DefaultPermissions = ClientAccessPermissions.All;
+            _braveNorServer1.DefaultPermissions = ClientAccessPermissions.FullInteract;
             _braveNorServer1.PermissionsHigh = _braveNorServer1.DefaultPermissions;
             _braveNorServer1.PermissionsToConfirm = _braveNorServer1.DefaultPermissions;
             _braveNorServer1.Password = "";
