@@ -174,7 +174,7 @@ namespace BRAROTIA.Winforms
         private void AddAnIO(IO io)
         {
             ListViewItem newItem = IOList.Items.Add(io.FileMetaData.Name);
-            if (io.Direction == IODirection.Upstream)
+            if (io.Direction == IODirection.Upload)
             {
                 // Image 0 is used for upstream transfers and image 1 for all others.
                 newItem.ImageIndex = 0;

@@ -335,7 +335,7 @@ namespace BRAROTIA.BraveNor
 
         /// <summary>
         /// The stream is disposed first, so the file is no longer held open when it is deleted. An
-        /// outgoing transfer that did not reach Done, including a cancelled one, loses its file at
+        /// upload that did not reach Done, including a cancelled one, loses its file at
         /// PhysicalAddress.
         /// </summary>
         public void Cleanup()
@@ -343,7 +343,7 @@ namespace BRAROTIA.BraveNor
             if (Stream != null)
                 Stream.Dispose();
 
-            if (State != IOState.Done && Direction == IODirection.Outgoing)
+            if (State != IOState.Done && Direction == IODirection.Upload)
             {
                 if (File.Exists(PhysicalAddress))
                     File.Delete(PhysicalAddress);
