@@ -370,7 +370,7 @@ namespace WinformsDemo
             mwmSessionCollection1.LockObject = resources.GetObject("mwmSessionCollection1.LockObject");
             this._braveNorServer1.Sessions = mwmSessionCollection1;
             this._braveNorServer1.TcpServer = this.tcpServer1;
-            this._braveNorServer1.TransferTypes = BRAROTIA.BraveNor.FileTransferTypes.Upload;
+            this._braveNorServer1.TransferTypes = BRAROTIA.BraveNor.FileTransferTypes.DirectBytesStream;
             this._braveNorServer1.UseProfiles = false;
             this._braveNorServer1.Username = "Admin";
             this._braveNorServer1.UsersManager = null;
