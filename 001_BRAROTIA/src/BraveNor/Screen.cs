@@ -634,13 +634,13 @@ namespace BRAROTIA.BraveNor
                     switch (quality)
                     {
                         case 1:
-                            v.WriteToStream(stream, CaptureFormat.Jpg, 10);
+                            v.WriteToStream(stream, CaptureFormat.Jpeg, 10);
                             break;
                         case 2:
-                            v.WriteToStream(stream, CaptureFormat.Jpg, 40);
+                            v.WriteToStream(stream, CaptureFormat.Jpeg, 40);
                             break;
                         case 3:
-                            v.WriteToStream(stream, CaptureFormat.Jpg, 80);
+                            v.WriteToStream(stream, CaptureFormat.Jpeg, 80);
                             break;
                         case 4:
                             v.WriteToStream(stream, CaptureFormat.Png, 100);

@@ -130,7 +130,7 @@ namespace BRAROTIA.BraveNor
                     WriteJpegToStream(stream, 80);
                     break;
 
-                case CaptureFormat.Jpg:
+                case CaptureFormat.Jpeg:
                     WriteJpegToStream(stream, quality);
                     break;
 
