@@ -33,7 +33,7 @@ namespace BRAROTIA.BraveNor
             {
                 KeyCodeMap userKey = new KeyCodeMap();
 
-                userKey.BrarotiaKeyCode = (BRAROTIAKeyCode)(ushort)(uint)InputHandler.ScanCodeToVKey(i);
+                userKey.BrarotiaKeyCode = (BRAROTIAKeyCode)InputHandler.ScanCodeToVKey(i);
                 userKey.KeyScanCode = i;
                 userKey.KeyChar = InputHandler.CodeToString(i, ControlKeys.None);
                 userKey.KeyCharCaps = InputHandler.CodeToString(i, ControlKeys.Caps);
@@ -85,11 +85,11 @@ namespace BRAROTIA.BraveNor
         {
             // The first call with zero and null only returns the layout count used to size the
             // array.
-            var count = (IntPtr)InputHandler.GetKeyboardLayoutList(0, null);
+            var count = InputHandler.GetKeyboardLayoutList(0, null);
 
-            var array = new IntPtr[(int)count];
+            var array = new IntPtr[count];
 
-            InputHandler.GetKeyboardLayoutList((int)count, array);
+            InputHandler.GetKeyboardLayoutList(count, array);
 
             // The current id must parse as Int32 to compare with the listed handles.
             var currentId = Convert.ToInt32(InputHandler.GetKeyCurrentKeyboardId());
@@ -97,9 +97,7 @@ namespace BRAROTIA.BraveNor
 
             for (var index = 0; index < array.Length; index++)
             {
-                var id = array[index];
-
-                if (currentId == (int)id)
+                if (currentId == (int)array[index])
                 {
                     if (index == array.Length - 1)
                     {
