@@ -313,11 +313,11 @@ namespace BRAROTIA.BraveNor
             BitmapData copy = this.InternalBitmapBuffer1.Bitmap.LockBits(new Rectangle(0, 0, this.InternalBitmapBuffer1.Width, this.InternalBitmapBuffer1.Height), ImageLockMode.ReadOnly, InternalBitmapBuffer1.Bitmap.PixelFormat);
             // The second buffer is locked with the first buffer's pixel format, so both must share
             // one format for the pointers to line up.
-            BitmapData orgi = this.InternalBitmapBuffer2.Bitmap.LockBits(new Rectangle(0, 0, this.InternalBitmapBuffer2.Width, this.InternalBitmapBuffer2.Height), ImageLockMode.ReadOnly, InternalBitmapBuffer1.Bitmap.PixelFormat);
+            BitmapData orig = this.InternalBitmapBuffer2.Bitmap.LockBits(new Rectangle(0, 0, this.InternalBitmapBuffer2.Width, this.InternalBitmapBuffer2.Height), ImageLockMode.ReadOnly, InternalBitmapBuffer1.Bitmap.PixelFormat);
             try
             {
                 Int32* pCopyRgb = (Int32*)copy.Scan0;
-                Int32* pOrigRgb = (Int32*)orgi.Scan0;
+                Int32* pOrigRgb = (Int32*)orig.Scan0;
                 Int32* pCopyRow = pCopyRgb;
                 Int32* pOrigRow = pOrigRgb;
                 Int32 rWidth = this.InternalBitmapBuffer1.Width;
@@ -364,7 +364,7 @@ namespace BRAROTIA.BraveNor
                         }
                     }
                     pCopyRow = (Int32*)((Byte*)copy.Scan0 + (h + 1) * copy.Stride);
-                    pOrigRow = (Int32*)((Byte*)orgi.Scan0 + (h + 1) * orgi.Stride);
+                    pOrigRow = (Int32*)((Byte*)orig.Scan0 + (h + 1) * orig.Stride);
                 }
 
                 // The last area is still open when the scan ends and only gets its bounds here.
@@ -381,7 +381,7 @@ namespace BRAROTIA.BraveNor
             finally
             {
                 this.InternalBitmapBuffer1.Bitmap.UnlockBits(copy);
-                this.InternalBitmapBuffer2.Bitmap.UnlockBits(orgi);
+                this.InternalBitmapBuffer2.Bitmap.UnlockBits(orig);
             }
         }
 
@@ -391,11 +391,11 @@ namespace BRAROTIA.BraveNor
         private unsafe void CompareScreen16Bit()
         {
             BitmapData copy = this.InternalBitmapBuffer1.Bitmap.LockBits(new Rectangle(0, 0, this.InternalBitmapBuffer1.Width, this.InternalBitmapBuffer1.Height), ImageLockMode.ReadOnly, InternalBitmapBuffer1.Bitmap.PixelFormat);
-            BitmapData orgi = this.InternalBitmapBuffer2.Bitmap.LockBits(new Rectangle(0, 0, this.InternalBitmapBuffer2.Width, this.InternalBitmapBuffer2.Height), ImageLockMode.ReadOnly, InternalBitmapBuffer1.Bitmap.PixelFormat);
+            BitmapData orig = this.InternalBitmapBuffer2.Bitmap.LockBits(new Rectangle(0, 0, this.InternalBitmapBuffer2.Width, this.InternalBitmapBuffer2.Height), ImageLockMode.ReadOnly, InternalBitmapBuffer1.Bitmap.PixelFormat);
             try
             {
                 Int16* pCopyRgb = (Int16*)copy.Scan0;
-                Int16* pOrigRgb = (Int16*)orgi.Scan0;
+                Int16* pOrigRgb = (Int16*)orig.Scan0;
                 Int16* pCopyRow = pCopyRgb;
                 Int16* pOrigRow = pOrigRgb;
                 Int32 rWidth = this.InternalBitmapBuffer1.Width;
@@ -436,7 +436,7 @@ namespace BRAROTIA.BraveNor
                         }
                     }
                     pCopyRow = (Int16*)((Byte*)copy.Scan0 + (h + 1) * copy.Stride);
-                    pOrigRow = (Int16*)((Byte*)orgi.Scan0 + (h + 1) * orgi.Stride);
+                    pOrigRow = (Int16*)((Byte*)orig.Scan0 + (h + 1) * orig.Stride);
                 }
 
                 if (iArea != null)
@@ -452,7 +452,7 @@ namespace BRAROTIA.BraveNor
             finally
             {
                 this.InternalBitmapBuffer1.Bitmap.UnlockBits(copy);
-                this.InternalBitmapBuffer2.Bitmap.UnlockBits(orgi);
+                this.InternalBitmapBuffer2.Bitmap.UnlockBits(orig);
             }
         }
 
@@ -462,11 +462,11 @@ namespace BRAROTIA.BraveNor
         private unsafe void CompareScreen8Bit()
         {
             BitmapData copy = this.InternalBitmapBuffer1.Bitmap.LockBits(new Rectangle(0, 0, this.InternalBitmapBuffer1.Width, this.InternalBitmapBuffer1.Height), ImageLockMode.ReadOnly, InternalBitmapBuffer1.Bitmap.PixelFormat);
-            BitmapData orgi = this.InternalBitmapBuffer2.Bitmap.LockBits(new Rectangle(0, 0, this.InternalBitmapBuffer2.Width, this.InternalBitmapBuffer2.Height), ImageLockMode.ReadOnly, InternalBitmapBuffer1.Bitmap.PixelFormat);
+            BitmapData orig = this.InternalBitmapBuffer2.Bitmap.LockBits(new Rectangle(0, 0, this.InternalBitmapBuffer2.Width, this.InternalBitmapBuffer2.Height), ImageLockMode.ReadOnly, InternalBitmapBuffer1.Bitmap.PixelFormat);
             try
             {
                 Byte* pCopyRgb = (Byte*)copy.Scan0;
-                Byte* pOrigRgb = (Byte*)orgi.Scan0;
+                Byte* pOrigRgb = (Byte*)orig.Scan0;
                 Byte* pCopyRow = pCopyRgb;
                 Byte* pOrigRow = pOrigRgb;
                 Int32 rWidth = this.InternalBitmapBuffer1.Width;
@@ -507,7 +507,7 @@ namespace BRAROTIA.BraveNor
                         }
                     }
                     pCopyRow = (Byte*)((Byte*)copy.Scan0 + (h + 1) * copy.Stride);
-                    pOrigRow = (Byte*)((Byte*)orgi.Scan0 + (h + 1) * orgi.Stride);
+                    pOrigRow = (Byte*)((Byte*)orig.Scan0 + (h + 1) * orig.Stride);
                 }
 
                 if (iArea != null)
@@ -523,7 +523,7 @@ namespace BRAROTIA.BraveNor
             finally
             {
                 this.InternalBitmapBuffer1.Bitmap.UnlockBits(copy);
-                this.InternalBitmapBuffer2.Bitmap.UnlockBits(orgi);
+                this.InternalBitmapBuffer2.Bitmap.UnlockBits(orig);
             }
         }
 
@@ -534,11 +534,11 @@ namespace BRAROTIA.BraveNor
         private unsafe void CompareScreen24Bit()
         {
             BitmapData copy = this.InternalBitmapBuffer1.Bitmap.LockBits(new Rectangle(0, 0, this.InternalBitmapBuffer1.Width, this.InternalBitmapBuffer1.Height), ImageLockMode.ReadOnly, InternalBitmapBuffer1.Bitmap.PixelFormat);
-            BitmapData orgi = this.InternalBitmapBuffer2.Bitmap.LockBits(new Rectangle(0, 0, this.InternalBitmapBuffer2.Width, this.InternalBitmapBuffer2.Height), ImageLockMode.ReadOnly, InternalBitmapBuffer1.Bitmap.PixelFormat);
+            BitmapData orig = this.InternalBitmapBuffer2.Bitmap.LockBits(new Rectangle(0, 0, this.InternalBitmapBuffer2.Width, this.InternalBitmapBuffer2.Height), ImageLockMode.ReadOnly, InternalBitmapBuffer1.Bitmap.PixelFormat);
             try
             {
                 Byte* pCopyRgb = (Byte*)copy.Scan0;
-                Byte* pOrigRgb = (Byte*)orgi.Scan0;
+                Byte* pOrigRgb = (Byte*)orig.Scan0;
                 Byte* pCopyRow = pCopyRgb;
                 Byte* pOrigRow = pOrigRgb;
                 Int32 rWidth = this.InternalBitmapBuffer1.Width;
@@ -579,7 +579,7 @@ namespace BRAROTIA.BraveNor
                         }
                     }
                     pCopyRow = (Byte*)copy.Scan0 + (h + 1) * copy.Stride;
-                    pOrigRow = (Byte*)orgi.Scan0 + (h + 1) * orgi.Stride;
+                    pOrigRow = (Byte*)orig.Scan0 + (h + 1) * orig.Stride;
                 }
 
                 if (iArea != null)
@@ -596,7 +596,7 @@ namespace BRAROTIA.BraveNor
             finally
             {
                 this.InternalBitmapBuffer1.Bitmap.UnlockBits(copy);
-                this.InternalBitmapBuffer2.Bitmap.UnlockBits(orgi);
+                this.InternalBitmapBuffer2.Bitmap.UnlockBits(orig);
             }
         }
 
