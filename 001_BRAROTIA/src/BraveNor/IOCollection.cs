@@ -93,8 +93,7 @@ namespace BRAROTIA.BraveNor
                 double total = TotalBytes;
                 double completed = CompletedBytes;
 
-                int result = (int) (total == 0 ? 0 : Math.Round(completed*(100/total)));
-                return result;
+                return (int) (total == 0 ? 0 : Math.Round(completed*(100/total)));
               }
             }
         }

@@ -276,8 +276,7 @@ namespace BRAROTIA.BraveNor
                 IntPtr desktop = graphics.GetHdc();
                 int logicalHeight = OSCaptureCommands.GetDeviceCaps(desktop, (int)DeviceCap.VERTRES);
                 int physicalHeight = OSCaptureCommands.GetDeviceCaps(desktop, (int)DeviceCap.DESKTOPVERTRES);
-                float scale = (float)physicalHeight / logicalHeight;
-                return scale;
+                return (float)physicalHeight / logicalHeight;
             }
         }
 
