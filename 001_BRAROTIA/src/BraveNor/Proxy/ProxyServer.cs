@@ -161,14 +161,14 @@ namespace BRAROTIA.BraveNor.Proxy
               else
               {
                 var peer = (ProxySession)meeting.Users[joinIdOtherPeer].Sessions[0];
-                proxySession.Peer = (ProxySession)meeting.Users[joinIdOtherPeer].Sessions[0];
+                proxySession.Peer = peer;
 
                 System.Threading.Thread.Sleep(20);
                 lock (proxySession.Connection.WriteLock)
                 {
                   lock (peer.Connection.WriteLock)
                   {
-                    ((ProxySession)meeting.Users[joinIdOtherPeer].Sessions[0]).Peer = proxySession;
+                    peer.Peer = proxySession;
                     SendCommand(connectionContext, "PEERCONNECTED PROXY,PROXY>");
                     SendCommand(proxySession.Peer.Connection, "PEERCONNECTED PROXY,PROXY>");
                   }
