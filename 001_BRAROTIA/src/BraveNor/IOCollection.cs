@@ -33,7 +33,7 @@ namespace BRAROTIA.BraveNor
                 int index = this.IndexById(id);
                 if (index != -1)
                 {
-                    return this[IndexById(id)];
+                    return this[index];
                 }
                 return null;
                 }
