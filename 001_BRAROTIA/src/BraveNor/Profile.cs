@@ -41,36 +41,36 @@ namespace BRAROTIA.BraveNor
 		void SetValues()
 		{
 			//Default------------------------------------------------------------------
-			this.DefaultKeyboard = ((int)_defaultPermissions & (int)ClientAccessPermissions.Keyboard) > 0;
-			this.DefaultMouse = ((int)_defaultPermissions & (int)ClientAccessPermissions.Mouse) > 0;
-			this.DefaultTouch = ((int)_defaultPermissions & (int)ClientAccessPermissions.Touch) > 0;
-			this.DefaultIODownload = ((int)_defaultPermissions & (int)ClientAccessPermissions.IODownload) > 0;
-			this.DefaultIOUpload = ((int)_defaultPermissions & (int)ClientAccessPermissions.IOUpload) > 0;
-			this.DefaultIOList = ((int)_defaultPermissions & (int)ClientAccessPermissions.IOList) > 0;
-			this.DefaultGetClipboard = ((int)_defaultPermissions & (int)ClientAccessPermissions.GetClipboard) > 0;
-			this.DefaultSetClipboard = ((int)_defaultPermissions & (int)ClientAccessPermissions.SetClipboard) > 0;
+			this.DefaultKeyboard = (_defaultPermissions & ClientAccessPermissions.Keyboard) > 0;
+			this.DefaultMouse = (_defaultPermissions & ClientAccessPermissions.Mouse) > 0;
+			this.DefaultTouch = (_defaultPermissions & ClientAccessPermissions.Touch) > 0;
+			this.DefaultIODownload = (_defaultPermissions & ClientAccessPermissions.IODownload) > 0;
+			this.DefaultIOUpload = (_defaultPermissions & ClientAccessPermissions.IOUpload) > 0;
+			this.DefaultIOList = (_defaultPermissions & ClientAccessPermissions.IOList) > 0;
+			this.DefaultGetClipboard = (_defaultPermissions & ClientAccessPermissions.GetClipboard) > 0;
+			this.DefaultSetClipboard = (_defaultPermissions & ClientAccessPermissions.SetClipboard) > 0;
 
 			//High access-------------------------------------------------------------
-			this.HighKeyboard = ((int)_permissionsHigh & (int)ClientAccessPermissions.Keyboard) > 0;
-			this.HighMouse = ((int)_permissionsHigh & (int)ClientAccessPermissions.Mouse) > 0;
-			this.HighTouch = ((int)_permissionsHigh & (int)ClientAccessPermissions.Touch) > 0;
-			this.HighIODownload = ((int)_permissionsHigh & (int)ClientAccessPermissions.IODownload) > 0;
-			this.HighIOUpload = ((int)_permissionsHigh & (int)ClientAccessPermissions.IOUpload) > 0;
-			this.HighIOList = ((int)_permissionsHigh & (int)ClientAccessPermissions.IOList) > 0;
-			this.HighGetClipboard = ((int)_permissionsHigh & (int)ClientAccessPermissions.GetClipboard) > 0;
-			this.HighSetClipboard = ((int)_permissionsHigh & (int)ClientAccessPermissions.SetClipboard) > 0;
+			this.HighKeyboard = (_permissionsHigh & ClientAccessPermissions.Keyboard) > 0;
+			this.HighMouse = (_permissionsHigh & ClientAccessPermissions.Mouse) > 0;
+			this.HighTouch = (_permissionsHigh & ClientAccessPermissions.Touch) > 0;
+			this.HighIODownload = (_permissionsHigh & ClientAccessPermissions.IODownload) > 0;
+			this.HighIOUpload = (_permissionsHigh & ClientAccessPermissions.IOUpload) > 0;
+			this.HighIOList = (_permissionsHigh & ClientAccessPermissions.IOList) > 0;
+			this.HighGetClipboard = (_permissionsHigh & ClientAccessPermissions.GetClipboard) > 0;
+			this.HighSetClipboard = (_permissionsHigh & ClientAccessPermissions.SetClipboard) > 0;
 
 			//Confirm access-----------------------------------------------------------
-			this.ConfirmKeyboard = ((int)_permissionsToConfirm & (int)ClientAccessPermissions.Keyboard) > 0;
-			this.ConfirmMouse = ((int)_permissionsToConfirm & (int)ClientAccessPermissions.Mouse) > 0;
-			this.ConfirmTouch = ((int)_permissionsToConfirm & (int)ClientAccessPermissions.Touch) > 0;
-			this.ConfirmIODownload = ((int)_permissionsToConfirm & (int)ClientAccessPermissions.IODownload) > 0;
-			this.ConfirmIOUpload = ((int)_permissionsToConfirm & (int)ClientAccessPermissions.IOUpload) > 0;
-			this.ConfirmIOList = ((int)_permissionsToConfirm & (int)ClientAccessPermissions.IOList) > 0;
-			this.ConfirmGetClipboard = ((int)_permissionsToConfirm & (int)ClientAccessPermissions.GetClipboard) > 0;
-			this.ConfirmSetClipboard = ((int)_permissionsToConfirm & (int)ClientAccessPermissions.SetClipboard) > 0;
-			this.ConfirmNewConnection = ((int)_permissionsToConfirm & (int)ClientAccessPermissions.NewConnection) > 0;
-			this.ConfirmIOState = ((int)_permissionsToConfirm & (int)ClientAccessPermissions.IOState) > 0;			
+			this.ConfirmKeyboard = (_permissionsToConfirm & ClientAccessPermissions.Keyboard) > 0;
+			this.ConfirmMouse = (_permissionsToConfirm & ClientAccessPermissions.Mouse) > 0;
+			this.ConfirmTouch = (_permissionsToConfirm & ClientAccessPermissions.Touch) > 0;
+			this.ConfirmIODownload = (_permissionsToConfirm & ClientAccessPermissions.IODownload) > 0;
+			this.ConfirmIOUpload = (_permissionsToConfirm & ClientAccessPermissions.IOUpload) > 0;
+			this.ConfirmIOList = (_permissionsToConfirm & ClientAccessPermissions.IOList) > 0;
+			this.ConfirmGetClipboard = (_permissionsToConfirm & ClientAccessPermissions.GetClipboard) > 0;
+			this.ConfirmSetClipboard = (_permissionsToConfirm & ClientAccessPermissions.SetClipboard) > 0;
+			this.ConfirmNewConnection = (_permissionsToConfirm & ClientAccessPermissions.NewConnection) > 0;
+			this.ConfirmIOState = (_permissionsToConfirm & ClientAccessPermissions.IOState) > 0;			
 		}
 
 		/// <summary>
