@@ -505,8 +505,8 @@ namespace BRAROTIA.BraveNor
                             }
                         }
                     }
-                    pCopyRow = (Byte*)((Byte*)copy.Scan0 + (h + 1) * copy.Stride);
-                    pOrigRow = (Byte*)((Byte*)orig.Scan0 + (h + 1) * orig.Stride);
+                    pCopyRow = (Byte*)copy.Scan0 + (h + 1) * copy.Stride;
+                    pOrigRow = (Byte*)orig.Scan0 + (h + 1) * orig.Stride;
                 }
 
                 if (iArea != null)
