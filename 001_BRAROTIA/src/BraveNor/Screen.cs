@@ -315,10 +315,8 @@ namespace BRAROTIA.BraveNor
             BitmapData orig = this.InternalBitmapBuffer2.Bitmap.LockBits(new Rectangle(0, 0, this.InternalBitmapBuffer2.Width, this.InternalBitmapBuffer2.Height), ImageLockMode.ReadOnly, InternalBitmapBuffer1.Bitmap.PixelFormat);
             try
             {
-                Int32* pCopyRgb = (Int32*)copy.Scan0;
-                Int32* pOrigRgb = (Int32*)orig.Scan0;
-                Int32* pCopyRow = pCopyRgb;
-                Int32* pOrigRow = pOrigRgb;
+                Int32* pCopyRow = (Int32*)copy.Scan0;
+                Int32* pOrigRow = (Int32*)orig.Scan0;
                 Int32 rWidth = this.InternalBitmapBuffer1.Width;
                 Int32 rHeight = this.InternalBitmapBuffer1.Height;
                 // Starting at -1 makes the first difference fail the "h <= maxY" test, so it
@@ -393,10 +391,8 @@ namespace BRAROTIA.BraveNor
             BitmapData orig = this.InternalBitmapBuffer2.Bitmap.LockBits(new Rectangle(0, 0, this.InternalBitmapBuffer2.Width, this.InternalBitmapBuffer2.Height), ImageLockMode.ReadOnly, InternalBitmapBuffer1.Bitmap.PixelFormat);
             try
             {
-                Int16* pCopyRgb = (Int16*)copy.Scan0;
-                Int16* pOrigRgb = (Int16*)orig.Scan0;
-                Int16* pCopyRow = pCopyRgb;
-                Int16* pOrigRow = pOrigRgb;
+                Int16* pCopyRow = (Int16*)copy.Scan0;
+                Int16* pOrigRow = (Int16*)orig.Scan0;
                 Int32 rWidth = this.InternalBitmapBuffer1.Width;
                 Int32 rHeight = this.InternalBitmapBuffer1.Height;
                 Int32 maxX = -1, maxY = -1, minX = -1;
@@ -464,10 +460,8 @@ namespace BRAROTIA.BraveNor
             BitmapData orig = this.InternalBitmapBuffer2.Bitmap.LockBits(new Rectangle(0, 0, this.InternalBitmapBuffer2.Width, this.InternalBitmapBuffer2.Height), ImageLockMode.ReadOnly, InternalBitmapBuffer1.Bitmap.PixelFormat);
             try
             {
-                Byte* pCopyRgb = (Byte*)copy.Scan0;
-                Byte* pOrigRgb = (Byte*)orig.Scan0;
-                Byte* pCopyRow = pCopyRgb;
-                Byte* pOrigRow = pOrigRgb;
+                Byte* pCopyRow = (Byte*)copy.Scan0;
+                Byte* pOrigRow = (Byte*)orig.Scan0;
                 Int32 rWidth = this.InternalBitmapBuffer1.Width;
                 Int32 rHeight = this.InternalBitmapBuffer1.Height;
                 Int32 maxX = -1, maxY = -1, minX = -1;
@@ -536,10 +530,8 @@ namespace BRAROTIA.BraveNor
             BitmapData orig = this.InternalBitmapBuffer2.Bitmap.LockBits(new Rectangle(0, 0, this.InternalBitmapBuffer2.Width, this.InternalBitmapBuffer2.Height), ImageLockMode.ReadOnly, InternalBitmapBuffer1.Bitmap.PixelFormat);
             try
             {
-                Byte* pCopyRgb = (Byte*)copy.Scan0;
-                Byte* pOrigRgb = (Byte*)orig.Scan0;
-                Byte* pCopyRow = pCopyRgb;
-                Byte* pOrigRow = pOrigRgb;
+                Byte* pCopyRow = (Byte*)copy.Scan0;
+                Byte* pOrigRow = (Byte*)orig.Scan0;
                 Int32 rWidth = this.InternalBitmapBuffer1.Width;
                 Int32 rHeight = this.InternalBitmapBuffer1.Height;
                 Int32 maxX = -1, maxY = -1, minX = -1;
