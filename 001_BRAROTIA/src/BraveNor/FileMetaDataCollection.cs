@@ -83,9 +83,9 @@ namespace BRAROTIA.BraveNor
                     }
                     // Each visited entry is refreshed before its Files are read for the next
                     // segment.
-                    currentDirectory[chunk].Refresh();
+                    directory.Refresh();
                     currentDirectory = directory.Files;
-                    actualDirectory = (directory != null) ? directory : actualDirectory;
+                    actualDirectory = directory;
                 }
             }
             return new FileMetaData
