@@ -33,7 +33,7 @@ namespace BRAROTIA.BraveNor
                 int index = this.IndexById(id);
                 if (index != -1)
                 {
-                    return this[IndexById(id)];
+                    return this[index];
                 }
                 return null;
                 }
@@ -93,8 +93,7 @@ namespace BRAROTIA.BraveNor
                 double total = TotalBytes;
                 double completed = CompletedBytes;
 
-                int result = (int) (total == 0 ? 0 : Math.Round(completed*(100/total)));
-                return result;
+                return (int) (total == 0 ? 0 : Math.Round(completed*(100/total)));
               }
             }
         }

@@ -96,7 +96,7 @@ namespace BRAROTIA.BraveNor
 
         public CaptureImage InternalBitmapBuffer1 { get; set; }
         public CaptureImage InternalBitmapBuffer2 { get; set; }
-        public CaptureImage FronBuffer { get; set; }
+        public CaptureImage FrontBuffer { get; set; }
 
         /// <summary>
         /// Only 0 or 1; Capture flips it each frame so the two buffers take turns as the front
@@ -232,9 +232,9 @@ namespace BRAROTIA.BraveNor
                 InternalBitmapBuffer1.UpdateImage();
                 InternalBitmapBuffer2.UpdateImage();
             }
-            FronBuffer = BufferState == 0 ? InternalBitmapBuffer1 : InternalBitmapBuffer2;
+            FrontBuffer = BufferState == 0 ? InternalBitmapBuffer1 : InternalBitmapBuffer2;
             BufferState = BufferState ^ 1;
-            FronBuffer.Capture();
+            FrontBuffer.Capture();
         }
 
         /// <summary>
@@ -276,8 +276,7 @@ namespace BRAROTIA.BraveNor
                 IntPtr desktop = graphics.GetHdc();
                 int logicalHeight = OSCaptureCommands.GetDeviceCaps(desktop, (int)DeviceCap.VERTRES);
                 int physicalHeight = OSCaptureCommands.GetDeviceCaps(desktop, (int)DeviceCap.DESKTOPVERTRES);
-                float scale = (float)physicalHeight / logicalHeight;
-                return scale;
+                return (float)physicalHeight / logicalHeight;
             }
         }
 
@@ -313,13 +312,11 @@ namespace BRAROTIA.BraveNor
             BitmapData copy = this.InternalBitmapBuffer1.Bitmap.LockBits(new Rectangle(0, 0, this.InternalBitmapBuffer1.Width, this.InternalBitmapBuffer1.Height), ImageLockMode.ReadOnly, InternalBitmapBuffer1.Bitmap.PixelFormat);
             // The second buffer is locked with the first buffer's pixel format, so both must share
             // one format for the pointers to line up.
-            BitmapData orgi = this.InternalBitmapBuffer2.Bitmap.LockBits(new Rectangle(0, 0, this.InternalBitmapBuffer2.Width, this.InternalBitmapBuffer2.Height), ImageLockMode.ReadOnly, InternalBitmapBuffer1.Bitmap.PixelFormat);
+            BitmapData orig = this.InternalBitmapBuffer2.Bitmap.LockBits(new Rectangle(0, 0, this.InternalBitmapBuffer2.Width, this.InternalBitmapBuffer2.Height), ImageLockMode.ReadOnly, InternalBitmapBuffer1.Bitmap.PixelFormat);
             try
             {
-                Int32* pCopyRgb = (Int32*)copy.Scan0;
-                Int32* pOrigRgb = (Int32*)orgi.Scan0;
-                Int32* pCopyRow = pCopyRgb;
-                Int32* pOrigRow = pOrigRgb;
+                Int32* pCopyRow = (Int32*)copy.Scan0;
+                Int32* pOrigRow = (Int32*)orig.Scan0;
                 Int32 rWidth = this.InternalBitmapBuffer1.Width;
                 Int32 rHeight = this.InternalBitmapBuffer1.Height;
                 // Starting at -1 makes the first difference fail the "h <= maxY" test, so it
@@ -364,7 +361,7 @@ namespace BRAROTIA.BraveNor
                         }
                     }
                     pCopyRow = (Int32*)((Byte*)copy.Scan0 + (h + 1) * copy.Stride);
-                    pOrigRow = (Int32*)((Byte*)orgi.Scan0 + (h + 1) * orgi.Stride);
+                    pOrigRow = (Int32*)((Byte*)orig.Scan0 + (h + 1) * orig.Stride);
                 }
 
                 // The last area is still open when the scan ends and only gets its bounds here.
@@ -381,7 +378,7 @@ namespace BRAROTIA.BraveNor
             finally
             {
                 this.InternalBitmapBuffer1.Bitmap.UnlockBits(copy);
-                this.InternalBitmapBuffer2.Bitmap.UnlockBits(orgi);
+                this.InternalBitmapBuffer2.Bitmap.UnlockBits(orig);
             }
         }
 
@@ -391,13 +388,11 @@ namespace BRAROTIA.BraveNor
         private unsafe void CompareScreen16Bit()
         {
             BitmapData copy = this.InternalBitmapBuffer1.Bitmap.LockBits(new Rectangle(0, 0, this.InternalBitmapBuffer1.Width, this.InternalBitmapBuffer1.Height), ImageLockMode.ReadOnly, InternalBitmapBuffer1.Bitmap.PixelFormat);
-            BitmapData orgi = this.InternalBitmapBuffer2.Bitmap.LockBits(new Rectangle(0, 0, this.InternalBitmapBuffer2.Width, this.InternalBitmapBuffer2.Height), ImageLockMode.ReadOnly, InternalBitmapBuffer1.Bitmap.PixelFormat);
+            BitmapData orig = this.InternalBitmapBuffer2.Bitmap.LockBits(new Rectangle(0, 0, this.InternalBitmapBuffer2.Width, this.InternalBitmapBuffer2.Height), ImageLockMode.ReadOnly, InternalBitmapBuffer1.Bitmap.PixelFormat);
             try
             {
-                Int16* pCopyRgb = (Int16*)copy.Scan0;
-                Int16* pOrigRgb = (Int16*)orgi.Scan0;
-                Int16* pCopyRow = pCopyRgb;
-                Int16* pOrigRow = pOrigRgb;
+                Int16* pCopyRow = (Int16*)copy.Scan0;
+                Int16* pOrigRow = (Int16*)orig.Scan0;
                 Int32 rWidth = this.InternalBitmapBuffer1.Width;
                 Int32 rHeight = this.InternalBitmapBuffer1.Height;
                 Int32 maxX = -1, maxY = -1, minX = -1;
@@ -436,7 +431,7 @@ namespace BRAROTIA.BraveNor
                         }
                     }
                     pCopyRow = (Int16*)((Byte*)copy.Scan0 + (h + 1) * copy.Stride);
-                    pOrigRow = (Int16*)((Byte*)orgi.Scan0 + (h + 1) * orgi.Stride);
+                    pOrigRow = (Int16*)((Byte*)orig.Scan0 + (h + 1) * orig.Stride);
                 }
 
                 if (iArea != null)
@@ -452,7 +447,7 @@ namespace BRAROTIA.BraveNor
             finally
             {
                 this.InternalBitmapBuffer1.Bitmap.UnlockBits(copy);
-                this.InternalBitmapBuffer2.Bitmap.UnlockBits(orgi);
+                this.InternalBitmapBuffer2.Bitmap.UnlockBits(orig);
             }
         }
 
@@ -462,13 +457,11 @@ namespace BRAROTIA.BraveNor
         private unsafe void CompareScreen8Bit()
         {
             BitmapData copy = this.InternalBitmapBuffer1.Bitmap.LockBits(new Rectangle(0, 0, this.InternalBitmapBuffer1.Width, this.InternalBitmapBuffer1.Height), ImageLockMode.ReadOnly, InternalBitmapBuffer1.Bitmap.PixelFormat);
-            BitmapData orgi = this.InternalBitmapBuffer2.Bitmap.LockBits(new Rectangle(0, 0, this.InternalBitmapBuffer2.Width, this.InternalBitmapBuffer2.Height), ImageLockMode.ReadOnly, InternalBitmapBuffer1.Bitmap.PixelFormat);
+            BitmapData orig = this.InternalBitmapBuffer2.Bitmap.LockBits(new Rectangle(0, 0, this.InternalBitmapBuffer2.Width, this.InternalBitmapBuffer2.Height), ImageLockMode.ReadOnly, InternalBitmapBuffer1.Bitmap.PixelFormat);
             try
             {
-                Byte* pCopyRgb = (Byte*)copy.Scan0;
-                Byte* pOrigRgb = (Byte*)orgi.Scan0;
-                Byte* pCopyRow = pCopyRgb;
-                Byte* pOrigRow = pOrigRgb;
+                Byte* pCopyRow = (Byte*)copy.Scan0;
+                Byte* pOrigRow = (Byte*)orig.Scan0;
                 Int32 rWidth = this.InternalBitmapBuffer1.Width;
                 Int32 rHeight = this.InternalBitmapBuffer1.Height;
                 Int32 maxX = -1, maxY = -1, minX = -1;
@@ -506,8 +499,8 @@ namespace BRAROTIA.BraveNor
                             }
                         }
                     }
-                    pCopyRow = (Byte*)((Byte*)copy.Scan0 + (h + 1) * copy.Stride);
-                    pOrigRow = (Byte*)((Byte*)orgi.Scan0 + (h + 1) * orgi.Stride);
+                    pCopyRow = (Byte*)copy.Scan0 + (h + 1) * copy.Stride;
+                    pOrigRow = (Byte*)orig.Scan0 + (h + 1) * orig.Stride;
                 }
 
                 if (iArea != null)
@@ -523,7 +516,7 @@ namespace BRAROTIA.BraveNor
             finally
             {
                 this.InternalBitmapBuffer1.Bitmap.UnlockBits(copy);
-                this.InternalBitmapBuffer2.Bitmap.UnlockBits(orgi);
+                this.InternalBitmapBuffer2.Bitmap.UnlockBits(orig);
             }
         }
 
@@ -534,13 +527,11 @@ namespace BRAROTIA.BraveNor
         private unsafe void CompareScreen24Bit()
         {
             BitmapData copy = this.InternalBitmapBuffer1.Bitmap.LockBits(new Rectangle(0, 0, this.InternalBitmapBuffer1.Width, this.InternalBitmapBuffer1.Height), ImageLockMode.ReadOnly, InternalBitmapBuffer1.Bitmap.PixelFormat);
-            BitmapData orgi = this.InternalBitmapBuffer2.Bitmap.LockBits(new Rectangle(0, 0, this.InternalBitmapBuffer2.Width, this.InternalBitmapBuffer2.Height), ImageLockMode.ReadOnly, InternalBitmapBuffer1.Bitmap.PixelFormat);
+            BitmapData orig = this.InternalBitmapBuffer2.Bitmap.LockBits(new Rectangle(0, 0, this.InternalBitmapBuffer2.Width, this.InternalBitmapBuffer2.Height), ImageLockMode.ReadOnly, InternalBitmapBuffer1.Bitmap.PixelFormat);
             try
             {
-                Byte* pCopyRgb = (Byte*)copy.Scan0;
-                Byte* pOrigRgb = (Byte*)orgi.Scan0;
-                Byte* pCopyRow = pCopyRgb;
-                Byte* pOrigRow = pOrigRgb;
+                Byte* pCopyRow = (Byte*)copy.Scan0;
+                Byte* pOrigRow = (Byte*)orig.Scan0;
                 Int32 rWidth = this.InternalBitmapBuffer1.Width;
                 Int32 rHeight = this.InternalBitmapBuffer1.Height;
                 Int32 maxX = -1, maxY = -1, minX = -1;
@@ -579,7 +570,7 @@ namespace BRAROTIA.BraveNor
                         }
                     }
                     pCopyRow = (Byte*)copy.Scan0 + (h + 1) * copy.Stride;
-                    pOrigRow = (Byte*)orgi.Scan0 + (h + 1) * orgi.Stride;
+                    pOrigRow = (Byte*)orig.Scan0 + (h + 1) * orig.Stride;
                 }
 
                 if (iArea != null)
@@ -596,7 +587,7 @@ namespace BRAROTIA.BraveNor
             finally
             {
                 this.InternalBitmapBuffer1.Bitmap.UnlockBits(copy);
-                this.InternalBitmapBuffer2.Bitmap.UnlockBits(orgi);
+                this.InternalBitmapBuffer2.Bitmap.UnlockBits(orig);
             }
         }
 
@@ -621,7 +612,7 @@ namespace BRAROTIA.BraveNor
                 invalidatedArea.Width = ((invalidatedArea.Left + invalidatedArea.Width) > Width) ? Width - invalidatedArea.Left : invalidatedArea.Width;
                 invalidatedArea.Height = ((invalidatedArea.Top + invalidatedArea.Height) > Height) ? Height - invalidatedArea.Top : invalidatedArea.Height;
 
-                invalidatedArea.GetImage(FronBuffer.Bitmap);
+                invalidatedArea.GetImage(FrontBuffer.Bitmap);
             }
 
             // Each area owns its own stream, so the parallel encodes share no state.
@@ -634,13 +625,13 @@ namespace BRAROTIA.BraveNor
                     switch (quality)
                     {
                         case 1:
-                            v.WriteToStream(stream, CaptureFormat.Jpg, 10);
+                            v.WriteToStream(stream, CaptureFormat.Jpeg, 10);
                             break;
                         case 2:
-                            v.WriteToStream(stream, CaptureFormat.Jpg, 40);
+                            v.WriteToStream(stream, CaptureFormat.Jpeg, 40);
                             break;
                         case 3:
-                            v.WriteToStream(stream, CaptureFormat.Jpg, 80);
+                            v.WriteToStream(stream, CaptureFormat.Jpeg, 80);
                             break;
                         case 4:
                             v.WriteToStream(stream, CaptureFormat.Png, 100);

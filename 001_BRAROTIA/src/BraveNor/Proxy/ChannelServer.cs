@@ -219,8 +219,8 @@ namespace BRAROTIA.BraveNor.Proxy
 
         public static ExtractedMeeting ExtractMeetingToken(string hashKey, string meetingToken)
         {
-            string[] temp = StringUtility.Decrypt(StringUtility.Base64Decode(meetingToken), hashKey).Split(':');
-            return new ExtractedMeeting {MeetingId = temp[0], JoinIdHostPeer = temp[1], JoinIdGuestPeer = temp[2]};
+            string[] parts = StringUtility.Decrypt(StringUtility.Base64Decode(meetingToken), hashKey).Split(':');
+            return new ExtractedMeeting {MeetingId = parts[0], JoinIdHostPeer = parts[1], JoinIdGuestPeer = parts[2]};
         }
 
         public bool Active
@@ -326,7 +326,7 @@ namespace BRAROTIA.BraveNor.Proxy
 
             meeting.Id = Guid.NewGuid().ToString();
             meeting.ClientId = command.ClientId;
-            meeting.StarTime = command.StartTime;
+            meeting.StartTime = command.StartTime;
             meeting.EndTime = command.EndTime;
             meeting.MeetingName = command.MeetingName;
 
