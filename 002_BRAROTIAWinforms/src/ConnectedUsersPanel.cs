@@ -86,8 +86,7 @@ namespace BRAROTIA.Winforms
                     var list = _server.Sessions.ToList();
                     for (int i = 0; i < list.Count; i++)
                     {
-                        BRAROTIASession wmSession = list[i];
-                        AddUser(wmSession);
+                        AddUser(list[i]);
                     }
 
                 }
