@@ -259,7 +259,7 @@ namespace BRAROTIA.Winforms
             return -1;
         }
 
-        private void UsersList_SelectedIndexChanged(object sender, EventArgs e)
+        private void IOList_SelectedIndexChanged(object sender, EventArgs e)
         {
             foreach (ListViewItem item in IOList.CheckedItems)
             {
@@ -276,7 +276,7 @@ namespace BRAROTIA.Winforms
         /// Wired to the Cancel button; it cancels every checked row, and checks follow the
         /// selection.
         /// </summary>
-        private void DisconnectBtn_Click(object sender, EventArgs e)
+        private void CancelBtn_Click(object sender, EventArgs e)
         {
             foreach (ListViewItem item in IOList.Items)
             {
@@ -347,7 +347,7 @@ namespace BRAROTIA.Winforms
             this.CancelBtn.TabIndex = 0;
             this.CancelBtn.Text = "Cancel";
             this.CancelBtn.UseVisualStyleBackColor = true;
-            this.CancelBtn.Click += new System.EventHandler(this.DisconnectBtn_Click);
+            this.CancelBtn.Click += new System.EventHandler(this.CancelBtn_Click);
             // 
             // imageList1
             // 
@@ -378,7 +378,7 @@ namespace BRAROTIA.Winforms
             this.IOList.TabIndex = 0;
             this.IOList.UseCompatibleStateImageBehavior = false;
             this.IOList.View = System.Windows.Forms.View.Details;
-            this.IOList.SelectedIndexChanged += new System.EventHandler(this.UsersList_SelectedIndexChanged);
+            this.IOList.SelectedIndexChanged += new System.EventHandler(this.IOList_SelectedIndexChanged);
             // 
             // columnHeader1
             // 
