@@ -280,8 +280,8 @@ namespace BRAROTIA.Winforms
                 // without being rebuilt.
                 CurrentFolder.PhysicalPath = FolderPhysicalPath.Text;
                 CurrentFolder.Name = FolderName.Text;
-                CurrrentFolderItem.Text = FolderName.Text;
-                CurrrentFolderItem.SubItems[1].Text = FolderPhysicalPath.Text;
+                CurrentFolderItem.Text = FolderName.Text;
+                CurrentFolderItem.SubItems[1].Text = FolderPhysicalPath.Text;
             }
         }
 
@@ -307,10 +307,10 @@ namespace BRAROTIA.Winforms
             FolderRemoveBtn.Enabled = true;
             FolderPhysicalPath.Text = CurrentFolder.PhysicalPath;
             FolderName.Text = CurrentFolder.Name;      
-            CurrrentFolderItem = DefaultFoldersList.SelectedItems[0];
+            CurrentFolderItem = DefaultFoldersList.SelectedItems[0];
         }
 
-        private ListViewItem CurrrentFolderItem
+        private ListViewItem CurrentFolderItem
         {
             get;
             set;
