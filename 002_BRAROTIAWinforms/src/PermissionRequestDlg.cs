@@ -199,7 +199,7 @@ namespace BRAROTIA.Winforms
         /// <summary>
         /// Sends FullInteract regardless of which boxes are ticked.
         /// </summary>
-        private void fullAcessBtn_Click(object sender, EventArgs e)
+        private void fullAccessBtn_Click(object sender, EventArgs e)
         {
             ((BRAROTIA.BraveNor.BraveNorServer)(Session.Parent)).SetPermission(Session, ScreenName, BRAROTIA.BraveNor.ClientAccessPermissions.FullInteract);
             ValueProvided = true;
