@@ -187,7 +187,7 @@ namespace BRAROTIA.Winforms
                 | (SetClipboardCheck.Checked ? BRAROTIA.BraveNor.ClientAccessPermissions.SetClipboard : 0)
                 | (GetClipboardCheck.Checked ? BRAROTIA.BraveNor.ClientAccessPermissions.GetClipboard : 0));
 
-            Permissions = (BRAROTIA.BraveNor.ClientAccessPermissions)perm;
+            Permissions = perm;
 
 
             ((BRAROTIA.BraveNor.BraveNorServer)(Session.Parent)).SetPermission(Session, ScreenName, Permissions);
