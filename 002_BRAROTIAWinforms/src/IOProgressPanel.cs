@@ -303,7 +303,6 @@ namespace BRAROTIA.Winforms
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(IOProgressPanel));
             this.panel1 = new System.Windows.Forms.Panel();
             this.CleanBtn = new System.Windows.Forms.Button();
             this.CancelBtn = new System.Windows.Forms.Button();
