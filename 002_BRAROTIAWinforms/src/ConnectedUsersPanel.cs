@@ -86,8 +86,7 @@ namespace BRAROTIA.Winforms
                     var list = _server.Sessions.ToList();
                     for (int i = 0; i < list.Count; i++)
                     {
-                        BRAROTIASession wmSession = list[i];
-                        AddUser(wmSession);
+                        AddUser(list[i]);
                     }
 
                 }
@@ -252,7 +251,6 @@ namespace BRAROTIA.Winforms
 
         private void InitializeComponent()
         {
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ConnectedUsersPanel));
             this.components = new System.ComponentModel.Container();
             this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
             this.panel1 = new System.Windows.Forms.Panel();

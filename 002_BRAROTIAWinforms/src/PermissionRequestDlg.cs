@@ -187,7 +187,7 @@ namespace BRAROTIA.Winforms
                 | (SetClipboardCheck.Checked ? BRAROTIA.BraveNor.ClientAccessPermissions.SetClipboard : 0)
                 | (GetClipboardCheck.Checked ? BRAROTIA.BraveNor.ClientAccessPermissions.GetClipboard : 0));
 
-            Permissions = (BRAROTIA.BraveNor.ClientAccessPermissions)perm;
+            Permissions = perm;
 
 
             ((BRAROTIA.BraveNor.BraveNorServer)(Session.Parent)).SetPermission(Session, ScreenName, Permissions);
@@ -199,7 +199,7 @@ namespace BRAROTIA.Winforms
         /// <summary>
         /// Sends FullInteract regardless of which boxes are ticked.
         /// </summary>
-        private void fullAcessBtn_Click(object sender, EventArgs e)
+        private void fullAccessBtn_Click(object sender, EventArgs e)
         {
             ((BRAROTIA.BraveNor.BraveNorServer)(Session.Parent)).SetPermission(Session, ScreenName, BRAROTIA.BraveNor.ClientAccessPermissions.FullInteract);
             ValueProvided = true;
