@@ -1,10 +1,6 @@
-using MWM;
-using MWM.File;
 using BRAROTIA.BraveNor;
-using MWM.Trace;
 using BRAROTIA.Winforms;
 using System.Windows.Forms;
-using MWMWinformsExtension;
 
 namespace WinformsDemo
 {

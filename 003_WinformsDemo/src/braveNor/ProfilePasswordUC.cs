@@ -1,9 +1,7 @@
 using System;
 using System.Windows.Forms;
 using braveNor;
-using MWM;
 using BRAROTIA.BraveNor;
-using MWM.Trace;
 
 namespace braveNor
 {
