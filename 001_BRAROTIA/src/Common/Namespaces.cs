@@ -4,4 +4,3 @@ namespace BRAROTIA.BraveNor.Clients { }
 namespace BRAROTIA.BraveNor.Server { }
 namespace BRAROTIA.BraveNor.Messages { }
 namespace MWM.Service { }
-namespace MWM { }
