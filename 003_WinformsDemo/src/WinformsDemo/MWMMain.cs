@@ -606,14 +606,14 @@ namespace WinformsDemo
 
         private void UpdateIoNumber()
         {
-            var aavaTransfers = _braveNorServer1.AvailableTransfers;
-            if (aavaTransfers == 0)
+            var availableTransfers = _braveNorServer1.AvailableTransfers;
+            if (availableTransfers == 0)
             {
                 shapeLabel1.Visible = false;
                 return;
             }
             shapeLabel1.Visible = true;
-            shapeLabel1.Text = aavaTransfers.ToString();
+            shapeLabel1.Text = availableTransfers.ToString();
         }
 
         private void ioProgressPanel_Click(object sender, EventArgs e)
