@@ -142,7 +142,7 @@ namespace WinformsDemo
             while (!((BackgroundWorker)sender).CancellationPending)
             {
                 var pipeServer = (NamedPipeServerStream)e.Argument;
-                ((NamedPipeServerStream)e.Argument).WaitForConnection();
+                pipeServer.WaitForConnection();
 
                 if (pipeServer.ReadMode == PipeTransmissionMode.Byte)
                 {
