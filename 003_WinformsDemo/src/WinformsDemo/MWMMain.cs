@@ -470,10 +470,10 @@ namespace WinformsDemo
             LinksText.Refresh();
             sb.AppendLine("Local Link:");
             sb.Append(tcpServer1.SslProtocol != System.Security.Authentication.SslProtocols.None ? "https://" : "http://");
-            sb.AppendLine(NetworkTools.LocalIPAddress() + ":" + ((int)tcpServer1.Port).ToString());
+            sb.AppendLine(NetworkTools.LocalIPAddress() + ":" + tcpServer1.Port.ToString());
             sb.AppendLine("Local DNS Link:");
             sb.Append(tcpServer1.SslProtocol != System.Security.Authentication.SslProtocols.None ? "https://" : "http://");
-            sb.AppendLine(NetworkTools.GetHostName() + ":" + ((int)tcpServer1.Port).ToString());
+            sb.AppendLine(NetworkTools.GetHostName() + ":" + tcpServer1.Port.ToString());
             LinksText.Text = sb.ToString();
             LinksText.Text = sb.ToString();
 
@@ -488,7 +488,7 @@ namespace WinformsDemo
             }
             catch (Exception)
             {
-                MessageBox.Show("Unable to Start Server , please check your Windows firewall settings or check if other program using local port " + ((int)tcpServer1.Port).ToString());
+                MessageBox.Show("Unable to Start Server , please check your Windows firewall settings or check if other program using local port " + tcpServer1.Port.ToString());
             }
 
         }
