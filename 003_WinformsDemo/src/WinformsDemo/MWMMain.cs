@@ -296,8 +296,7 @@ namespace WinformsDemo
         {
             if (_braveNorServer1.Active)
             {
-                DateTime now = DateTime.Now;
-                TimeSpan diffResult = now.Subtract(StartTime);
+                TimeSpan diffResult = DateTime.Now.Subtract(StartTime);
 
                 UPTime.Text = "Up time: " + string.Format("{0}:{1}:{2}:{3}", diffResult.Days, diffResult.Hours, diffResult.Minutes, diffResult.Seconds);
 
