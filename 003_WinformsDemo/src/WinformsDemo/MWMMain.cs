@@ -474,7 +474,6 @@ namespace WinformsDemo
             sb.Append(tcpServer1.SslProtocol != System.Security.Authentication.SslProtocols.None ? "https://" : "http://");
             sb.AppendLine(NetworkTools.GetHostName() + ":" + tcpServer1.Port.ToString());
             LinksText.Text = sb.ToString();
-            LinksText.Text = sb.ToString();
 
         }
 
