@@ -142,7 +142,7 @@ namespace WinformsDemo
             while (!((BackgroundWorker)sender).CancellationPending)
             {
                 var pipeServer = (NamedPipeServerStream)e.Argument;
-                ((NamedPipeServerStream)e.Argument).WaitForConnection();
+                pipeServer.WaitForConnection();
 
                 if (pipeServer.ReadMode == PipeTransmissionMode.Byte)
                 {
@@ -296,8 +296,7 @@ namespace WinformsDemo
         {
             if (_braveNorServer1.Active)
             {
-                DateTime now = DateTime.Now;
-                TimeSpan diffResult = now.Subtract(StartTime);
+                TimeSpan diffResult = DateTime.Now.Subtract(StartTime);
 
                 UPTime.Text = "Up time: " + string.Format("{0}:{1}:{2}:{3}", diffResult.Days, diffResult.Hours, diffResult.Minutes, diffResult.Seconds);
 
@@ -470,11 +469,10 @@ namespace WinformsDemo
             LinksText.Refresh();
             sb.AppendLine("Local Link:");
             sb.Append(tcpServer1.SslProtocol != System.Security.Authentication.SslProtocols.None ? "https://" : "http://");
-            sb.AppendLine(NetworkTools.LocalIPAddress() + ":" + ((int)tcpServer1.Port).ToString());
+            sb.AppendLine(NetworkTools.LocalIPAddress() + ":" + tcpServer1.Port.ToString());
             sb.AppendLine("Local DNS Link:");
             sb.Append(tcpServer1.SslProtocol != System.Security.Authentication.SslProtocols.None ? "https://" : "http://");
-            sb.AppendLine(NetworkTools.GetHostName() + ":" + ((int)tcpServer1.Port).ToString());
-            LinksText.Text = sb.ToString();
+            sb.AppendLine(NetworkTools.GetHostName() + ":" + tcpServer1.Port.ToString());
             LinksText.Text = sb.ToString();
 
         }
@@ -488,7 +486,7 @@ namespace WinformsDemo
             }
             catch (Exception)
             {
-                MessageBox.Show("Unable to Start Server , please check your Windows firewall settings or check if other program using local port " + ((int)tcpServer1.Port).ToString());
+                MessageBox.Show("Unable to Start Server , please check your Windows firewall settings or check if other program using local port " + tcpServer1.Port.ToString());
             }
 
         }
@@ -606,14 +604,14 @@ namespace WinformsDemo
 
         private void UpdateIoNumber()
         {
-            var aavaTransfers = _braveNorServer1.AvailableTransfers;
-            if (aavaTransfers == 0)
+            var availableTransfers = _braveNorServer1.AvailableTransfers;
+            if (availableTransfers == 0)
             {
                 shapeLabel1.Visible = false;
                 return;
             }
             shapeLabel1.Visible = true;
-            shapeLabel1.Text = aavaTransfers.ToString();
+            shapeLabel1.Text = availableTransfers.ToString();
         }
 
         private void ioProgressPanel_Click(object sender, EventArgs e)
