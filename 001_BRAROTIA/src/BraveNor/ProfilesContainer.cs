@@ -4,7 +4,6 @@ using System.Net.Sockets;
 using Microsoft.Win32;
 using System.Xml.Serialization;
 using System.Runtime.Serialization;
-using MWM.Service;
 
 namespace BRAROTIA.BraveNor
 {

@@ -6,8 +6,6 @@ using System.Drawing.Imaging;
 using System.Windows.Forms;
 using System.Security.Permissions;
 using BRAROTIA.Common;
-using BRAROTIA.Common.Async;
-using BRAROTIA.BraveNor.Messages;
 
 #endregion
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using BRAROTIA.Common;
 using Screen = BRAROTIA.BraveNor.Screen;
-using BRAROTIA.BraveNor.Server;
 using WinScreen = System.Windows.Forms.Screen;
 
 namespace BRAROTIA.BraveNor

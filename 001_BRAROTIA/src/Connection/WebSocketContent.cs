@@ -5,10 +5,6 @@ using BRAROTIA.Common;
 
 using BRAROTIA.BraveNor;
 
-using BRAROTIA.BraveNor.Clients;
-
-using BRAROTIA.BraveNor.Server;
-
 namespace BRAROTIA.Connection
 {
     public class WebSocketContent

@@ -2,7 +2,6 @@ namespace BRAROTIA.BraveNor.Proxy
 {
     using System;
     using System.ComponentModel;
-    using MWM;
     using BRAROTIA.Common;
     using BRAROTIA.Connection;
 
