@@ -146,7 +146,7 @@ namespace BRAROTIA.Connection
                 // RFC 6455 answers the upgrade in HTTP/1.1 whatever LiveConnection chose.
                 connectionContext.Response.HttpVersion = HttpVersion.V1n1;
                 connectionContext.Response.StatusCode = 101;
-                connectionContext.Response.StatusText = "Web Socket ConnectionProtocol Handshake";
+                connectionContext.Response.StatusText = "Web Socket Protocol Handshake";
                 connectionContext.Response.Headers.Add("Sec-WebSocket-Accept").Value =
                     StringUtility.Base64Encode(StringUtility.Sha1(connectionContext.Request.Headers["Sec-WebSocket-Key"].Value + "258EAFA5-E914-47DA-95CA-C5AB0DC85B11"));
                 connectionContext.WebSocketHandShake = true;
